@@ -1,0 +1,18 @@
+using NLog;
+using System.Security.Cryptography;
+using Microsoft.TeamFoundation.Build.Common;
+using System.Windows;
+using System.Windows.Forms;
+
+namespace Solrovio.Helper {
+    /// <summary>
+    /// Wraps a string so a combo box can bind to ValueString.
+    /// </summary>
+    public class ComboBoxItemString {
+        public string ValueString { get; set; }
+
+        public ComboBoxItemString(string value) {
+            ValueString = value;
+        }
+    }
+}
