@@ -1,7 +1,7 @@
 using System;
 using System.Xml;
 
-namespace ConfigMigration
+namespace ConfigMigration.Migration
 {
     abstract class IMigration : IComparable<IMigration>
     {

@@ -10,7 +10,7 @@ namespace ConfigMigration
         /// Positional argument holding the file path; at most one is accepted, and Main rejects
         /// zero.
         /// </summary>
-        [ValueList(typeof(List<string>), MaximumElements = 1)]
+        [Value(0, Max = 1)]
         public IList<string> Open
         {
             get;

@@ -45,7 +45,7 @@ namespace ConfigMigration
             CommandLine.Parser parser = new CommandLine.Parser();
 
             // Errors should be handled by cmd
-            if (!parser.ParseArguments(args, options))
+            if (parser.ParseArguments(() => options, args).Tag != CommandLine.ParserResultType.Parsed)
             {
                 logger.Error("Could not parse arguments", options.Open);
                 return 1;

@@ -133,6 +133,26 @@ namespace Solrovio.Data
         public BindingList<Camera> cameras = new BindingList<Camera>();
     }
 
+    public class Camera
+    {
+        public string uuid;
+        public CameraMedia media = new CameraMedia();
+    }
+
+    public class AvigilonSite
+    {
+    }
+
+    /// <summary>
+    /// A text tag placed on a projector; x and y are its position on the projector's plane.
+    /// </summary>
+    public class CameraTag
+    {
+        public string text;
+        public double x;
+        public double y;
+    }
+
     public class CONTROLLER_AVIGILON : CONTROLLER
     {
         [XmlElement("siteLogin")]

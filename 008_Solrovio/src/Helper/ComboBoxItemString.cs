@@ -1,6 +1,5 @@
 using NLog;
 using System.Security.Cryptography;
-using Microsoft.TeamFoundation.Build.Common;
 using System.Windows;
 using System.Windows.Forms;
 

@@ -14,7 +14,7 @@ namespace Solrovio.Helper {
     /// </summary>
     public static class Encryptor {
         private static Logger logger = LogManager.GetCurrentClassLogger();
-        private static string key = "<BASE64_ENCRYPTION_KEY>";
+        private static string key = "0IkN7ghWzNG+alfit6s3iSjTPBfbpCGU9l9d6qEbXwM=";
 
         /// <summary>
         /// Returns base64 of the AES ciphertext, or an empty string on any failure, so callers

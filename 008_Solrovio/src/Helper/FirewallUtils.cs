@@ -2,7 +2,6 @@ using System.Collections;
 using System;
 using NLog;
 
-using Microsoft.TeamFoundation.Build.Common;
 
 
 namespace Solrovio.Helper {

@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.Windows.Media.Media3D;
 using System.Xml;
 using System.Xml.Serialization;
+using Solrovio.Data;
+using Solrovio.Helper;
 
 namespace Solrovio.Model {
     //AlphaGeneration
@@ -229,11 +233,8 @@ namespace Solrovio.Model {
     {
         public string type;
 
-        /// <summary>
-        /// ENC_OPENH264 has no element mapping here, so it cannot be written in this field even
-        /// though the base type includes it.
-        /// </summary>
         [XmlElement(ElementName = "ENC_NVENC", Type = typeof(ENC_NVENC))]
+        [XmlElement(ElementName = "ENC_OPENH264", Type = typeof(ENC_OPENH264))]
         public ENCODERTYPE encoder;
 
         public EncoderFactory()
@@ -334,6 +335,88 @@ namespace Solrovio.Model {
         public Onvif onvifManager = new Onvif();
         public string sceneType = SceneType.SPHERICAL;
 
+    }
+
+
+    public static class SceneType {
+        public const string PLANAR = "PLANAR";
+        public const string SPHERICAL = "SPHERICAL";
+    }
+
+    public class ProjectorManager {
+        [XmlElement("Projector")]
+        public List<Projector> projectors = new List<Projector>();
+        public BoundingBox ProjectorsBoundingBox = new BoundingBox();
+    }
+
+    /// <summary>
+    /// The pose is serialised through the plain x, y, z fields; the Media3D views are not, so the
+    /// serializer never needs PresentationCore.
+    /// </summary>
+    public class Projector {
+        public Vec3 position = new Vec3();
+        public Vec3 lookAtDir = new Vec3();
+        public Vec3 upDir = new Vec3();
+        public float aspect;
+        public Projection projection = new Projection();
+
+        [XmlIgnore]
+        public Point3D Position {
+            get { return new Point3D(position.x, position.y, position.z); }
+            set { position = new Vec3(value.X, value.Y, value.Z); }
+        }
+        [XmlIgnore]
+        public Vector3D LookAtDir {
+            get { return new Vector3D(lookAtDir.x, lookAtDir.y, lookAtDir.z); }
+            set { lookAtDir = new Vec3(value.X, value.Y, value.Z); }
+        }
+        [XmlIgnore]
+        public Vector3D UpDir {
+            get { return new Vector3D(upDir.x, upDir.y, upDir.z); }
+            set { upDir = new Vec3(value.X, value.Y, value.Z); }
+        }
+    }
+
+    public class Vec3 {
+        public double x;
+        public double y;
+        public double z;
+
+        public Vec3() { }
+
+        public Vec3(double x, double y, double z) {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+        }
+    }
+
+    public class Projection {
+        public string cameraMediaId;
+        [XmlElement("DistortionManager")]
+        public DistortionManagerFactory distortionManagerFactory = new DistortionManagerFactory();
+        [XmlElement("Tag")]
+        public List<CameraTag> Tags = new List<CameraTag>();
+    }
+
+    public class SceneManager {
+    }
+
+    public class PTZDeviceManager {
+    }
+
+    public class VMS {
+    }
+
+    public class StreamerFactory {
+        public Streamer streamer = new Streamer();
+    }
+
+    public class Streamer {
+        public EncoderFactory encoder = new EncoderFactory();
+    }
+
+    public class Onvif {
     }
 
 
