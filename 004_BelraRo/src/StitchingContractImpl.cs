@@ -157,21 +157,21 @@ namespace BelraRo
 
             if ( CountChannels > data.nStitchingChannels )
             {
-                LicenseResult.Status = LicensingStatus.FAILURE;
+                LicenseResult.Status = LicensingStatus.LicenseFailure;
                 LicenseResult.FailureReason = "Not enough stitching channels licensed";
                 logger.Info( "Resulting licence request: {0}; FailureReason: {1}",
                     LicenseResult.Status.ToString(), LicenseResult.FailureReason );
             }
             else if ( CountAugRealChannels > data.nAugmentedRealityChannels )
             {
-                LicenseResult.Status = LicensingStatus.FAILURE;
+                LicenseResult.Status = LicensingStatus.LicenseFailure;
                 LicenseResult.FailureReason = "Not enough augmented reality channels licensed";
                 logger.Info( "Resulting licence request: {0}; FailureReason: {1}",
                     LicenseResult.Status.ToString(), LicenseResult.FailureReason);
             }
             else
             {
-                LicenseResult.Status = LicensingStatus.SUCCESSFUL;
+                LicenseResult.Status = LicensingStatus.Licensed;
                 LicenseResult.FailureReason = string.Empty;
                 logger.Info("Resulting licence request: {0};",
                     LicenseResult.Status.ToString());

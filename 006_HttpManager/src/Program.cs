@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using CommandLine;
 using Solrovio.Helper;
 using NLog;
 
@@ -32,6 +33,7 @@ namespace HttpManager
                         logger.Error(error);
                     }
 
+                    NetProc.WaitForExit();
                     logger.Info("Exit code : " + NetProc.ExitCode);
                 }
             }
@@ -166,7 +168,7 @@ namespace HttpManager
             CommandLine.Parser parser = new CommandLine.Parser();
             // Both URLs are checked before any netsh call, since they are joined into the argument
             // strings unquoted.
-            if (parser.ParseArguments(args, options) && IsSafeArgument(options.Add) && IsSafeArgument(options.Delete))
+            if (parser.ParseArguments<Options>(args).WithParsed(parsed => options = parsed).Tag == ParserResultType.Parsed && IsSafeArgument(options.Add) && IsSafeArgument(options.Delete))
             {
                 // Delete runs before add, so passing the same URL to both replaces the rules and
                 // reservation.
