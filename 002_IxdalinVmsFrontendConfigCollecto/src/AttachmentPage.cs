@@ -81,7 +81,7 @@ public class AttachmentPage : TabPage, IReportAttachments
                     // An item without a ZipPath goes into the default attachments folder inside
                     // the archive.
                     var destFolder = !string.IsNullOrEmpty(attachmentItem.ZipPath) ? attachmentItem.ZipPath : Path.Combine("GartevoConfigCollection", "Attachments");
-                    archive.AddFile(filePath, destFolder);
+                    archive.AddFile(filePath, destFolder, fileName);
                 }
             }
             catch (UnauthorizedAccessException exc)

@@ -14,6 +14,11 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
     /// </summary>
     public delegate void ProgressClosedNotification(object sender);
 
+    /// <summary>
+    /// Raised when the application is activated. Returns true when the activation was handled.
+    /// </summary>
+    public delegate bool ActivateAppHandler(object sender, System.EventArgs e);
+
     // \defgroup  DotNetCtrlLib  DotNet Control Library
     // \ingroup   DotNetLibGroup
     // @{

@@ -509,6 +509,9 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
             hashtable["bvmsvrmclient"]          = ReportCategory.GartevoClientVrm;
             hashtable["vrmclient"]              = ReportCategory.GartevoClientVrm;
 
+            // Stitcher
+            hashtable["stitcher"]               = ReportCategory.Stitcher;
+
             try
             {
                  // An unknown name looks up null, and unboxing null throws NullReferenceException,

@@ -43,10 +43,12 @@ namespace OnvifServer.src
         public int govLength;
         public int bitrateLimit;
         /// <summary>
-        /// Write-only: any value other than "MPEG4", null included, selects H264.
+        /// Any value other than "MPEG4", null included, selects H264. XmlSerializer reads only
+        /// properties that have a getter too.
         /// </summary>
         public string coding
         {
+            get { return Coding.ToString(); }
             set 
             { 
                 if ("H264".Equals(value))

@@ -1,7 +1,7 @@
 using Solrovio.Helper;
 using Microsoft.ServiceModel.Samples.CustomToken;
 using NLog;
-using OnvifServer.Authentication.Faulter;
+using static OnvifServer.Authentication.Faulter;
 using OnvifServer.ManagedClasses;
 using OnvifServer.ServiceReference;
 using OnvifServer.SOAP;

@@ -246,7 +246,7 @@ namespace OnvifServer.VirtualOnvifCamera
                         PanTilt = new Vector2D() { space = absolutePanTiltPositionUri, x = 0.0f, y = 0.0f },
                         Zoom = new Vector1D() { space = absoluteZoomPositionUri, x = 0.0f }
                     },
-                    UtcTime = DateTime.UtcNow
+                    UtcTime = System.DateTime.UtcNow
                 },
 
                 userPresets = new Dictionary<string, PTZPreset>(),
