@@ -10,15 +10,13 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 using System.Threading;
-using Solrovio.Misc;
 using System.Threading.Tasks;
 using Solrovio.Data;
-using Solrovio.PTZController.Scene;
 using SharpGL;
 using System.IO;
 using Solrovio.SystemInfo;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using PridaDex.View;
 using PridaDex.View.CameraSetupTab;
 using PridaDex.View.HelpersViews;
@@ -26,7 +24,6 @@ using PridaDex.View.Converters;
 using Infralution.Localization.Wpf;
 using PridaDex.ViewModel;
 using System.Globalization;
-using AppLogger;
 using NLog;
 
 namespace PridaDex {
@@ -224,6 +221,7 @@ namespace PridaDex {
                 // The OpenGL version string is read from the control. The control must already
                 // have its context at this point in Loaded.
                 SystemInfo.RetrieveInfo(openGLControl.OpenGL.Version);
+                CompatibilityWindow.Init();
                 m_locator.ViewModelSystemTab.Init();
 
                 CameraSetupTab.Init();

@@ -4,6 +4,8 @@
 // OnvifServer sends back. At the end of its input it closes the pipe.
 //   StitcherStandIn.exe [commands.txt]
 //   StitcherStandIn.exe --encrypt PASSWORD   prints the password and iv for SetOnvifParamsCommand
+//   StitcherStandIn.exe --preview SCENEFOLDER  as PridaDex starts the preview: says so and runs until
+//                                              it is closed
 using System;
 using System.IO;
 using System.IO.Pipes;
@@ -25,6 +27,11 @@ namespace StitcherStandIn
                 RandomNumberGenerator.Create().GetBytes(iv);
                 Console.WriteLine("<password>" + Encryptor.Encrypt(args[1], iv) + "</password><iv>" + Encryptor.GetString(iv) + "</iv>");
                 return 0;
+            }
+            if (args.Length == 2 && args[0] == "--preview")
+            {
+                Console.Error.WriteLine("[stand-in] previewing " + Path.Combine(args[1], "scene.xml"));
+                Thread.Sleep(Timeout.Infinite);
             }
             TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
             using (NamedPipeServerStream pipe = new NamedPipeServerStream("ZenvaLia_OnvifPipe", PipeDirection.InOut, 1, PipeTransmissionMode.Byte, PipeOptions.Asynchronous))

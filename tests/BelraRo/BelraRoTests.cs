@@ -19,20 +19,30 @@ namespace Tests.BelraRo
 
         // Hosts the service as BelraRo.exe does, on a free loopback port, without sign-in (Mono's WCF
         // never hands HTTP Basic credentials to the validator), and returns a client of it.
+        // A port is used once per run, so no pooled connection to an earlier host is reused.
+        static readonly System.Collections.Generic.HashSet<int> usedPorts = new System.Collections.Generic.HashSet<int>();
+        IStitchingContract client;
+
         IStitchingContract Hosted()
         {
-            var listener = new TcpListener( IPAddress.Loopback, 0 );
-            listener.Start();
-            var address = $"http://127.0.0.1:{( (IPEndPoint)listener.LocalEndpoint ).Port}/StitchingContract";
-            listener.Stop();
+            int port;
+            do
+            {
+                var listener = new TcpListener( IPAddress.Loopback, 0 );
+                listener.Start();
+                port = ( (IPEndPoint)listener.LocalEndpoint ).Port;
+                listener.Stop();
+            } while ( !usedPorts.Add( port ) );
+            var address = $"http://127.0.0.1:{port}/StitchingContract";
             host = Program.CreateHost( service, address, BasicHttpSecurityMode.None );
             host.Open();
             var binding = new BasicHttpBinding { SendTimeout = TimeSpan.FromSeconds( 10 ) };
-            return ChannelFactory<IStitchingContract>.CreateChannel( binding, new EndpointAddress( address ) );
+            return client = ChannelFactory<IStitchingContract>.CreateChannel( binding, new EndpointAddress( address ) );
         }
 
         public void Dispose()
         {
+            ( client as IClientChannel )?.Abort();
             host?.Abort();
         }
 

@@ -23,13 +23,14 @@ namespace Tests.OnvifServer
         private StreamWriter toServer;
         private StreamReader fromServer;
         private Server server = new Server();
+        private NamedPipeClient pipe;
 
         public OnvifJobTests()
         {
             string name = "OnvifTest_" + Guid.NewGuid().ToString("N");
             stitcher = new NamedPipeServerStream(name, PipeDirection.InOut, 1, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
             PipeMessageParser parser = new PipeMessageParser(server);
-            NamedPipeClient pipe = new NamedPipeClient(name, parser.onReadMessage, parser.onClose);
+            pipe = new NamedPipeClient(name, parser.onReadMessage, parser.onClose);
             pipe.open();
             new PipeMessageSender(pipe, server).start();
             Assert.True(stitcher.WaitForConnectionAsync().Wait(5000));
@@ -45,6 +46,7 @@ namespace Tests.OnvifServer
         {
             // Closing the stitcher's end ends the client's reader and the sender thread.
             stitcher.Dispose();
+            SpinWait.SpinUntil(() => !pipe.isOpen(), 5000);
         }
 
         /// <summary>

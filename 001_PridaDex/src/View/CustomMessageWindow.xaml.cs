@@ -1,7 +1,6 @@
 using NLog;
 using System.Windows;
 using System.Windows.Controls;
-using PridaDex.Image;
 using PridaDex.ViewModel;
 
 namespace PridaDex.View

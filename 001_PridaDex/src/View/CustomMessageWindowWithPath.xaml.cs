@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using PridaDex.Image;
 using PridaDex.ViewModel;
 using NLog;
 

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using PridaDex.Image;
 using PridaDex.ViewModel;
 using NLog;
 

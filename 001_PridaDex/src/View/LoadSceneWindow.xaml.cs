@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using PridaDex.ViewModel;
-using PridaDex.Image;
 
 namespace PridaDex.View
 {

@@ -5,7 +5,6 @@ using NLog;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using PridaDex.Image;
 using PridaDex.ViewModel;
 
 namespace PridaDex.View
@@ -85,6 +84,13 @@ namespace PridaDex.View
         private void OK_Click(object sender, RoutedEventArgs e)
         {
             Login();
+        }
+        /// <summary>
+        /// The typed password goes to the login view model, which checks it.
+        /// </summary>
+        private void PasswordBoxPass_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            m_locator.LoginWindow.Password = PasswordBoxPass.Password;
         }
         /// <summary>
         /// Fires when Visibility changed

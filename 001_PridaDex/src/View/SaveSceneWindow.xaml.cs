@@ -106,12 +106,12 @@ namespace PridaDex.View
         {
             m_locator.Main.Save(m_path);
 
+            // Every save clears the dirty flag and becomes the last scene; the stitcher parameters
+            // are written from the saved file only when the configurator opens, so it sees the new scene.
+            m_locator.Main.UpdateStitcherParams(m_path);
+
             if (HasToOpenConfigurator)
             {             
-                // Stitcher parameters are updated from the saved file before the configurator
-                // opens, so it sees the new scene.
-                m_locator.Main.UpdateStitcherParams(m_path);
-
                 Solrovio.Data.FileManager.Instance.OpenConfigurator();           
                 m_locator.Main.WindowManager.OpenCustomWindowWithPath("NOTIFICATION", "CONFIGURATION_ACTIVATED", "GeometryIconCheckMark", null);
             }

@@ -7,7 +7,6 @@ using PridaDex.ViewModel;
 using System.IO.Compression; // Compress
 using NLog; // Logger
 
-using PridaDex.Tools;
 
 namespace PridaDex.View
 {

@@ -2,7 +2,6 @@
 using System.Collections.Generic;
 using Solrovio.Helper;
 using Solrovio.Model;
-using Solrovio.Viewport;
 using PridaDex.View.CameraSetupTab;
 using System.Windows.Controls;
 #endregion

@@ -222,6 +222,27 @@ namespace PridaDex.ViewModel
         }
 
         /// <summary>
+        /// Adds a camera by name and IPv4 address to the found cameras. Returns the dictionary key
+        /// of the reason when it is refused, else null.
+        /// </summary>
+        public string AddCameraManually(string name, string ipAddress)
+        {
+            System.Net.IPAddress ip;
+            if (ipAddress.Split('.').Length != 4 || !System.Net.IPAddress.TryParse(ipAddress, out ip))
+                return "IP_ADDRESS";
+            if (m_camerasToStitch.Any(cam => cam.IPAddress == ipAddress))
+                return "CAMERA_ALREADY_IN_STITCHING_LIST";
+            lock (CameraListLock)
+            {
+                if (Cameras.Any(cam => cam.IPAddress == ipAddress))
+                    return "CAMERA_ALREADY_IN_RESCAN_LIST";
+            }
+            _vms.AddCamera(name, ipAddress);
+            CloseAddManuallyCameraWindowAction();
+            return null;
+        }
+
+        /// <summary>
         /// Runs under the same lock as the detector's camera list. When a detected camera matches a
         /// camera already in the stitch list by UUID, that item's timer is started. Only Add
         /// actions are handled.

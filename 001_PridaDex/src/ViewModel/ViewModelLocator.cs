@@ -5,7 +5,7 @@ using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Command;
 using System;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NLog;
 using System.Windows;
 #endregion

@@ -2,11 +2,8 @@
 using Solrovio.Data;
 using Solrovio.Helper;
 using Solrovio.Model;
-using Solrovio.PTZController;
-using CoreAnimation;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
-using Org.Mentalis.Utilities;
 using System;
 using System.Collections.Generic;
 
@@ -228,6 +225,7 @@ namespace PridaDex.ViewModel
             // This relative folder is not under storePath, so these images go to a different place
             // from the one prepareFolders cleaned.
             saveImageVMS("Temp_" + timeStampPostFix + "/Images/", m_locator.CurrentLayoutTab.CamerasToStitchList);
+            copySceneSettings();
             m_serializedDM.SaveAndChecksumScene(storePath + SCENE_IMAGE_FILENAME, m_locator.AppConfigTab.IsSphericalActive);
             
             // A new locator shares the same container, so its Main is the same MainViewModel as
@@ -236,22 +234,21 @@ namespace PridaDex.ViewModel
 
             locator.Main.saveSupport(storePath);
 
-            if (!System.IO.Directory.Exists(SUPPORT_FOLDER))
+            var userFolder =Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
+            if (!System.IO.Directory.Exists(userFolder + SUPPORT_FOLDER))
             {
-                System.IO.Directory.CreateDirectory(SUPPORT_FOLDER);
+                System.IO.Directory.CreateDirectory(userFolder + SUPPORT_FOLDER);
             }
 
             try
             {
-                // The package name is appended straight onto SUPPORT_FOLDER with no separator, so
-                // the file sits beside that folder, e.g. Support637…VideoStitchingSupport.pac in
-                // data.
-                ZipFile.CreateFromDirectory(storePath, SUPPORT_FOLDER + timeStampPostFix + "VideoStitchingSupport.pac");
-                var userFolder =Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
+                // The package goes inside the Support folder under the common application data
+                // folder, e.g. Support\637…VideoStitchingSupport.pac.
+                ZipFile.CreateFromDirectory(storePath, userFolder + SUPPORT_FOLDER + "\\" + timeStampPostFix + "VideoStitchingSupport.pac");
             
             // LastPackage is set and the temp folder removed only when zipping succeeds; on
             // failure both are skipped and the temp folder stays.
-            LastPackage = userFolder + "\\\\" + "Ixdalin\\Video Stitcher\\data\\Support" + timeStampPostFix + "VideoStitchingSupport.pac";
+            LastPackage = userFolder + SUPPORT_FOLDER + "\\" + timeStampPostFix + "VideoStitchingSupport.pac";
                 deleteDirectoriesAndFilesRecursively(storePath);
             
         }

@@ -136,6 +136,8 @@ namespace Solrovio.Data
     public class Camera
     {
         public string uuid;
+        public string name;
+        public string onvifDeviceUrl;
         public CameraMedia media = new CameraMedia();
     }
 
@@ -149,8 +151,8 @@ namespace Solrovio.Data
     public class CameraTag
     {
         public string text;
-        public double x;
-        public double y;
+        public float x;
+        public float y;
     }
 
     public class CONTROLLER_AVIGILON : CONTROLLER

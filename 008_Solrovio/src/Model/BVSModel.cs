@@ -403,6 +403,28 @@ namespace Solrovio.Model {
     }
 
     public class PTZDeviceManager {
+        [XmlElement("PTZDeviceFactory")]
+        public PTZDeviceFactory ptzDeviceFactory = new PTZDeviceFactory();
+    }
+
+    public class PTZDeviceFactory {
+        public string type;
+        [XmlElement("PTZDevice")]
+        public PTZDevice ptzdevice;
+
+        public PTZDeviceFactory() {
+            type = "PTZDevice";
+            ptzdevice = new PTZDevice();
+        }
+    }
+
+    /// <summary>
+    /// Speeds of the virtual PTZ camera; the configurator picks them from its slow, medium and fast presets.
+    /// </summary>
+    public class PTZDevice {
+        public float positionSpeed = 12.5f;
+        public float rotationSpeed = 12.5f;
+        public float zoomSpeed = 15f;
     }
 
     public class VMS {
@@ -414,9 +436,32 @@ namespace Solrovio.Model {
 
     public class Streamer {
         public EncoderFactory encoder = new EncoderFactory();
+        public int rtspPort = 8554;
     }
 
+    /// <summary>
+    /// The virtual ONVIF camera the stitcher serves; password is encrypted with Encryptor and iv (base64).
+    /// </summary>
     public class Onvif {
+        public string cameraName = "";
+        public int userSelectedNetworkInterface;
+        public string streamingIp = "";
+        public int onvifPort = 8080;
+        public string username = "";
+        public string password = "";
+        public string iv = "";
+    }
+
+    /// <summary>
+    /// The stitcher's config file (SceneInfo.GetStitcherConfigFile): the scene folder it opens and its editor
+    /// (0 planar, 1 spherical).
+    /// </summary>
+    [XmlRoot("AppConfig")]
+    public class StitcherParams {
+        public string sceneFile = "";
+        public int editor = 0;
+        [XmlElement("VersionInfo")]
+        public Solrovio.Data.VersionInfo versionInfo = new Solrovio.Data.VersionInfo();
     }
 
 

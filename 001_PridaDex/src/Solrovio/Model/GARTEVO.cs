@@ -31,6 +31,15 @@ namespace Solrovio.Model
 
         public Object CameraListLock;
 
+        public GARTEVO()
+        {
+            m_cameras = new ObservableCollection<IxdalinCamera>();
+            CameraListLock = new Object();
+            m_deviceFinder = new DeviceFinder();
+            m_deviceFinder.DeviceDetected += OnDeviceDetected;
+            m_deviceFinder.DeviceRemoved += OnDeviceRemoved;
+        }
+
         private void AddCamera(DeviceInfo deviceInfo)
         {
             var newCamera = new IxdalinCamera();
@@ -45,7 +54,7 @@ namespace Solrovio.Model
                 m_cameras.Add(newCamera);
             }
         }
-        private void AddCamera( String name, String IPAddress)
+        public void AddCamera( String name, String IPAddress)
         {
             var newCamera = new IxdalinCamera();
 
@@ -113,6 +122,14 @@ namespace Solrovio.Model
             {
                 m_cameras.Clear();
             }
+        }
+
+        public void Clean()
+        {
+            m_deviceFinder.DeviceDetected -= OnDeviceDetected;
+            m_deviceFinder.DeviceRemoved -= OnDeviceRemoved;
+            m_deviceFinder.StopDetect();
+            clear();
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using PridaDex.ViewModel;
-using PridaDex.Image;
 using NLog;
 
 namespace PridaDex.View.AppConfigTab

@@ -50,6 +50,7 @@ namespace PridaDex.View.CameraSetupTab
             this.MainViewport.Init(this.ZoomBoxView, this.HorizontalScroll, this.VerticalScroll);
 
             this.MainViewport.KeyDown += new KeyEventHandler(InputController.Instance.KeyDown);
+            this.MainViewport.KeyUp += new KeyEventHandler(InputController.Instance.KeyUp);
         }
 
         public void InitLayoutTab()

@@ -1,4 +1,3 @@
-using PridaDex.View.CameraSetupTab.Drawing;
 using System;
 using System.ComponentModel;
 using System.Windows;

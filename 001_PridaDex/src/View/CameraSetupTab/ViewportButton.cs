@@ -5,7 +5,6 @@ using System.Windows.Shapes;
 using System.Windows.Controls;
 using System.Windows.Input;
 using PridaDex.View.Converters;
-using PridaDex.Model.Tags;
 
 namespace PridaDex.View.CameraSetupTab
 {

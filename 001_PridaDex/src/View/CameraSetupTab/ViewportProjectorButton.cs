@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using PridaDex.View.Converters;
 using System.Windows.Data;
-using PridaDex.Model.ProjectorModel;
 
 namespace PridaDex.View.CameraSetupTab
 {

@@ -169,7 +169,7 @@ namespace PridaDex.View.CameraSetupTab
             try
             {
 
-                m_mesh = Utils.createMeshCentered(MESH_ROWS, MESH_COLS, m_width, m_height, out m_corners);
+                m_mesh = Utils.createMeshCentered(MESH_ROWS, MESH_COLS, m_width, m_height, out m_corners, 0);
 
                 m_geometry = new GeometryModel3D(m_mesh, material);
                 // Setting the same material on the back keeps the quad visible when it is seen

@@ -1,4 +1,3 @@
-using PridaDex.View.CameraSetupTab.Projector;
 using NLog;
 using SharpGL;
 using System;

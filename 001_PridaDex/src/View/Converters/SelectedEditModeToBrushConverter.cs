@@ -2,7 +2,7 @@ using System;
 using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows;
-using PridaDex.View.CameraSetupTab.ProjectorDriver;
+using static PridaDex.View.CameraSetupTab.ProjectorDriver;
 using NLog;
 
 namespace PridaDex.View.Converters

@@ -1,0 +1,8 @@
+using System.Windows.Controls;
+
+namespace PridaDex.View.HelpersViews
+{
+    public class IxdalinTextBox : TextBox
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace ZalvoVik.TaskbarSingleInstance.Wpf
+{
+    public interface IArgumentsHandlerInvoker
+    {
+        void Invoke(Action<string[]> handlerToInvoke, string[] args);
+    }
+}

@@ -1,0 +1,96 @@
+// Stand-in for SharpGL (OpenGL for .NET): the OpenGL class, OpenGLEventArgs and the WPF
+// OpenGLControl, with only the members PridaDex calls. It opens no GL context: the control
+// reports the OpenGL version it is asked for (OpenGLVersion).
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace SharpGL
+{
+    public class OpenGL
+    {
+        public const uint GL_NO_ERROR = 0;
+
+        public OpenGL(string version)
+        {
+            Version = version;
+        }
+
+        /// <summary>
+        /// The GL_VERSION string of the context, "major.minor".
+        /// </summary>
+        public string Version { get; private set; }
+
+        /// <summary>
+        /// No GL call is made without a context, so no error flag is ever pending.
+        /// </summary>
+        public uint GetError()
+        {
+            return GL_NO_ERROR;
+        }
+
+        public string GetErrorDescription(uint error)
+        {
+            return error == GL_NO_ERROR ? "No Error" : "Error 0x" + error.ToString("X4");
+        }
+    }
+}
+
+namespace SharpGL.SceneGraph
+{
+    public class OpenGLEventArgs : EventArgs
+    {
+        public OpenGLEventArgs(OpenGL gl)
+        {
+            OpenGL = gl;
+        }
+
+        public OpenGL OpenGL { get; private set; }
+    }
+
+    public delegate void OpenGLEventHandler(object sender, OpenGLEventArgs args);
+}
+
+namespace SharpGL.WPF
+{
+    /// <summary>
+    /// Holds an OpenGL instance of the requested version from construction and raises
+    /// OpenGLInitialized once, when its template is applied (before the window's Loaded).
+    /// </summary>
+    public class OpenGLControl : UserControl
+    {
+        public static readonly DependencyProperty OpenGLVersionProperty = DependencyProperty.Register(
+            "OpenGLVersion", typeof(string), typeof(OpenGLControl), new PropertyMetadata("2.1", OnVersionChanged));
+
+        private bool m_initialized;
+
+        public OpenGLControl()
+        {
+            OpenGL = new OpenGL(OpenGLVersion);
+        }
+
+        public event SceneGraph.OpenGLEventHandler OpenGLInitialized;
+
+        public OpenGL OpenGL { get; private set; }
+
+        public string OpenGLVersion
+        {
+            get { return (string)GetValue(OpenGLVersionProperty); }
+            set { SetValue(OpenGLVersionProperty, value); }
+        }
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            if (m_initialized)
+                return;
+            m_initialized = true;
+            OpenGLInitialized?.Invoke(this, new SceneGraph.OpenGLEventArgs(OpenGL));
+        }
+
+        private static void OnVersionChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((OpenGLControl)d).OpenGL = new OpenGL((string)e.NewValue);
+        }
+    }
+}
