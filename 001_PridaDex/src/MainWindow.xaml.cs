@@ -745,11 +745,10 @@ namespace PridaDex {
         private void Window_KeyUp(object sender, KeyEventArgs e)
         {
             // Delete marks the selected camera for removal and asks for confirmation, and it only
-            // does so on the camera setup tab. The cast assumes that the current layout tab view
-            // model is a ViewModelCameraSetupTab.
+            // does so on the camera setup tab (planar or spherical layout tab).
             if (m_locator.Main.TypeSelectedTab == MainViewModel.TabType.CAMERA_SETUP && e.Key == Key.Delete)
             {
-                ((ViewModelCameraSetupTab)m_locator.CurrentLayoutTab).MarkedToRemoveProjectorID = ((ViewModelCameraSetupTab)m_locator.CurrentLayoutTab).SelectedItem;
+                m_locator.CurrentLayoutTab.MarkedToRemoveProjectorID = m_locator.CurrentLayoutTab.SelectedItem;
                 new ViewModelLocator().Main.WindowManager.ShowRemoveCamera = true;
             }
             else if (m_locator.Main.WindowManager.ShowLoginWindow && e.Key == Key.Enter)

@@ -58,7 +58,7 @@ namespace Tests.PridaDex
         }
 
         static readonly string[] Uris = {
-            "rtsp://admin:pw@10.0.0.7:8554/main", "rtsp://admin:pw@10.0.0.7:8554/wide",
+            "rtsp://admin:pw@10.0.0.7:8554/main/h264", "rtsp://admin:pw@10.0.0.7:8554/wide",
             "rtsp://admin:pw@10.0.0.7/sub", "rtsp://admin:pw@10.0.0.7/wide_sub" };
 
         // Streams picked on a connected camera: the selected streams set the address and port the
@@ -79,7 +79,7 @@ namespace Tests.PridaDex
             item.LowRTSPSelectedStream = low;
 
             Assert.Equal(expected, item.StateProperty);
-            Assert.Equal(high == 0 ? "rtsp://10.0.0.7/main" : "rtsp://10.0.0.7/wide", camera.HighResolutionRTSP);
+            Assert.Equal(high == 0 ? "rtsp://10.0.0.7/main/h264" : "rtsp://10.0.0.7/wide", camera.HighResolutionRTSP);
             Assert.Equal("8554", camera.HighRTSPPort);
             Assert.Equal("554", camera.LowRTSPPort);
         }
@@ -88,7 +88,7 @@ namespace Tests.PridaDex
         public void UuidFromStreamsIsTheSceneMediaIdAndIgnoresLogins()
         {
             var dual = new DUAL();
-            dual.PrimaryGrabber.rtsp = "rtsp://10.0.0.7:8554/main";
+            dual.PrimaryGrabber.rtsp = "rtsp://10.0.0.7:8554/main/h264";
             dual.SecondaryGrabber.rtsp = "rtsp://10.0.0.7/sub";
 
             string uuid = IxdalinUtils.ComputeUUIDFromStreams(new List<string> { Uris[0], Uris[2] });

@@ -41,6 +41,7 @@ namespace PridaDex.Model
                     if (generation != m_generation)
                     {
                         image.Dispose();
+                        IxdalinCameraQueue.CameraWorkDone();
                         return;
                     }
                     CameraImage = image;
@@ -50,7 +51,9 @@ namespace PridaDex.Model
                 catch (Exception e)
                 {
                     m_logger.Debug(name + "::" + e.Message);
-                    if (generation == m_generation && OnImageFailed != null)
+                    if (generation != m_generation)
+                        IxdalinCameraQueue.CameraWorkDone();
+                    else if (OnImageFailed != null)
                         OnImageFailed(this, new EventArgs());
                 }
             }) { IsBackground = true, Name = "CameraImageFetcher " + name };

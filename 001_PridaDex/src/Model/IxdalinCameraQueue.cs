@@ -7,7 +7,8 @@ namespace PridaDex.Model
 {
     /// <summary>
     /// Cameras waiting for an image grab. One worker thread hands them to IxdalinCamera.updateImage,
-    /// at most MAX_WORKING at a time; each grab gives its slot back through CameraWorkDone.
+    /// at most MAX_WORKING at a time; each grab gives its slot back through CameraWorkDone. It runs
+    /// from the first camera queued until Stop (a reset); Resume starts it again.
     /// </summary>
     public static class IxdalinCameraQueue
     {
@@ -18,7 +19,7 @@ namespace PridaDex.Model
         private static readonly object m_lock = new object();
         private static readonly Queue<IxdalinCamera> m_queue = new Queue<IxdalinCamera>();
         private static int m_working = 0;
-        private static bool b_running = false;
+        private static bool b_running = true;
         private static Thread m_thread;
 
         public static void AddToQueue(IxdalinCamera camera)
@@ -28,6 +29,10 @@ namespace PridaDex.Model
                 if (!m_queue.Contains(camera))
                 {
                     m_queue.Enqueue(camera);
+                }
+                if (m_thread == null && b_running)
+                {
+                    Resume();
                 }
                 Monitor.PulseAll(m_lock);
             }

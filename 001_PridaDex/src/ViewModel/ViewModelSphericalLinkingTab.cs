@@ -93,10 +93,16 @@ namespace PridaDex.ViewModel
         }
 
         /// <summary>
-        /// The removal was confirmed: the camera stays unticked, so it is no longer linked.
+        /// The removal was confirmed (by unticking or Delete): the camera is unticked, so it is no
+        /// longer linked.
         /// </summary>
         public override void OnRemovedCamera()
         {
+            foreach (var lcsc in m_camStack.Children.OfType<LabelCheckStackControl>())
+            {
+                if (lcsc.ID == MarkedToRemoveProjectorID)
+                    lcsc.uncheck();
+            }
             MarkedToRemoveProjectorID = "";
             IsDirty = true;
             NotifyChange();

@@ -123,7 +123,7 @@ namespace Solrovio.Helper
 
                                 if (portSplit.Length > 1)
                                 {
-                                    cleanedRTSP += "/" + portSplit[1];
+                                    cleanedRTSP += "/" + string.Join("/", portSplit, 1, portSplit.Length - 1);
                                 }
                             }
                         }

@@ -160,6 +160,10 @@ namespace Solrovio.Model
                 camerasTab.DefaultUsername = settings.DefaultUsername;
                 camerasTab.DefaultPassword = Decrypt(settings.DefaultPassword, settings.DefaultCredentialsIV);
                 camerasTab.AreDefaultCredentialsSet = true;
+                // The default credentials dialog edits the Tmp copies.
+                camerasTab.TmpDefaultUsername = camerasTab.DefaultUsername;
+                camerasTab.TmpDefaultPassword = camerasTab.DefaultPassword;
+                camerasTab.TmpAreDefaultCredentialsSet = true;
             }
         }
 
