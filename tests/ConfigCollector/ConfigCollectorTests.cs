@@ -18,23 +18,16 @@ namespace Tests.ConfigCollector
     }
 
     /// <summary>
-    /// The pages are WinForms controls: these tests need an X display (run under xvfb-run).
+    /// A scratch folder and registry key per test, removed afterwards.
     /// </summary>
-    [Collection("ConfigCollector")]
-    public class ConfigCollectorTests : IDisposable
+    public abstract class ConfigCollectorScratch : IDisposable
     {
-        private readonly string dir = Path.Combine(Path.GetTempPath(), "cc_tests_" + Guid.NewGuid().ToString("N"));
-        private readonly string regKey = @"Software\IxdalinConfigCollectorTests" + Guid.NewGuid().ToString("N");
-        private readonly FakeUi ui = new FakeUi();
-        private readonly DescriptionPage description = new DescriptionPage();
-        private readonly AttachmentPage attachments = new AttachmentPage();
-        private readonly ConfigurationPage configuration = new ConfigurationPage();
-        private readonly ReportControler controler;
+        protected readonly string dir = Path.Combine(Path.GetTempPath(), "cc_tests_" + Guid.NewGuid().ToString("N"));
+        protected readonly string regKey = @"Software\IxdalinConfigCollectorTests" + Guid.NewGuid().ToString("N");
 
-        public ConfigCollectorTests()
+        protected ConfigCollectorScratch()
         {
             Directory.CreateDirectory(dir);
-            controler = new ReportControler(ui, description, attachments, configuration);
         }
 
         public void Dispose()
@@ -43,7 +36,7 @@ namespace Tests.ConfigCollector
             Directory.Delete(dir, true);
         }
 
-        private string Write(string relativePath, string text, int daysOld = 0)
+        protected string Write(string relativePath, string text, int daysOld = 0)
         {
             string path = Path.Combine(dir, relativePath);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
@@ -51,6 +44,25 @@ namespace Tests.ConfigCollector
             File.SetLastAccessTime(path, DateTime.Now.AddDays(-daysOld));
             return path;
         }
+    }
+
+    /// <summary>
+    /// The pages are WinForms controls: these tests need an X display (run under xvfb-run).
+    /// </summary>
+    [Collection("ConfigCollector")]
+    public class ConfigCollectorTests : ConfigCollectorScratch
+    {
+        private readonly FakeUi ui = new FakeUi();
+        private readonly DescriptionPage description = new DescriptionPage();
+        private readonly AttachmentPage attachments = new AttachmentPage();
+        private readonly ConfigurationPage configuration = new ConfigurationPage();
+        private readonly ReportControler controler;
+
+        public ConfigCollectorTests()
+        {
+            controler = new ReportControler(ui, description, attachments, configuration);
+        }
+
 
         private static string Action(string name, string type, string source, string folder, string extra = "", string category = "General")
         {
@@ -283,30 +295,8 @@ namespace Tests.ConfigCollector
     /// The rules the jobs rest on; no display needed.
     /// </summary>
     [Collection("ConfigCollector")]
-    public class ConfigCollectorRuleTests : IDisposable
+    public class ConfigCollectorRuleTests : ConfigCollectorScratch
     {
-        private readonly string dir = Path.Combine(Path.GetTempPath(), "cc_rules_" + Guid.NewGuid().ToString("N"));
-        private readonly string regKey = @"Software\IxdalinConfigCollectorTests" + Guid.NewGuid().ToString("N");
-
-        public ConfigCollectorRuleTests()
-        {
-            Directory.CreateDirectory(dir);
-        }
-
-        public void Dispose()
-        {
-            Registry.CurrentUser.DeleteSubKeyTree(regKey, false);
-            Directory.Delete(dir, true);
-        }
-
-        private string Write(string relativePath, string text, int daysOld = 0)
-        {
-            string path = Path.Combine(dir, relativePath);
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, text);
-            File.SetLastAccessTime(path, DateTime.Now.AddDays(-daysOld));
-            return path;
-        }
 
         [Theory]
         [InlineData(new[] { "CfgFile=a.xml" }, "cfgfile", "a.xml")]
