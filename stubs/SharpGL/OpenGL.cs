@@ -1,6 +1,7 @@
 // Stand-in for SharpGL (OpenGL for .NET): the OpenGL class, OpenGLEventArgs and the WPF
-// OpenGLControl, with only the members PridaDex calls. It opens no GL context: the control
-// reports the OpenGL version it is asked for (OpenGLVersion).
+// OpenGLControl, with only the members PridaDex calls. It opens no GL context and has no driver
+// to read, so its context reports OpenGL 4.6 (DriverVersion), which meets PridaDex's
+// compatibility check (4.5), so that the start goes on to load the last scene.
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -11,15 +12,15 @@ namespace SharpGL
     {
         public const uint GL_NO_ERROR = 0;
 
-        public OpenGL(string version)
-        {
-            Version = version;
-        }
+        public const string DriverVersion = "4.6";
 
         /// <summary>
         /// The GL_VERSION string of the context, "major.minor".
         /// </summary>
-        public string Version { get; private set; }
+        public string Version
+        {
+            get { return DriverVersion; }
+        }
 
         /// <summary>
         /// No GL call is made without a context, so no error flag is ever pending.
@@ -54,30 +55,21 @@ namespace SharpGL.SceneGraph
 namespace SharpGL.WPF
 {
     /// <summary>
-    /// Holds an OpenGL instance of the requested version from construction and raises
-    /// OpenGLInitialized once, when its template is applied (before the window's Loaded).
+    /// Holds an OpenGL instance from construction and raises OpenGLInitialized once, when its
+    /// template is applied (before the window's Loaded).
     /// </summary>
     public class OpenGLControl : UserControl
     {
-        public static readonly DependencyProperty OpenGLVersionProperty = DependencyProperty.Register(
-            "OpenGLVersion", typeof(string), typeof(OpenGLControl), new PropertyMetadata("2.1", OnVersionChanged));
-
         private bool m_initialized;
 
         public OpenGLControl()
         {
-            OpenGL = new OpenGL(OpenGLVersion);
+            OpenGL = new OpenGL();
         }
 
         public event SceneGraph.OpenGLEventHandler OpenGLInitialized;
 
         public OpenGL OpenGL { get; private set; }
-
-        public string OpenGLVersion
-        {
-            get { return (string)GetValue(OpenGLVersionProperty); }
-            set { SetValue(OpenGLVersionProperty, value); }
-        }
 
         public override void OnApplyTemplate()
         {
@@ -86,11 +78,6 @@ namespace SharpGL.WPF
                 return;
             m_initialized = true;
             OpenGLInitialized?.Invoke(this, new SceneGraph.OpenGLEventArgs(OpenGL));
-        }
-
-        private static void OnVersionChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-        {
-            ((OpenGLControl)d).OpenGL = new OpenGL((string)e.NewValue);
         }
     }
 }

@@ -52,6 +52,17 @@ namespace Tests.PridaDex
             }
         }
 
+        // Add camera manually: the camera's device address has the form of a found camera's, the
+        // http ONVIF device service the connect accepts.
+        [Fact]
+        public void ManuallyAddedCameraGetsOnvifDeviceServiceAddress()
+        {
+            var vms = new GARTEVO();
+            vms.AddCamera("Door", "10.0.0.9");
+            var camera = Assert.Single(vms.m_cameras);
+            Assert.Equal(("Door", "http://10.0.0.9/onvif/device_service"), (camera.Name, camera.ONVIFDeviceURL));
+        }
+
         static Profile H264(int width, int height)
         {
             return new Profile { Name = width + "x" + height, VideoEncoderConfiguration = new VideoEncoderConfiguration { Encoding = VideoEncoding.H264, Resolution = new VideoResolution { Width = width, Height = height } } };

@@ -567,8 +567,19 @@ namespace PridaDex.ViewModel
             m_locator.Main.WindowManager.ShowSaveSceneWindow = true;
         }
 
+        /// <summary>
+        /// Copies into the package's Support folder the stitcher config file and this program's
+        /// log file (the "file" target of NLog.config), each only when it exists.
+        /// </summary>
         public void saveSupport(string directory)
         {
+            var logTarget = LogManager.Configuration?.FindTargetByName<NLog.Targets.FileTarget>("file");
+            string[] files = { SceneInfo.GetStitcherConfigFile(), logTarget?.FileName.Render(LogEventInfo.CreateNullEvent()) };
+            foreach (string file in files)
+            {
+                if (File.Exists(file))
+                    File.Copy(file, Path.Combine(directory, "Support", Path.GetFileName(file)), true);
+            }
         }
 
         public bool LoadLastConfigWithCallback(System.Action InitLayoutTabCallback)

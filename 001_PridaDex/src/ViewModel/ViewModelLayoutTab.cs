@@ -120,16 +120,19 @@ namespace PridaDex.ViewModel
         private void AddCamToStack(IxdalinCamera camera)
         {
             m_camStack.Children.Add(new LabelCheckStackControl(camera));
+            // States are kept under the IP-based id, which stays the same when connecting gives
+            // the camera its stream UUID, so a projector placed before that still gets its image.
             camera.AddStatePropertyListener(() =>
             {
                 if (Locator.CurrentLayoutTab == this)
-                    OnStateChanged(camera.UUID, camera);
+                    OnStateChanged(camera.UUIDFromIP, camera);
             });
-            camera.ListenerToNewUUID += (oldUuid, newUuid) =>
+            // The new UUID comes from the connect timer's thread; its handlers touch the view.
+            camera.ListenerToNewUUID += (oldUuid, newUuid) => Application.Current?.Dispatcher.BeginInvoke(new Action(() =>
             {
                 if (Locator.CurrentLayoutTab == this && m_listenerToNewUUID != null)
                     m_listenerToNewUUID(oldUuid, newUuid);
-            };
+            }));
             if (m_listenerToNewCameraAdded != null)
                 m_listenerToNewCameraAdded(camera);
         }

@@ -61,7 +61,7 @@ namespace Solrovio.Model
             // Copy the device info to our internal structure:
             newCamera.Name = name;
             newCamera.IPAddress = IPAddress;
-            newCamera.ONVIFDeviceURL = "rtsp://" + IPAddress;
+            newCamera.ONVIFDeviceURL = "http://" + IPAddress + "/onvif/device_service";
             newCamera.ProgID = "GCA.ONVIF.DeviceProxy";
             lock (CameraListLock)
             {
