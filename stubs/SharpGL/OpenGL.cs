@@ -1,9 +1,8 @@
 // Stand-in for SharpGL (OpenGL for .NET): the OpenGL class, OpenGLEventArgs and the WPF
 // OpenGLControl, with only the members PridaDex calls. It opens no GL context and has no driver
-// to read, so its context reports OpenGL 4.6 (DriverVersion), which meets PridaDex's
-// compatibility check (4.5), so that the start goes on to load the last scene.
+// to read, so its context reports OpenGL 4.6 (DriverVersion). That meets PridaDex's
+// compatibility check (4.5), so the start goes on to load the last scene.
 using System;
-using System.Windows;
 using System.Windows.Controls;
 
 namespace SharpGL
