@@ -19,7 +19,6 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
 
         public ConfigurationPage()
         {
-            Text = "Configuration";
             Padding = new Padding(4);
             Panel top = new Panel { Dock = DockStyle.Top, Height = 30 };
             Label label = new Label { Text = "Report file:", AutoSize = true, Location = new System.Drawing.Point(0, 6) };

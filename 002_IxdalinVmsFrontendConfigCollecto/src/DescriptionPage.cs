@@ -17,7 +17,6 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
 
         public DescriptionPage()
         {
-            Text = "Description";
             Padding = new Padding(8);
             dtpDate.Format = DateTimePickerFormat.Short;
             dtpTime.Format = DateTimePickerFormat.Time;

@@ -70,7 +70,6 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                 BeginInvoke(new EventHandler(CloseForm), sender, e);
                 return;
             }
-            timer.Enabled = false;
             Close();
         }
 

@@ -38,10 +38,6 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
         {
             try
             {
-                if (uiProgress != null)
-                {
-                    uiProgress.UpdateProgressDisplay(new UpdateProgressArgs(string.Format(Resources.INFO_CopyDirectory, directoryPath), string.Empty, -1, -1));
-                }
                 zipFile.AddDirectory(directoryPath, directoryPathInArchive);
                 return true;
             }

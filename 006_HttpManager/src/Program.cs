@@ -168,7 +168,7 @@ namespace HttpManager
             CommandLine.Parser parser = new CommandLine.Parser();
             // Both URLs are checked before any netsh call, since they are joined into the argument
             // strings unquoted.
-            if (parser.ParseArguments<Options>(args).WithParsed(parsed => options = parsed).Tag == ParserResultType.Parsed && IsSafeArgument(options.Add) && IsSafeArgument(options.Delete))
+            if (parser.ParseArguments(() => options, args).Tag == ParserResultType.Parsed && IsSafeArgument(options.Add) && IsSafeArgument(options.Delete))
             {
                 // Delete runs before add, so passing the same URL to both replaces the rules and
                 // reservation.

@@ -2,7 +2,7 @@
 // ZenvaLia_OnvifPipe, which OnvifServer.exe connects to. It serves the pipe, sends the command
 // lines of a file (or stdin), one PipeMessage XML document a line, and prints each XML document
 // OnvifServer sends back. At the end of its input it closes the pipe.
-//   StitcherStandIn.exe [commands.txt]
+//   StitcherStandIn.exe [commands.txt]   (PridaDex starts it so, with no argument, as the configurator)
 //   StitcherStandIn.exe --encrypt PASSWORD   prints the password and iv for SetOnvifParamsCommand
 //   StitcherStandIn.exe --preview SCENEFOLDER  as PridaDex starts the preview: says so and runs until
 //                                              it is closed

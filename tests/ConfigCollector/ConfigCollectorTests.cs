@@ -12,11 +12,6 @@ using Xunit;
 
 namespace Tests.ConfigCollector
 {
-    [CollectionDefinition("ConfigCollector", DisableParallelization = true)]
-    public class ConfigCollectorCollection
-    {
-    }
-
     /// <summary>
     /// A scratch folder and registry key per test, removed afterwards.
     /// </summary>
@@ -49,7 +44,6 @@ namespace Tests.ConfigCollector
     /// <summary>
     /// The pages are WinForms controls: these tests need an X display (run under xvfb-run).
     /// </summary>
-    [Collection("ConfigCollector")]
     public class ConfigCollectorTests : ConfigCollectorScratch
     {
         private readonly FakeUi ui = new FakeUi();
@@ -294,7 +288,6 @@ namespace Tests.ConfigCollector
     /// <summary>
     /// The rules the jobs rest on; no display needed.
     /// </summary>
-    [Collection("ConfigCollector")]
     public class ConfigCollectorRuleTests : ConfigCollectorScratch
     {
 

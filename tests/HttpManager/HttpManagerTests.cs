@@ -63,6 +63,8 @@ namespace Tests.HttpManager
         [InlineData( "http://192.168.1.5:8081/onvif/", "8081" )]
         [InlineData( "http://user@host:8082/", "8082" )]
         [InlineData( "http://+/onvif/", "" )]
+        [InlineData( "rtsp://u:p@ss@10.0.0.1:10554/a/b", "10554" )]
+        [InlineData( "10.0.0.1:554", "" )]
         public void ExtractPortReadsThePortAfterTheHost( string url, string port )
         {
             Assert.Equal( port, global::HttpManager.Program.ExtractPort( url ) );

@@ -71,15 +71,17 @@ namespace Tests.OnvifServer
             StringBuilder text = new StringBuilder();
             Task<XElement> read = Task.Run(() =>
             {
-                while (true)
+                int c;
+                while ((c = fromServer.Read()) != -1)
                 {
-                    text.Append((char)fromServer.Read());
+                    text.Append((char)c);
                     if (text[text.Length - 1] == '>')
                     {
                         try { return XDocument.Parse(text.ToString()).Root; }
                         catch (System.Xml.XmlException) { }
                     }
                 }
+                return null;
             });
             Assert.True(read.Wait(5000), "nothing came back over the pipe");
             return read.Result;

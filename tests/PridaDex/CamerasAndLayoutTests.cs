@@ -109,16 +109,6 @@ namespace Tests.PridaDex
         }
 
         [Theory]
-        [InlineData("rtsp://u:p@ss@10.0.0.1:10554/a/b", "10554")]
-        [InlineData("rtsp://u:p@10.0.0.1/a", "")]
-        [InlineData("rtsp://10.0.0.1:554", "554")]
-        [InlineData("10.0.0.1:554", "")]
-        public void ExtractPort(string uri, string port)
-        {
-            Assert.Equal(port, IxdalinUtils.ExtractPort(uri));
-        }
-
-        [Theory]
         [InlineData(ListSortDirection.Ascending, "9.0.0.1,10.0.0.2,10.0.0.10,10.0.1.1")]
         [InlineData(ListSortDirection.Descending, "10.0.1.1,10.0.0.10,10.0.0.2,9.0.0.1")]
         public void FoundCamerasSortByIPNumberByNumber(ListSortDirection direction, string expected)

@@ -21,7 +21,6 @@ namespace PridaDex.Model
 
         public Bitmap CameraImage { get; set; }
 
-        private Thread m_thread;
         private int m_generation = 0;
 
         /// <summary>
@@ -33,7 +32,7 @@ namespace PridaDex.Model
             builder.Port = port;
             string url = builder.Uri.ToString();
             int generation = Interlocked.Increment(ref m_generation);
-            m_thread = new Thread(() =>
+            var thread = new Thread(() =>
             {
                 try
                 {
@@ -57,7 +56,7 @@ namespace PridaDex.Model
                         OnImageFailed(this, new EventArgs());
                 }
             }) { IsBackground = true, Name = "CameraImageFetcher " + name };
-            m_thread.Start();
+            thread.Start();
         }
 
         /// <summary>

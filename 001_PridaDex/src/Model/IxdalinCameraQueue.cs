@@ -76,8 +76,8 @@ namespace PridaDex.Model
         {
             lock (m_lock)
             {
+                // Grabs already running give their slots back when they end.
                 m_queue.Clear();
-                m_working = 0;
             }
         }
 

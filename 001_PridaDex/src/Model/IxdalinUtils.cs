@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Solrovio.Data;
 using Solrovio.Helper;
 
 namespace PridaDex.Model
@@ -15,7 +16,7 @@ namespace PridaDex.Model
         /// </summary>
         public static string ComputeUUIDFromIP(string ip)
         {
-            return Hash(ip ?? "");
+            return MEDIATYPE.Hash(ip ?? "");
         }
 
         /// <summary>
@@ -24,7 +25,7 @@ namespace PridaDex.Model
         /// </summary>
         public static string ComputeUUIDFromStreams(List<string> streams)
         {
-            return Hash(string.Concat(streams.Select(CleanUpRTSPUri)));
+            return MEDIATYPE.Hash(string.Concat(streams.Select(CleanUpRTSPUri)));
         }
 
         /// <summary>
@@ -32,21 +33,7 @@ namespace PridaDex.Model
         /// </summary>
         public static string ExtractPort(string uri)
         {
-            string port = "";
-            if (uri != null)
-            {
-                string[] scheme = uri.Split(new string[] { "://" }, StringSplitOptions.None);
-                if (scheme.Length == 2)
-                {
-                    string[] login = scheme[1].Split('@');
-                    string[] hostPort = login[login.Length - 1].Split('/')[0].Split(':');
-                    if (hostPort.Length == 2)
-                    {
-                        port = hostPort[1];
-                    }
-                }
-            }
-            return port;
+            return HttpManager.Program.ExtractPort(uri);
         }
 
         /// <summary>
@@ -55,15 +42,6 @@ namespace PridaDex.Model
         public static string CleanUpRTSPUri(string uri)
         {
             return CameraUtils.getCleanRTSP(uri);
-        }
-
-        private static string Hash(string input)
-        {
-            using (var sha1 = new System.Security.Cryptography.SHA1Managed())
-            {
-                var hash = sha1.ComputeHash(System.Text.Encoding.UTF8.GetBytes(input));
-                return BitConverter.ToString(hash).Replace("-", "").ToLower();
-            }
         }
     }
 }

@@ -67,30 +67,6 @@ namespace PridaDex.ViewModel
         }
 
         /// <summary>
-        /// Lists the cameras whose list entry is checked, matched by UUID. An entry with no
-        /// matching camera is left out.
-        /// </summary>
-        public List<IxdalinCamera> CheckedCameras
-        {
-            get
-            {
-                List<IxdalinCamera> camerasAdded = (from lcsc in m_camStack.Children.OfType<LabelCheckStackControl>()
-                                                  from camera in CamerasToStitch
-                                                  where lcsc.ID == camera.UUID && lcsc.isChecked()
-                                                  select camera.IxdalinCamera).ToList();
-                if (camerasAdded == null)
-                    camerasAdded = new List<IxdalinCamera>();
-
-                return camerasAdded;
-            }
-
-            private set
-            {
-
-            }
-        }
-
-        /// <summary>
         /// Lists only projectors whose id matches a camera in CamerasToStitch, so projectors with
         /// unknown ids are left out.
         /// </summary>
@@ -411,17 +387,6 @@ namespace PridaDex.ViewModel
                 if (showTagsMenu)
                 {
                     m_viewport.SceneController.CheckRelatedTagsToItems();
-                }
-            }
-        }
-
-        public void UncheckCam(string id)
-        {
-            foreach (var stack in m_camStack.Children.OfType<LabelCheckStackControl>())
-            {
-                if (stack.ID == id)
-                {
-                    stack.uncheck();
                 }
             }
         }

@@ -34,15 +34,11 @@ namespace PridaDex.ViewModel
         }
 
         /// <summary>
-        /// How many of the checks fail; 0 when the machine can run the stitcher.
+        /// How many of the checks that Init ran fail; 0 when the machine can run the stitcher.
         /// </summary>
         public int UnsupportedCharacteristics
         {
-            get
-            {
-                Init();
-                return m_compatibilityInfos.Values.Count(info => !info.IsCompatible);
-            }
+            get { return m_compatibilityInfos.Values.Count(info => !info.IsCompatible); }
         }
 
         /// <summary>

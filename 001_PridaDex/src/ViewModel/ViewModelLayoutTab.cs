@@ -154,6 +154,41 @@ namespace PridaDex.ViewModel
         }
 
         /// <summary>
+        /// Lists the cameras whose list entry is checked, matched by UUID. An entry with no
+        /// matching camera is left out.
+        /// </summary>
+        public List<IxdalinCamera> CheckedCameras
+        {
+            get
+            {
+                List<IxdalinCamera> camerasAdded = (from lcsc in m_camStack.Children.OfType<LabelCheckStackControl>()
+                                                  from camera in CamerasToStitch
+                                                  where lcsc.ID == camera.UUID && lcsc.isChecked()
+                                                  select camera.IxdalinCamera).ToList();
+                if (camerasAdded == null)
+                    camerasAdded = new List<IxdalinCamera>();
+
+                return camerasAdded;
+            }
+
+            private set
+            {
+
+            }
+        }
+
+        public void UncheckCam(string id)
+        {
+            foreach (var stack in m_camStack.Children.OfType<LabelCheckStackControl>())
+            {
+                if (stack.ID == id)
+                {
+                    stack.uncheck();
+                }
+            }
+        }
+
+        /// <summary>
         /// Ticks again the entry whose removal was cancelled.
         /// </summary>
         public void CheckMarkedCam()

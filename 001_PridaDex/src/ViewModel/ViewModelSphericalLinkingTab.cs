@@ -33,13 +33,7 @@ namespace PridaDex.ViewModel
         /// </summary>
         public override List<IxdalinCamera> AddedCameras
         {
-            get
-            {
-                List<string> linked = GetAddedCamerasUUID();
-                return (from camera in CamerasToStitch
-                        where linked.Contains(camera.UUID)
-                        select camera.IxdalinCamera).ToList();
-            }
+            get { return CheckedCameras; }
             set
             {
             }
@@ -98,11 +92,7 @@ namespace PridaDex.ViewModel
         /// </summary>
         public override void OnRemovedCamera()
         {
-            foreach (var lcsc in m_camStack.Children.OfType<LabelCheckStackControl>())
-            {
-                if (lcsc.ID == MarkedToRemoveProjectorID)
-                    lcsc.uncheck();
-            }
+            UncheckCam(MarkedToRemoveProjectorID);
             MarkedToRemoveProjectorID = "";
             IsDirty = true;
             NotifyChange();

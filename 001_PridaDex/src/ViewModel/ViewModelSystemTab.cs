@@ -269,7 +269,7 @@ namespace PridaDex.ViewModel
             SelectedIPNetworkInterface = (ipIndex >= 0) ? ipIndex : 0;
             OnvifPort = onvif.onvifPort.ToString();
             ServerUsername = onvif.username;
-            ServerPassword = (onvif.password == "") ? "" : Encryptor.Decrypt(onvif.password, Encryptor.GetBytes(onvif.iv));
+            ServerPassword = SerializedDataManager.Decrypt(onvif.password, onvif.iv);
             Width = encoder.encoderWidth;
             Height = encoder.encoderHeight;
             GOPSize = encoder.gopSize;

@@ -8,13 +8,6 @@ namespace OnvifServer.ServiceReference
     {
         [MessageBodyMember(Namespace="http://www.onvif.org/ver10/device/wsdl", Order=0)]
         public bool IncludeCapability;
-
-        public GetServicesRequest() { }
-
-        public GetServicesRequest(bool IncludeCapability)
-        {
-            this.IncludeCapability = IncludeCapability;
-        }
     }
 
     [MessageContract(WrapperName="GetServicesResponse", WrapperNamespace="http://www.onvif.org/ver10/device/wsdl", IsWrapped=true)]
@@ -65,13 +58,6 @@ namespace OnvifServer.ServiceReference
         [MessageBodyMember(Namespace="http://www.onvif.org/ver10/device/wsdl", Order=0)]
         [XmlElement("Scopes")]
         public string[] Scopes;
-
-        public SetScopesRequest() { }
-
-        public SetScopesRequest(string[] Scopes)
-        {
-            this.Scopes = Scopes;
-        }
     }
 
     [MessageContract(WrapperName="SetScopesResponse", WrapperNamespace="http://www.onvif.org/ver10/device/wsdl", IsWrapped=true)]
@@ -83,13 +69,6 @@ namespace OnvifServer.ServiceReference
         [MessageBodyMember(Namespace="http://www.onvif.org/ver10/device/wsdl", Order=0)]
         [XmlElement("ScopeItem")]
         public string[] ScopeItem;
-
-        public AddScopesRequest() { }
-
-        public AddScopesRequest(string[] ScopeItem)
-        {
-            this.ScopeItem = ScopeItem;
-        }
     }
 
     [MessageContract(WrapperName="AddScopesResponse", WrapperNamespace="http://www.onvif.org/ver10/device/wsdl", IsWrapped=true)]
@@ -165,13 +144,6 @@ namespace OnvifServer.ServiceReference
         [MessageBodyMember(Namespace="http://www.onvif.org/ver10/device/wsdl", Order=0)]
         [XmlElement("User")]
         public User[] User;
-
-        public CreateUsersRequest() { }
-
-        public CreateUsersRequest(User[] User)
-        {
-            this.User = User;
-        }
     }
 
     [MessageContract(WrapperName="CreateUsersResponse", WrapperNamespace="http://www.onvif.org/ver10/device/wsdl", IsWrapped=true)]
@@ -209,13 +181,6 @@ namespace OnvifServer.ServiceReference
         [MessageBodyMember(Namespace="http://www.onvif.org/ver10/device/wsdl", Order=0)]
         [XmlElement("Category")]
         public CapabilityCategory[] Category;
-
-        public GetCapabilitiesRequest() { }
-
-        public GetCapabilitiesRequest(CapabilityCategory[] Category)
-        {
-            this.Category = Category;
-        }
     }
 
     [MessageContract(WrapperName="GetCapabilitiesResponse", WrapperNamespace="http://www.onvif.org/ver10/device/wsdl", IsWrapped=true)]
@@ -340,13 +305,6 @@ namespace OnvifServer.ServiceReference
     {
         [MessageBodyMember(Namespace="http://www.onvif.org/ver10/device/wsdl", Order=0)]
         public BinaryData Pkcs10Request;
-
-        public GetPkcs10RequestResponse() { }
-
-        public GetPkcs10RequestResponse(BinaryData Pkcs10Request)
-        {
-            this.Pkcs10Request = Pkcs10Request;
-        }
     }
 
     [MessageContract(WrapperName="LoadCertificates", WrapperNamespace="http://www.onvif.org/ver10/device/wsdl", IsWrapped=true)]
@@ -400,13 +358,6 @@ namespace OnvifServer.ServiceReference
     {
         [MessageBodyMember(Namespace="http://www.onvif.org/ver10/device/wsdl", Order=0)]
         public CertificateInformation CertificateInformation;
-
-        public GetCertificateInformationResponse() { }
-
-        public GetCertificateInformationResponse(CertificateInformation CertificateInformation)
-        {
-            this.CertificateInformation = CertificateInformation;
-        }
     }
 
     [MessageContract(WrapperName="LoadCACertificates", WrapperNamespace="http://www.onvif.org/ver10/device/wsdl", IsWrapped=true)]
@@ -422,13 +373,6 @@ namespace OnvifServer.ServiceReference
         [MessageBodyMember(Namespace="http://www.onvif.org/ver10/device/wsdl", Order=0)]
         [XmlElement("Dot1XConfiguration")]
         public Dot1XConfiguration[] Dot1XConfiguration;
-
-        public GetDot1XConfigurationsResponse() { }
-
-        public GetDot1XConfigurationsResponse(Dot1XConfiguration[] Dot1XConfiguration)
-        {
-            this.Dot1XConfiguration = Dot1XConfiguration;
-        }
     }
 
     [MessageContract(WrapperName="DeleteDot1XConfiguration", WrapperNamespace="http://www.onvif.org/ver10/device/wsdl", IsWrapped=true)]
@@ -443,13 +387,6 @@ namespace OnvifServer.ServiceReference
     {
         [MessageBodyMember(Namespace="http://www.onvif.org/ver10/device/wsdl", Order=0)]
         public Dot11Capabilities Capabilities;
-
-        public GetDot11CapabilitiesResponse() { }
-
-        public GetDot11CapabilitiesResponse(Dot11Capabilities Capabilities)
-        {
-            this.Capabilities = Capabilities;
-        }
     }
 
     [MessageContract(WrapperName="ScanAvailableDot11Networks", WrapperNamespace="http://www.onvif.org/ver10/device/wsdl", IsWrapped=true)]
@@ -465,13 +402,6 @@ namespace OnvifServer.ServiceReference
         [MessageBodyMember(Namespace="http://www.onvif.org/ver10/device/wsdl", Order=0)]
         [XmlArrayItem("SystemLog", Namespace="http://www.onvif.org/ver10/schema", IsNullable=false)]
         public SystemLogUri[] SystemLogUris;
-
-        public GetSystemUrisResponse() { }
-
-        public GetSystemUrisResponse(SystemLogUri[] SystemLogUris)
-        {
-            this.SystemLogUris = SystemLogUris;
-        }
     }
 
     [MessageContract(WrapperName="StartFirmwareUpgrade", WrapperNamespace="http://www.onvif.org/ver10/device/wsdl", IsWrapped=true)]

@@ -252,13 +252,6 @@ namespace OnvifServer.ServiceReference
     {
         [MessageBodyMember(Namespace="http://www.onvif.org/ver10/media/wsdl", Order=0)]
         public string VideoSourceToken;
-
-        public GetVideoSourceModesRequest() { }
-
-        public GetVideoSourceModesRequest(string VideoSourceToken)
-        {
-            this.VideoSourceToken = VideoSourceToken;
-        }
     }
 
     [MessageContract(WrapperName="GetVideoSourceModesResponse", WrapperNamespace="http://www.onvif.org/ver10/media/wsdl", IsWrapped=true)]
@@ -281,13 +274,6 @@ namespace OnvifServer.ServiceReference
     {
         [MessageBodyMember(Namespace="http://www.onvif.org/ver10/media/wsdl", Order=0)]
         public string ConfigurationToken;
-
-        public GetOSDsRequest() { }
-
-        public GetOSDsRequest(string ConfigurationToken)
-        {
-            this.ConfigurationToken = ConfigurationToken;
-        }
     }
 
     [MessageContract(WrapperName="GetOSDsResponse", WrapperNamespace="http://www.onvif.org/ver10/media/wsdl", IsWrapped=true)]

@@ -71,13 +71,6 @@ namespace OnvifServer.ServiceReference
     {
         [MessageBodyMember(Namespace="http://www.onvif.org/ver20/ptz/wsdl", Order=1)]
         public PTZSpeed Velocity;
-
-        public ContinuousMoveRequest() { }
-
-        public ContinuousMoveRequest(PTZSpeed Velocity)
-        {
-            this.Velocity = Velocity;
-        }
     }
 
     [MessageContract(WrapperName="ContinuousMoveResponse", WrapperNamespace="http://www.onvif.org/ver20/ptz/wsdl", IsWrapped=true)]
@@ -88,13 +81,6 @@ namespace OnvifServer.ServiceReference
     {
         [MessageBodyMember(Namespace="http://www.onvif.org/ver20/ptz/wsdl", Order=0)]
         public string ProfileToken;
-
-        public GetPresetToursRequest() { }
-
-        public GetPresetToursRequest(string ProfileToken)
-        {
-            this.ProfileToken = ProfileToken;
-        }
     }
 
     [MessageContract(WrapperName="GetPresetToursResponse", WrapperNamespace="http://www.onvif.org/ver20/ptz/wsdl", IsWrapped=true)]
@@ -103,13 +89,6 @@ namespace OnvifServer.ServiceReference
         [MessageBodyMember(Namespace="http://www.onvif.org/ver20/ptz/wsdl", Order=0)]
         [XmlElement("PresetTour")]
         public PresetTour[] PresetTour;
-
-        public GetPresetToursResponse() { }
-
-        public GetPresetToursResponse(PresetTour[] PresetTour)
-        {
-            this.PresetTour = PresetTour;
-        }
     }
 
     [MessageContract(WrapperName="GetCompatibleConfigurations", WrapperNamespace="http://www.onvif.org/ver20/ptz/wsdl", IsWrapped=true)]

@@ -37,7 +37,7 @@ namespace Solrovio.Data
         /// Returns lowercase hex of SHA-1 over UTF-8 bytes, always 40 characters; the same input
         /// always gives the same id.
         /// </summary>
-        protected string Hash(string input)
+        public static string Hash(string input)
         {
             using (var sha1 = new System.Security.Cryptography.SHA1Managed())
             {

@@ -226,7 +226,7 @@ namespace Solrovio.Model {
 
 
     /// <summary>
-    /// The type string must match the element name, ENC_NVENC.
+    /// The type string must match the element name, ENC_NVENC or ENC_OPENH264.
     /// </summary>
     [Serializable]
     public class EncoderFactory

@@ -10,8 +10,8 @@ namespace Solrovio.Data
     /// <summary>
     /// Tracks unsaved changes to the scene and starts the stitcher, a host program outside this suite whose
     /// path is the StitcherPath app setting (relative paths start at the application folder): with --preview on
-    /// the preview scene folder, or as configurator on its config file (SceneInfo.GetStitcherConfigFile, written
-    /// by UpdateStitcherParams).
+    /// the preview scene folder, or with no argument as configurator, which reads its config file from its fixed
+    /// place (SceneInfo.GetStitcherConfigFile, written by UpdateStitcherParams).
     /// </summary>
     public class FileManager
     {

@@ -128,7 +128,7 @@ namespace Solrovio.Model
         {
             m_deviceFinder.DeviceDetected -= OnDeviceDetected;
             m_deviceFinder.DeviceRemoved -= OnDeviceRemoved;
-            m_deviceFinder.StopDetect();
+            endDetection();
             clear();
         }
     }

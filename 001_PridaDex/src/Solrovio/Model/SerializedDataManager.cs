@@ -377,7 +377,7 @@ namespace Solrovio.Model
             grabber.IV = Encryptor.GetString(iv);
         }
 
-        private static string Decrypt(string cipherText, string iv)
+        public static string Decrypt(string cipherText, string iv)
         {
             return string.IsNullOrEmpty(cipherText) ? "" : Encryptor.Decrypt(cipherText, Encryptor.GetBytes(iv));
         }

@@ -30,13 +30,10 @@ namespace PridaDex.View.CameraSetupTab
         // Largest tilt of the look direction away from the plane normal, as the cosine (60 degrees).
         private const double MIN_LOOK_Z = 0.5;
         private static readonly Vector3D PLANE_NORMAL = new Vector3D(0, 0, 1);
-        private static NLog.Logger logger = NLog.LogManager.GetCurrentClassLogger();
 
         private ProjectorNode m_projector;
         private OrthographicCamera m_camera;
         private double m_screenAspect;
-        private double m_viewportWidth;
-        private double m_viewportHeight;
         private bool b_dragging;
         private Point m_lastMouse;
         private OnProjectorChangedDelegate m_listenerOnProjectorChanged;
@@ -65,8 +62,6 @@ namespace PridaDex.View.CameraSetupTab
             m_projector = projector;
             m_camera = camera;
             m_screenAspect = screenAspect;
-            m_viewportWidth = viewportWidth;
-            m_viewportHeight = viewportHeight;
         }
 
         private void NotifyPropertyChanged(String info)

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.IdentityModel.Policy;
 using System.IdentityModel.Tokens;
 using OnvifServer.Authentication;
 
@@ -27,14 +24,13 @@ namespace Microsoft.ServiceModel.Samples.CustomToken
         /// Throws the ONVIF NotAuthorized fault when the user is unknown or the password does not
         /// match.
         /// </summary>
-        public ReadOnlyCollection<IAuthorizationPolicy> ValidateTokenCore(SecurityToken token)
+        public void ValidateTokenCore(SecurityToken token)
         {
             UsernameToken usernameToken = (UsernameToken)token;
             if (!usernameToken.Matches(provider.RetrievePassword(usernameToken.UsernameInfo.Username)))
             {
                 Faulter.IncorrectUserPass();
             }
-            return new List<IAuthorizationPolicy>().AsReadOnly();
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace Microsoft.ServiceModel.Samples.CustomToken
 
         public override SecurityTokenSerializer CreateSecurityTokenSerializer(SecurityTokenVersion version)
         {
-            return new UsernameSecurityTokenSerializer(version);
+            return new UsernameSecurityTokenSerializer();
         }
 
         private class UsernameTokenProvider : SecurityTokenProvider

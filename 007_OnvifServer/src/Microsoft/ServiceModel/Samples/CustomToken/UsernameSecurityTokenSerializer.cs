@@ -22,8 +22,6 @@ namespace Microsoft.ServiceModel.Samples.CustomToken
 
         public UsernameSecurityTokenSerializer() : base() { }
 
-        public UsernameSecurityTokenSerializer(SecurityTokenVersion version) : base() { }
-
         protected override bool CanReadTokenCore(XmlReader reader)
         {
             return reader.IsStartElement("UsernameToken", WsseNamespace) || base.CanReadTokenCore(reader);
