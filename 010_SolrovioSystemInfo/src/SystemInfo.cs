@@ -33,38 +33,42 @@ namespace Solrovio.SystemInfo
 
         private static void ParseGPUVersion()
         {
-            ManagementObjectSearcher moSearcher = new ManagementObjectSearcher("select * from Win32_VideoController");
-            // If several controllers match a vendor, the last one enumerated sets that vendor's
-            // fields.
-            foreach (ManagementObject mo in moSearcher.Get())
+            using (ManagementObjectSearcher moSearcher = new ManagementObjectSearcher("select * from Win32_VideoController"))
+            using (ManagementObjectCollection controllers = moSearcher.Get())
             {
-                string name = Convert.ToString(mo["Name"]);
-                if (name.ToLower().Contains("nvidia"))
+                // If several controllers match a vendor, the last one enumerated sets that vendor's
+                // fields.
+                foreach (ManagementObject mo in controllers)
                 {
-                    string driverVersion = Convert.ToString(mo["DriverVersion"]);
-                    string[] parts = driverVersion.Split(new string[] { "." }, StringSplitOptions.None);
-                    if (parts.Length >= 2)
+                    string name = Convert.ToString(mo["Name"]);
+                    if (name.ToLower().Contains("nvidia"))
                     {
-                        // The NVIDIA version is rebuilt from the last digit of the second-to-last
-                        // field plus the whole last field. For example, "23.21.13.9135" gives "3"
-                        // + "9135" = "39135", which becomes major 391 and minor 35. The last field
-                        // needs at least four characters, or Substring throws.
-                        string twoCharVer = parts[parts.Length - 2][parts[parts.Length - 2].Length - 1] + parts[parts.Length - 1];
-                        NV_MAJOR_VERSION = int.Parse(twoCharVer.Substring(0, 3));
-                        NV_MINOR_VERSION = int.Parse(twoCharVer.Substring(3, 2));
-                        logger.Info("Nvidia driver version : " + driverVersion);
+                        string driverVersion = Convert.ToString(mo["DriverVersion"]);
+                        string[] parts = driverVersion.Split(new string[] { "." }, StringSplitOptions.None);
+                        if (parts.Length >= 2)
+                        {
+                            // The NVIDIA version is rebuilt from the last digit of the second-to-last
+                            // field plus the whole last field. For example, "23.21.13.9135" gives "3"
+                            // + "9135" = "39135", which becomes major 391 and minor 35. The last field
+                            // needs at least four characters, or Substring throws.
+                            string twoCharVer = parts[parts.Length - 2][parts[parts.Length - 2].Length - 1] + parts[parts.Length - 1];
+                            NV_MAJOR_VERSION = int.Parse(twoCharVer.Substring(0, 3));
+                            NV_MINOR_VERSION = int.Parse(twoCharVer.Substring(3, 2));
+                            logger.Info("Nvidia driver version : " + driverVersion);
+                        }
                     }
-                }
-                else if (name.ToLower().Contains("amd"))
-                {
-                    string driverVersion = Convert.ToString(mo["DriverVersion"]);
-                    string[] parts = driverVersion.Split(new string[] { "." }, StringSplitOptions.None);
-                    if (parts.Length >= 2)
+                    else if (name.ToLower().Contains("amd"))
                     {
-                        AMD_MAJOR_VERSION = int.Parse(parts[0]);
-                        AMD_MINOR_VERSION = int.Parse(parts[1]);
-                        logger.Info("AMD driver version : " + driverVersion);
+                        string driverVersion = Convert.ToString(mo["DriverVersion"]);
+                        string[] parts = driverVersion.Split(new string[] { "." }, StringSplitOptions.None);
+                        if (parts.Length >= 2)
+                        {
+                            AMD_MAJOR_VERSION = int.Parse(parts[0]);
+                            AMD_MINOR_VERSION = int.Parse(parts[1]);
+                            logger.Info("AMD driver version : " + driverVersion);
+                        }
                     }
+                    mo.Dispose();
                 }
             }
         }
@@ -126,12 +130,20 @@ namespace Solrovio.SystemInfo
  
                 string query = "SELECT * FROM Win32_NetworkAdapter " +
                             " WHERE PhysicalAdapter = True"; 
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher(query);
-                ManagementObjectCollection queryCollection = searcher.Get(); 
-                // Adapters without a MAC address add an empty string here.
-                foreach (ManagementObject mo in queryCollection) 
-                { 
-                    adapters.Add( Convert.ToString(mo["MACAddress"]).Replace(":","") );
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(query))
+                using (ManagementObjectCollection queryCollection = searcher.Get())
+                {
+                    // Adapters without a MAC address are skipped, so that no interface without a
+                    // physical address (loopback, tunnels) matches.
+                    foreach (ManagementObject mo in queryCollection)
+                    {
+                        string mac = Convert.ToString(mo["MACAddress"]).Replace(":","");
+                        if (mac.Length > 0)
+                        {
+                            adapters.Add(mac);
+                        }
+                        mo.Dispose();
+                    }
                 }
 
                 logger.Debug("RetrievePhysicalNetworkInterfaces NI");
