@@ -51,6 +51,7 @@ public class DispProgressUi : IDisplayProgressUi
         _ev.WaitOne();
         // Cleared so that later notifications are ignored until FinishProgressBar sets a new
         // event.
+        _ev.Dispose();
         _ev = null;
     }
 
@@ -102,6 +103,7 @@ public class DispProgressUi : IDisplayProgressUi
                     _trd.Abort();
                 }
             }
+            _ev.Dispose();
             _ev = null;
         }
     }

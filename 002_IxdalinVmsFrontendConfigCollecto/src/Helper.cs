@@ -170,7 +170,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
             if (bRecurse)
             {
                 // Every subdirectory is still tried when one fails; the last error is rethrown
-                // only after the loop so the caller still learns of it.
+                // only after the loop so the caller still learns of it. An abort stops at once.
                 Exception lastException = null;
 
                 DirectoryInfo[] subdirs = source.GetDirectories();
@@ -185,6 +185,10 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                     try
                     {
                         filesCopied += CopyDirectory(subdir.FullName, archive, targetPath, searchPattern, bRecurse, lMaxAgeInDays);
+                    }
+                    catch (AbortException)
+                    {
+                        throw;
                     }
                     catch (Exception e)
                     {
@@ -279,7 +283,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
             for (int counter = 0; counter < filesToDelete.Length; ++counter)
             {
                 // With a positive limit, files whose last access is more than that many days ago
-                // are kept, and the final Directory.Delete then fails on the non-empty directory.
+                // are kept, and the directory holding them stays.
                 if (lMaxAgeInDays > 0)
                 {
                     DateTime dateModified = File.GetLastAccessTime(filesToDelete[counter].FullName);
@@ -297,7 +301,10 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                 File.Delete(filesToDelete[counter].FullName);
             }
 
-            Directory.Delete(sourceDirectory);
+            if (lMaxAgeInDays <= 0 || source.GetFileSystemInfos().Length == 0)
+            {
+                Directory.Delete(sourceDirectory);
+            }
         }
 
         public bool WriteFileHeader(StreamWriter sw)
@@ -692,10 +699,10 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                                     continue;
                                 }
 
+                                // A registry value ending in a backslash that meets a path part
+                                // starting with one gives a single backslash at the junction.
+                                strStringWithSymbol = strStringWithSymbol.Replace(symbolKey + "\\", strSub.TrimEnd('\\') + "\\");
                                 strStringWithSymbol = strStringWithSymbol.Replace(symbolKey, strSub);
-                                // Collapses the double backslash produced when a registry value
-                                // ending in a backslash meets a path part starting with one.
-                                strStringWithSymbol = strStringWithSymbol.Replace("\\\\", "\\");
                             }
                         }
                     }

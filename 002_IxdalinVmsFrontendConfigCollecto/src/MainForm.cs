@@ -340,7 +340,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
             {
                 // Only failures in starting the call land here. Failures inside GenerateBugReport
                 // happen on the worker thread.
-                btnGenerateZip.Enabled = bExitAllowed = true;
+                btnGenerateZip.Enabled = tabOutput.Enabled = bExitAllowed = true;
                 ShowError(ex.Message);
             }
         }

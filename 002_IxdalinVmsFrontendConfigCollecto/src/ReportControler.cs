@@ -342,7 +342,8 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
             var isExited = true;
             // The process object and the flags live in fields so the Exited handler can signal
             // this thread. Only one external process can be awaited at a time, and each call
-            // resets them.
+            // releases the previous process and resets them.
+            _myProcess?.Dispose();
             _myProcess = new Process();
             _elapsedTime = 0;
             _eventHandled = false;
@@ -452,6 +453,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
         private bool SaveSystemInformation(DSConfig.ActionsRow row, string targetDirectory, IDisplayProgressUi uiProgress)
         {
             var canceled = true;
+            _myProcess?.Dispose();
             _myProcess = new Process();
             _elapsedTime = 0;
             _eventHandled = false;
@@ -526,7 +528,9 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
 
         private void MyProcessExited(object sender, EventArgs e)
         {
-            _eventHandled = true;
+            // Only the awaited process counts; one left running after a timeout may exit later.
+            if (sender == _myProcess)
+                _eventHandled = true;
         }
 
         private static void StartProgress(IDisplayProgressUi uiProgress, string sTitle, string sMessage, int iIntervall)
@@ -618,7 +622,10 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                     var res = _uiService.ShowQuestion(Resources.MSG_ERR_AccessDenied, Resources.MSG_QUESTION_AdministrativeRights,
                         UserAcknowledgmentOptions.YesNo);
                     if (res == UserAcknowledgmentResults.No)
+                    {
+                        result = false;
                         continue;
+                    }
                     throw;
                 }
             }
