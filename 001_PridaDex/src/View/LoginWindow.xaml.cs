@@ -45,8 +45,8 @@ namespace PridaDex.View
             // Focus is set after a 500 ms delay once loaded, rather than directly in Loaded.
             m_timer.Interval = 500;
             m_timer.Start();
-            // Elapsed is subscribed on every Loaded event, so a control loaded more than once adds
-            // another handler each time.
+            // Loaded can come more than once, so the handler is taken off before it is added.
+            m_timer.Elapsed -= OnTimerElapsed;
             m_timer.Elapsed += OnTimerElapsed;
             // AutoReset false makes the timer fire once per start.
             m_timer.AutoReset = false;

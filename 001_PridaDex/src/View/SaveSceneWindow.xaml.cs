@@ -64,9 +64,13 @@ namespace PridaDex.View
         /// </summary>
         public void Save()
         {
-            // Only an empty name is rejected; whitespace or path characters pass through
-            // unchanged.
-            if (SceneFileNameTextBox.Text != "")
+            // An empty name, or one holding characters that a folder name cannot, is rejected;
+            // whitespace passes through unchanged.
+            if (SceneFileNameTextBox.Text.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
+            {
+                m_locator.Main.WindowManager.OpenCustomWindowWithPath("WARNING", "SCENE_NAME_INVALID", "GeometryIconRisk", null);
+            }
+            else if (SceneFileNameTextBox.Text != "")
             {
                 string sceneFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
 

@@ -671,6 +671,12 @@ namespace PridaDex.View {
             }
         }
         
+        internal static string SCENE_NAME_INVALID {
+            get {
+                return ResourceManager.GetString("SCENE_NAME_INVALID", resourceCulture);
+            }
+        }
+        
         internal static string SCENE_TYPE {
             get {
                 return ResourceManager.GetString("SCENE_TYPE", resourceCulture);

@@ -79,8 +79,7 @@ namespace PridaDex.View.CameraSetupTab
         public CameraDriver(OrthographicCamera camera, double screenAspect, BoundariesController boundaries)
         {
             m_boundaries = boundaries;
-            // The constructor that takes a viewport size never assigns m_boundaries, and Init
-            // calls ZoomCamera, which reads the boundaries.
+            // Init calls ZoomCamera, which reads the boundaries, so they are set first.
             Init(camera, screenAspect);
         }
 
@@ -88,6 +87,8 @@ namespace PridaDex.View.CameraSetupTab
         {
             this.m_viewportWidth = viewportWidth;
             this.m_viewportHeight = viewportHeight;
+            // With no scene given, the camera is kept within the default boundaries.
+            m_boundaries = new BoundariesController(null, screenAspect);
             Init(camera, screenAspect);
         }
 
@@ -390,15 +391,17 @@ namespace PridaDex.View.CameraSetupTab
             double cameraHeight = Math.Min(CameraHeight, bounds.Height);
             double cameraWidth = Math.Min(CameraWidth, bounds.Width);
             double newCameraWidth = 0.0;
+            // The rendered frame keeps the screen aspect: a fitted box wider than that is limited
+            // by its height, otherwise by its width.
             double sxh = cameraWidth / cameraHeight;
-            double sw = bounds.Width / bounds.Height;
-            if (sxh > sw)
+            double sw = m_screenAspect;
+            if (sxh <= sw)
             {
                 newCameraWidth = cameraWidth;
             }
             else
             {
-                newCameraWidth = cameraHeight * sxh;
+                newCameraWidth = cameraHeight * sw;
             }
 
             //Prepare the changes
@@ -522,8 +525,8 @@ namespace PridaDex.View.CameraSetupTab
         {
             // Find Screen Original Position [-0.5..0.5]
             Point3D worldPoint = new Point3D();
-            // Screen coordinates 0..1 become -0.5..0.5 around the camera centre. Y is not negated
-            // here, unlike in WorldToScreen, so the two conversions are not exact inverses in Y.
+            // Screen coordinates 0..1 become -0.5..0.5 around the camera centre. Y is negated, as
+            // in WorldToScreen, because screen Y grows downward.
             screen -= new Vector3D(0.5, 0.5, 0);
 
             // Transform X into world coordinates
@@ -531,6 +534,7 @@ namespace PridaDex.View.CameraSetupTab
 
             // Transform Y into world coordinates   
             screen.Y *= (camera.Width) / screenAspect;
+            screen.Y = -screen.Y;
 
             // Offset X and Y with camera position
             worldPoint = camera.Position + (Vector3D)screen;

@@ -296,9 +296,9 @@ namespace PridaDex.View.CameraSetupTab
             {
                 bool update = false;
                 ImageBrush brush = new ImageBrush();
-                // A brush is built only for the first non-null image. While b_hasImage is true,
-                // assigning another image leaves the material and the aspect untouched.
-                if (m_image != null && !b_hasImage)
+                // A brush is built for every non-null image, so a new picture also brings its
+                // own aspect.
+                if (m_image != null)
                 {
                     logger.Debug("::Update material starts::");
 

@@ -130,11 +130,15 @@ namespace PridaDex.View.CameraSetupTab
             m_viewport.Children.Remove(tag.IconViewport);
             ReorderZ();
             // Once the last tag is removed, no tag can be outside the images, so the flag is
-            // cleared directly.
+            // cleared directly; otherwise the remaining tags are checked again.
             if (m_scene.Tags.Count == 0)
             {
                 ViewModelCameraSetupTab viewModel = (ViewModelCameraSetupTab)m_locator.CurrentLayoutTab;
                 viewModel.IsThereTagOut = false;
+            }
+            else
+            {
+                CheckRelatedTagsToItems();
             }
 
         }
@@ -988,6 +992,7 @@ namespace PridaDex.View.CameraSetupTab
             logger.Debug("SceneController.OnScreenAspectChange starts");
 
             m_projectorDriver.OnScreenAspectChange(m_viewportAspect);
+            m_tagDriver.OnScreenAspectChange(m_viewportAspect);
             m_boundariesController.OnScreenAspectChange(m_viewportAspect);
             UpdateBoundaries();
             logger.Debug("SceneController.OnScreenAspectChange ends");

@@ -41,6 +41,11 @@ namespace PridaDex.View.CameraSetupTab
             m_boundariesController = boundariesController;
         }
 
+        public void OnScreenAspectChange(double screenAspect)
+        {
+            m_screenAspect = screenAspect;
+        }
+
         public void OnTagSelected(ViewportTagItem tag)
         {
             // The tag must not be null, since Select is called on it.
@@ -83,8 +88,11 @@ namespace PridaDex.View.CameraSetupTab
             if (m_tag == null) return;
 
 
-            // Screen delta is used as world displacement without scaling.
+            // The normalized screen delta is scaled to world units by the camera's width and
+            // height, as the camera and projector drags do.
             Vector deltaVector = mouse - m_lastMouse;
+            deltaVector.X *= m_camera.Width;
+            deltaVector.Y *= m_camera.Width / m_screenAspect;
             deltaVector.Y = -deltaVector.Y; // Because bring back again the conversion from screen to global coordinates.
             Vector3D displacement = new Vector3D(deltaVector.X, deltaVector.Y, 0);
 

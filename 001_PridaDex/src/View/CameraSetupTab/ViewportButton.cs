@@ -234,9 +234,8 @@ namespace PridaDex.View.CameraSetupTab
             // Translate replaces the displacement, while Move adds to it.
             m_displacement = offset;
             m_translateTransform.OffsetX = m_initialPosition.X * m_scaleTransform.ScaleX + m_displacement.X;
-            // Here the initial Y is not multiplied by the scale, unlike in OnCameraChanged, so Y
-            // differs until the next camera change.
-            m_translateTransform.OffsetY = m_initialPosition.Y  + m_displacement.Y;
+            // The initial Y is scaled as in OnCameraChanged.
+            m_translateTransform.OffsetY = m_initialPosition.Y * m_scaleTransform.ScaleY + m_displacement.Y;
         }
 
         /// <summary>
@@ -247,7 +246,7 @@ namespace PridaDex.View.CameraSetupTab
         {
             m_displacement += displacement;
             m_translateTransform.OffsetX = m_initialPosition.X * m_scaleTransform.ScaleX + m_displacement.X;
-            m_translateTransform.OffsetY = m_initialPosition.Y + m_displacement.Y;
+            m_translateTransform.OffsetY = m_initialPosition.Y * m_scaleTransform.ScaleY + m_displacement.Y;
         }
 
         /// <summary>

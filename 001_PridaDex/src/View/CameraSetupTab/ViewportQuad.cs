@@ -146,10 +146,9 @@ namespace PridaDex.View.CameraSetupTab
             m_translationTransform = new TranslateTransform3D(0.0, 0.0, z);
             DiffuseMaterial material = null;
             ImageBrush brush = new ImageBrush();
-            // Indexed1 packs 8 pixels into a byte, so stride is length/8. For length 160 that is
-            // 20 bytes per row and 3200 bytes in total. A length that is not a multiple of 8 gives
-            // a row too short for BitmapSource.Create.
-            int stride = (length / 8);
+            // Indexed1 packs 8 pixels into a byte, so stride is length/8 rounded up. For length
+            // 160 that is 20 bytes per row and 3200 bytes in total.
+            int stride = (length + 7) / 8;
             int width = length;
             int height = length;
             var pixels = new byte[height * stride];

@@ -763,9 +763,10 @@ namespace PridaDex.View.CameraSetupTab
             FocusManager.SetFocusedElement(FocusManager.GetFocusScope(m_textBox), m_textBox);
             try
             {
-                // Invoke is synchronous. Render priority makes the scroll run after pending
+                // BeginInvoke queues the scroll, as this can run during layout (SizeChanged), when
+                // a synchronous Invoke throws. Render priority makes the scroll run after pending
                 // layout, so ActualWidth and the caret rectangle are current.
-                m_textBox.Dispatcher.Invoke(DispatcherPriority.Render, new Action(() =>
+                m_textBox.Dispatcher.BeginInvoke(DispatcherPriority.Render, new Action(() =>
                 {
                     Rect rect = m_textBox.GetRectFromCharacterIndex(m_textBox.CaretIndex);
                     double offset = Math.Max(m_textBox.HorizontalOffset + rect.Left - (m_textBox.ActualWidth - 40), 0);

@@ -95,12 +95,12 @@ namespace PridaDex.View.CameraSetupTab
             m_zoomboxHeight = ZoomViewport.ActualHeight;
 
             m_cameraWidth = viewportCamera.Width;
-            // Height is width times the given aspect here, while OnCameraChanged divides by its
-            // ratio, so the two callers must pass reciprocal values for the frame to keep one
-            // shape.
-            m_cameraHeight = viewportCamera.Width * viewportAspect;
+            // Height is width divided by the viewport aspect (width / height), as in
+            // OnCameraChanged.
+            m_cameraHeight = viewportCamera.Width / viewportAspect;
 
-            drawCameraBorders(m_cameraWidth, m_cameraHeight, new Point3D(0, 0, 0));
+            m_cameraPosition = cameraPosition;
+            drawCameraBorders(m_cameraWidth, m_cameraHeight, m_cameraPosition);
 
             // Sets the scroll before the ValueChanged handler is attached, so the initial value is
             // not reported back to the InputController.
@@ -191,10 +191,11 @@ namespace PridaDex.View.CameraSetupTab
             }
 
             modelprojectors.Content = m_groupProjectors;
-            // Removing every viewport child also drops m_modelCameraBorders; the borders redrawn
-            // below go into m_groupCameraBorders, which is then no longer shown in this viewport.
+            // Removing every viewport child also drops m_modelCameraBorders, so it is added back
+            // to show the borders redrawn below into m_groupCameraBorders.
             ZoomViewport.Children.Clear();
             ZoomViewport.Children.Add(modelprojectors);
+            ZoomViewport.Children.Add(m_modelCameraBorders);
 
             m_modelProjectors = modelprojectors;
 
@@ -302,7 +303,7 @@ namespace PridaDex.View.CameraSetupTab
         {
             m_cameraPosition = cameraPosition;
             m_cameraWidth = cameraWidth;
-            // Height is width divided by aspectRatio; see Init for the opposite convention.
+            // Height is width divided by aspectRatio, as in Init.
             m_cameraHeight = cameraWidth / aspectRatio;
 
             removeCameraBorders();

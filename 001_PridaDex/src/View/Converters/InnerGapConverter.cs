@@ -50,7 +50,7 @@ namespace PridaDex.View.Converters
             {
                 return (double)0.0;
             }
-            if (string.IsNullOrEmpty(value[1].ToString()))
+            if (value[1] == null || string.IsNullOrEmpty(value[1].ToString()))
             {
                 return (double)0.0;
             }

@@ -385,10 +385,10 @@ namespace PridaDex.View.HelpersViews
             m_ixdalinCamera.RemoveStatePropertyListener(new IxdalinCamera.StateChangedCallback(UpdateState));
             m_ixdalinCamera.StreamsChanged -= IxdalinCamera_StreamsChanged;
             m_ixdalinCamera.OnCrendentialsChanged -= IxdalinCamera_CredentialsChanged;
-            m_logger.Debug("Precleaning");
-            m_ixdalinCamera.PreClean();
             m_logger.Debug("ThreadCleaning");
             CleanThreading();
+            m_logger.Debug("Precleaning");
+            m_ixdalinCamera.PreClean();
             m_logger.Debug("GC Starts");
             GC.Collect();
             GC.WaitForPendingFinalizers();

@@ -213,13 +213,12 @@ namespace PridaDex.View.HelpersViews
                 }
             }
 
-            for (int x = 0; x < cols; x++)
+            for (int x = 0; x < rows; x++)
             {
-                for (int y = 0; y < rows; y++)
+                for (int y = 0; y < cols; y++)
                 {
-                    // One coordinate is added per position, but x walks up to cols and y up to
-                    // rows while the divisors are swapped. The count always matches Positions, and
-                    // the values line up with the row-major order only when rows equals cols.
+                    // One coordinate is added per position, in the same row-major order: x is the
+                    // row and y the column.
                     meshGeometry3D.TextureCoordinates.Add(new Point((double)y / (cols - 1), 1 - (double)x / (rows - 1)));
                 }
             }
@@ -277,9 +276,9 @@ namespace PridaDex.View.HelpersViews
                 }
             }
 
-            for (int x = 0; x < cols; x++)
+            for (int x = 0; x < rows; x++)
             {
-                for (int y = 0; y < rows; y++)
+                for (int y = 0; y < cols; y++)
                 {
                     meshGeometry3D.TextureCoordinates.Add(new Point((double)y / (cols - 1), 1 - (double)x / (rows - 1)));
                 }
@@ -298,12 +297,12 @@ namespace PridaDex.View.HelpersViews
         /// <returns></returns>
         public static Point3D lerp(Point3D a, Point3D b, double t)
         {
-            // Only X and Y are interpolated; Z is left at its default of 0. Example: a (0,0), b
-            // (10,20), t 0.5 give (5,10,0).
+            // Example: a (0,0,0), b (10,20,30), t 0.5 give (5,10,15).
             return new Point3D() 
             {
                 X = (1 - t) * a.X + t * b.X,
                 Y = (1 - t) * a.Y + t * b.Y,
+                Z = (1 - t) * a.Z + t * b.Z,
             };
         }
 
@@ -364,10 +363,9 @@ namespace PridaDex.View.HelpersViews
         {
             // intersection in x-axis coordinates
             double x_left = Math.Max(rect1.Left, rect2.Left);
-            // With WPF Rect, Y grows downward, so Bottom is greater than Top. Taking the max of
-            // Bottom and the min of Top gives a y_size of 0 or less for overlapping rects, so
-            // overlapping rects make y_size negative. Touching edges give a size of 0 rather than
-            // an empty result.
+            // With WPF Rect, Y grows downward, so Bottom is greater than Top, and the overlap runs
+            // from the larger Top to the smaller Bottom. Touching edges give a size of 0 rather
+            // than an empty result.
             double x_right = Math.Min(rect1.Right, rect2.Right);
 
             double x_size = x_right - x_left;
@@ -375,21 +373,21 @@ namespace PridaDex.View.HelpersViews
                 return new Rect(0, 0, 0, 0);
 
             // intersection in y-axis coordinates
-            double y_bottom = Math.Max(rect1.Bottom, rect2.Bottom);
-            double y_top = Math.Min(rect1.Top, rect2.Top);
+            double y_bottom = Math.Min(rect1.Bottom, rect2.Bottom);
+            double y_top = Math.Max(rect1.Top, rect2.Top);
 
-            double y_size = y_top - y_bottom;
+            double y_size = y_bottom - y_top;
             if (y_size < 0) // there is no intersection
                 return new Rect(0, 0, 0, 0);
 
-            return new Rect(x_left, y_bottom, x_size, y_size);
+            return new Rect(x_left, y_top, x_size, y_size);
         }
 
         public static bool Inside(Point pointToCheck, Rect rectOutside)
         {
-            // The bounds are strict, so points on the border are outside, and it checks Y > Bottom
-            // and Y < Top.
-            return (pointToCheck.X > rectOutside.Left && pointToCheck.Y > rectOutside.Bottom && pointToCheck.X < rectOutside.Right && pointToCheck.Y < rectOutside.Top);
+            // The bounds are strict, so points on the border are outside; Y lies between Top and
+            // Bottom, which is the larger.
+            return (pointToCheck.X > rectOutside.Left && pointToCheck.Y > rectOutside.Top && pointToCheck.X < rectOutside.Right && pointToCheck.Y < rectOutside.Bottom);
         }
 
         public static bool Inside(Rect rectInside, Rect rectOutside)
