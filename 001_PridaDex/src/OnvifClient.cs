@@ -73,6 +73,8 @@ namespace PridaDex {
 
                     m_logger.Debug("Something wrong with Device: " + e.Message);
                     return false;
+                } finally {
+                    ((IClientChannel)deviceProxy).Abort();
                 }
             } else {
                 return false;
@@ -115,6 +117,8 @@ namespace PridaDex {
                 } catch (Exception e) {
                     m_logger.Debug("Something wrong with Media: " + e.Message);
                     return false;
+                } finally {
+                    ((IClientChannel)mediaProxy).Abort();
                 }
             } else {
                 return false;

@@ -95,6 +95,18 @@ namespace Tests.PridaDex
             Assert.Equal("554", camera.LowRTSPPort);
         }
 
+        // Grabs: each new frame replaces the camera's image, and the replaced bitmap is released.
+        [Fact]
+        public void NewCameraImageReleasesThePreviousOne()
+        {
+            var camera = new IxdalinCamera();
+            var first = new System.Drawing.Bitmap(4, 4);
+            camera.Image = first;
+            camera.Image = new System.Drawing.Bitmap(4, 4);
+
+            Assert.Throws<System.ArgumentException>(() => first.Width);
+        }
+
         [Fact]
         public void UuidFromStreamsIsTheSceneMediaIdAndIgnoresLogins()
         {

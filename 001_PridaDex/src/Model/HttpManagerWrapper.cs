@@ -34,10 +34,11 @@ namespace PridaDex.Model {
                 }
 
                 ProcessStartInfo startInfo = MakeProcessInfo(args);
-                Process process = Process.Start(startInfo);
-                process.WaitForExit();
+                using (Process process = Process.Start(startInfo)) {
+                    process.WaitForExit();
 
-                return (process.ExitCode == 0);
+                    return (process.ExitCode == 0);
+                }
             } catch (Exception e) {
                 logger.Error(e, "Could not update URL ACL (new, old) : ({0},{1})", newUrl, oldUrl);
             }

@@ -92,9 +92,9 @@ namespace PridaDex.ViewModel
         private float GetPanTiltSpeed(string pan){
             bool isSpherical = IsSpherical();
             float ret = (isSpherical) ? m_pivotDefaultPanTiltSpeed : m_pivotSlowPanTiltSpeed;
-            // The list entry chosen by the index picks the preset. An entry that matches neither
-            // case gets the default speed.
-            string type = PTZSpeeds[m_selectedPanTiltSpeed];
+            // The index picks the preset by its English label, as PTZSpeeds holds the entries in
+            // the UI language. An index that matches neither case gets the default speed.
+            string type = new[] { "Slow", "Medium", "Fast" }[m_selectedPanTiltSpeed];
             if(isSpherical){
                 switch(type){
                     case "Slow": ret = m_pivotSlowPanTiltSpeed;break;
@@ -113,7 +113,7 @@ namespace PridaDex.ViewModel
         private float GetZoomSpeed(string pan){
             bool isSpherical = IsSpherical();
             float ret = (isSpherical) ? m_pivotDefaultZoomSpeed : m_pivotSlowZoomSpeed;
-            string type = PTZSpeeds[m_selectedZoomSpeed];
+            string type = new[] { "Slow", "Medium", "Fast" }[m_selectedZoomSpeed];
             if(isSpherical){
                 switch(type){
                     case "Slow": ret = m_pivotSlowZoomSpeed;break;

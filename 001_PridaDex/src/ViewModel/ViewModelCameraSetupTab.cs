@@ -267,7 +267,7 @@ namespace PridaDex.ViewModel
                     }
                     if (!foundTracker)
                     {
-                        LabelCheckStackControl singleCameraLcsc = new LabelCheckStackControl(new IxdalinCamera() { Name = "Unknown" });
+                        LabelCheckStackControl singleCameraLcsc = new LabelCheckStackControl(new IxdalinCamera() { Name = "Unknown", UUID = p.projection.cameraMediaId });
                         // If the Tag is not defined inside this stitching camera, add an entry in the list for it.
                         m_camStack.Children.Add(singleCameraLcsc);
                         singleCameraLcsc.check();

@@ -213,7 +213,11 @@ namespace PridaDex.ViewModel
                 {
                     clone.setUsername(new ViewModelLocator().CamerasTab.DefaultUsername);
                     clone.setPassword(new ViewModelLocator().CamerasTab.DefaultPassword);
-                    m_camerasToStitch.Add(new IxdalinCameraDataGridItem(clone));                   
+                    // The detector's thread reads the stitch list under the same lock.
+                    lock (CameraListLock)
+                    {
+                        m_camerasToStitch.Add(new IxdalinCameraDataGridItem(clone));
+                    }
                 }
             }
             Utils.removeFadeToBlackEffect();
@@ -282,7 +286,10 @@ namespace PridaDex.ViewModel
                     m_logger.Debug("Camera Found::" + m_camerasToStitch[i].IPAddress);
                     m_logger.Debug("Camera Counter Before Removal::" + m_camerasToStitch.Count);
                     m_camerasToStitch[i].Clean();
-                    m_camerasToStitch.RemoveAt(i);
+                    lock (CameraListLock)
+                    {
+                        m_camerasToStitch.RemoveAt(i);
+                    }
                     m_logger.Debug("Camera Counter After Removal::" + m_camerasToStitch.Count);
                     break;
                 }
@@ -313,7 +320,10 @@ namespace PridaDex.ViewModel
             {
                 camera.Clean();
             }
-            m_camerasToStitch.Clear();
+            lock (CameraListLock)
+            {
+                m_camerasToStitch.Clear();
+            }
             DefaultPassword = "";
             DefaultUsername = "";
             TmpDefaultPassword = "";

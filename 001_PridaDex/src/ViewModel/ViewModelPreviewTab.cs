@@ -222,9 +222,8 @@ namespace PridaDex.ViewModel
             prepareFolders(storePath, true);
 
             m_serializedDM.saveVMSImages(storePath, m_locator.CurrentLayoutTab.AddedCameras);
-            // This relative folder is not under storePath, so these images go to a different place
-            // from the one prepareFolders cleaned.
-            saveImageVMS("Temp_" + timeStampPostFix + "/Images/", m_locator.CurrentLayoutTab.CamerasToStitchList);
+            // The scene's image cameras read the images saved just above into storePath's Images.
+            saveImageVMS(storePath + "Images/", m_locator.CurrentLayoutTab.CamerasToStitchList);
             copySceneSettings();
             m_serializedDM.SaveAndChecksumScene(storePath + SCENE_IMAGE_FILENAME, m_locator.AppConfigTab.IsSphericalActive);
             
@@ -247,7 +246,7 @@ namespace PridaDex.ViewModel
                 ZipFile.CreateFromDirectory(storePath, userFolder + SUPPORT_FOLDER + "\\" + timeStampPostFix + "VideoStitchingSupport.pac");
             
             // LastPackage is set and the temp folder removed only when zipping succeeds; on
-            // failure both are skipped and the temp folder stays.
+            // failure LastPackage shows the error and the temp folder stays.
             LastPackage = userFolder + SUPPORT_FOLDER + "\\" + timeStampPostFix + "VideoStitchingSupport.pac";
                 deleteDirectoriesAndFilesRecursively(storePath);
             
@@ -255,6 +254,7 @@ namespace PridaDex.ViewModel
             catch (Exception e)
            {
                 logger.Debug("ViewModelPreviewTab::createSupportPackage::GeneralException::" + e.Message);
+                LastPackage = e.Message;
             } 
         }
 

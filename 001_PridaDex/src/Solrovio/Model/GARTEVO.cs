@@ -4,7 +4,6 @@ namespace Solrovio.Model
     using System.Collections.ObjectModel;
     using System.Linq;
     using System.Net;
-    using System.Threading;
     using Ixdalin.VideoSDK.Device;
     using Ixdalin.VideoSDK.GCALib;
     using NLog;
@@ -75,9 +74,9 @@ namespace Solrovio.Model
         /// <param name="deviceInfo">Detected device information</param>
         private void OnDeviceDetected(DeviceInfo deviceInfo)
         {
-            // Only ONVIF devices are added, on a worker thread
+            // Only ONVIF devices are added, on the finder's thread, so a later removal finds them
             if (deviceInfo.ProgID == "GCA.ONVIF.DeviceProxy")
-                ThreadPool.QueueUserWorkItem((o) => AddCamera(deviceInfo));
+                AddCamera(deviceInfo);
         }
 
         /// <summary>
@@ -90,7 +89,7 @@ namespace Solrovio.Model
             {
                 foreach (var camera in m_cameras.ToList())
                 {
-                    if (camera.IPAddress == deviceInfo.IPAddress)
+                    if (camera.ONVIFDeviceURL == deviceInfo.URL)
                     {
                         m_cameras.Remove(camera);
                     }

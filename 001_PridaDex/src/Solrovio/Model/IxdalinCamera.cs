@@ -745,7 +745,13 @@ namespace Solrovio.Model
 
             set
             {
-                m_image = value;
+                // A replaced bitmap is released, under m_imageLock as the class remarks require.
+                lock (m_imageLock)
+                {
+                    if (m_image != value)
+                        CleanImages();
+                    m_image = value;
+                }
                 // A null value leaves HasImage as it was. A non-null value raises
                 // ListenerToNewImage on every assignment.
                 if (m_image != null)
