@@ -677,7 +677,7 @@ namespace OnvifServer
 			///                   optional functions of the service.
 			Capabilities1 resCapabilities = new Capabilities1();
 
-			if (request.Category.Length == 0)
+			if (request.Category == null || request.Category.Length == 0)
 				resCapabilities = m_camera.Device.onvifCapabilities;
 			else
 			{
@@ -888,8 +888,8 @@ namespace OnvifServer
 		{
 			///@return @param[out] NetworkZeroConfiguration Get information about Zero-configuration.
 			/// \n Description: This operation gets zero-configuration from the device. It replaces the GetZeroConfiguration message of UPnP.
-			return m_camera.Device.networkInterfaces[VirtualOnvifStringGenerator.generateToken(VirtualOnvifStringGenerator.networkInterface,
-															   m_camera.Device.m_userSelectedNetworkInterface)].networkZeroConfiguration;
+			/// \n The device holds one interface, whichever system interface was selected.
+			return m_camera.Device.networkInterfaces.Values.First().networkZeroConfiguration;
 		}
 
 		void ServiceReference.Device.SetZeroConfiguration(String InterfaceToken, bool Enabled)
@@ -1340,6 +1340,8 @@ namespace OnvifServer
 			// \n <exception cref="Faulter.ActionFault">The preset token was not received in time.</exception>
 			if (canAddUserPreset())
 			{
+				// A token that came after an earlier request timed out must not answer this one.
+				m_presetTokenEvent.Reset();
 				setPresetRequestQueue.Enqueue(new SetPresetRequest(PresetName, PresetToken));
 				requestQueue.Enqueue(ONVIFREQUEST.SETPRESET);
 

@@ -236,7 +236,7 @@ namespace OnvifServer
                 }
                 catch (Exception e)
                 {
-                    logger.Error("Server", e.Message);
+                    logger.Error("Server: {0}", e.Message);
                     onvifHost.Abort();
                 }
                 // Cleared whatever state the host was in, so the next OpenOnvifHost builds a fresh
@@ -256,8 +256,8 @@ namespace OnvifServer
         private void _serviceHost_Faulted(object sender, EventArgs e)
         {
             logger.Fatal("Onvif service host entered a faulted state");
-            bOpen = false;
             CloseOnvifHost();
+            bOpen = false;
         }
 
         public bool OpenOnvifHost()
@@ -323,6 +323,11 @@ namespace OnvifServer
 
         private void ConfigureScopes()
         {
+            // The name scope of an earlier open is replaced, not kept beside the new one.
+            foreach (Uri scope in onvifDescoveryBehaviour.Scopes.Where(s => s.AbsoluteUri.StartsWith("onvif://www.onvif.org/name/")).ToList())
+            {
+                onvifDescoveryBehaviour.Scopes.Remove(scope);
+            }
             onvifDescoveryBehaviour.Scopes.Add(new Uri("onvif://www.onvif.org/name/" + serviceObject.cameraName));
         }
 

@@ -128,6 +128,24 @@ namespace Tests.OnvifServer
             Assert.Equal(new[] { "u1", "tok-9" }, PipeCommandTests.PresetTokens(PipeCommandTests.Transmitter(server)));
         }
 
+        [Fact]
+        public void SetPreset_WaitsForItsOwnToken_NotOneThatCameAfterATimeout()
+        {
+            string token = null;
+            Task timedOut = Task.Run(() => Ptz.SetPreset(Profile, "a", ref token));
+            Receive();
+            Assert.ThrowsAny<Exception>(() => timedOut.Wait(5000));
+            Send("<PipeMessage><SetPresetTokenCommand><token>late</token></SetPresetTokenCommand></PipeMessage>");
+            Until(() => PipeCommandTests.Transmitter(server).m_presetToken == "late");
+
+            Task setPreset = Task.Run(() => Ptz.SetPreset(Profile, "b", ref token));
+            Receive();
+            Send("<PipeMessage><SetPresetTokenCommand><token>tok-2</token></SetPresetTokenCommand></PipeMessage>");
+
+            Assert.True(setPreset.Wait(5000));
+            Assert.Equal("tok-2", token);
+        }
+
         [Theory]
         [InlineData(1, "TooManyPresets")]
         [InlineData(5, "ActionFault")]

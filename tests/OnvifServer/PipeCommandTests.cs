@@ -15,12 +15,12 @@ namespace Tests.OnvifServer
     /// </summary>
     public class PipeCommandTests
     {
-        internal static string OnvifParams(int onvifPort, string password = "secret")
+        internal static string OnvifParams(int onvifPort, string password = "secret", string username = "admin", int networkInterface = -1)
         {
             byte[] iv = new byte[16];
             return "<PipeMessage><SetOnvifParamsCommand><onvifPort>" + onvifPort + "</onvifPort><videoStreamingPort>8554</videoStreamingPort>"
-                + "<userSelectedNetworkInterface>-1</userSelectedNetworkInterface><streamingIp>127.0.0.1</streamingIp><cameraName>cam1</cameraName>"
-                + "<username>admin</username><password>" + Encryptor.Encrypt(password, iv) + "</password><iv>" + Encryptor.GetString(iv) + "</iv>"
+                + "<userSelectedNetworkInterface>" + networkInterface + "</userSelectedNetworkInterface><streamingIp>127.0.0.1</streamingIp><cameraName>cam1</cameraName>"
+                + "<username>" + username + "</username><password>" + Encryptor.Encrypt(password, iv) + "</password><iv>" + Encryptor.GetString(iv) + "</iv>"
                 + "</SetOnvifParamsCommand></PipeMessage>";
         }
 
@@ -71,7 +71,21 @@ namespace Tests.OnvifServer
             Assert.Equal(expected, profile.VideoEncoderConfiguration.Encoding);
             Assert.Equal(1920, profile.VideoEncoderConfiguration.Resolution.Width);
             Assert.Equal(4000, profile.VideoEncoderConfiguration.RateControl.BitrateLimit);
+            Assert.Equal(1, profile.VideoEncoderConfiguration.RateControl.EncodingInterval);
             Assert.Equal("rtsp://127.0.0.1:8554/h264", ((Media)nvt).GetStreamUri(new StreamSetup(), profile.token).Uri);
+        }
+
+        [Fact]
+        public void SetOnvifParams_GivesTheDeviceItsUserAndInterface()
+        {
+            Server server = new Server();
+            new PipeMessageParser(server).onReadMessage(OnvifParams(18080, "pw", "operator", 1));
+            Device device = Transmitter(server);
+
+            User user = device.GetUsers(new GetUsersRequest()).User.Single();
+            Assert.Equal("operator", user.Username);
+            Assert.Equal("pw", Transmitter(server).m_camera.Device.users["operator"].Password);
+            Assert.NotNull(device.GetZeroConfiguration());
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Dispatcher;
 
@@ -25,14 +26,13 @@ namespace OnvifServer.Authentication
 
         public void ProvideFault(Exception error, MessageVersion version, ref Message fault)
         {
-            logger.Warn("ErrorHandler", error.Message);
-            // A null fault means no fault was built yet, so a generic ActionFailed fault is
-            // created and no HTTP status is set.
+            logger.Warn("ErrorHandler: {0}", error.Message);
+            // A null fault means no fault was built yet: it is built from the error when that is a
+            // fault (csFaultException, ONVIFFault), otherwise as a generic ActionFailed fault.
             if (fault == null)
             {
-                Faulter.ActionFault faultException = new Faulter.ActionFault("ActionFailed", null);	// Onvif-specific
+                FaultException faultException = error as FaultException ?? new Faulter.ActionFault("ActionFailed", null);	// Onvif-specific
                 fault = Message.CreateMessage(version, faultException.CreateMessageFault(), faultException.Action);
-                return;
             }
 
             // Tag the response with csFaultException StatusCode (for Soap, Http)

@@ -22,7 +22,7 @@ namespace OnvifServer.SOAP
             // The copy is built on the body reader already positioned at the first body element,
             // so the body can still be read after its name was taken.
             Message copy = Message.CreateMessage(message.Version, message.Headers.Action, body);
-            copy.Headers.CopyHeaderFrom(message, 0);
+            copy.Headers.CopyHeadersFrom(message);
             copy.Properties.CopyProperties(message.Properties);
             return copy;
         }

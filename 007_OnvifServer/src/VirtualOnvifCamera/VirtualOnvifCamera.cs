@@ -20,7 +20,7 @@ namespace OnvifServer.VirtualOnvifCamera {
 		public VirtualOnvifEvents Events;
 
 		public VirtualOnvifCamera(string onvifPort, string cameraName, int userSelectedNetworkInterface, string streamingIp, string username, string password) {
-			Device = new VirtualOnvifDevice(onvifPort, cameraName, userSelectedNetworkInterface, streamingIp);
+			Device = new VirtualOnvifDevice(onvifPort, cameraName, userSelectedNetworkInterface, streamingIp, username, password);
 			Media = new VirtualOnvifMedia();
 			PTZ = new VirtualOnvifPTZ();
 			Events = new VirtualOnvifEvents();
@@ -150,7 +150,7 @@ namespace OnvifServer.VirtualOnvifCamera {
 
 		public List<string> auxiliaryData;
 
-		public VirtualOnvifDevice(string onvifPort, string cameraName, int userSelectedNetworkInterface, string streamingIp) {
+		public VirtualOnvifDevice(string onvifPort, string cameraName, int userSelectedNetworkInterface, string streamingIp, string username, string password) {
 			// Each setter stores a field and does nothing else; the actual setup is done by the
 			// init steps that follow.
 			setOnvifPort(onvifPort);
@@ -172,7 +172,7 @@ namespace OnvifServer.VirtualOnvifCamera {
 			initInfo();
 			initLogs();
 			initScopes();
-			initSecurity();
+			initSecurity(username, password);
 			initExtra();
 		}
 
@@ -185,10 +185,9 @@ namespace OnvifServer.VirtualOnvifCamera {
 			string defaultGateway = "";
 			IPGlobalProperties ipGlobalProperties = IPGlobalProperties.GetIPGlobalProperties();
 			System.Net.NetworkInformation.NetworkInterface[] systemInterfaces = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces();
-			// A negative selection means loopback. The loopback interface index is then used as a
-			// position in the GetAllNetworkInterfaces array.
+			// A negative selection means loopback: its position in the GetAllNetworkInterfaces array.
 			if(m_userSelectedNetworkInterface < 0) {
-				m_userSelectedNetworkInterface  = System.Net.NetworkInformation.NetworkInterface.LoopbackInterfaceIndex;
+				m_userSelectedNetworkInterface  = Array.FindIndex(systemInterfaces, i => i.NetworkInterfaceType == NetworkInterfaceType.Loopback);
 				m_ip = "127.0.0.1";
 			}
 			// Any index past the end of the array falls back to the first interface, so the array
@@ -695,15 +694,15 @@ namespace OnvifServer.VirtualOnvifCamera {
 			dpAdresses = new List<NetworkHost>();
 		}
 
-		private void initSecurity() {
+		private void initSecurity(string username, string password) {
 			// Users are keyed by user name, so adding a duplicate name makes Dictionary.Add throw.
 			users = new Dictionary<string, User>();
-			string adminName = "admin";
-			// The device starts with one administrator account, fixed here.
+			string adminName = username;
+			// The device starts with one administrator account, the one it was given.
 			users.Add(adminName, new User {
 				UserLevel = UserLevel.Administrator,
 				Username = adminName,
-				Password = "admin"
+				Password = password
 			});
 			policyFile = new BinaryData();
 			dot1XConfigurations = new Dictionary<string, Dot1XConfiguration>();

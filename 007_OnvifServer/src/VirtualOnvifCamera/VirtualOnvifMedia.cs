@@ -112,13 +112,13 @@ namespace OnvifServer.VirtualOnvifCamera
             h264.GovLength = govLength;
             h264.H264Profile = profile;
 
-            // govLength is passed twice. It goes once into the H.264 block and once as the
-            // rate-control encoding interval.
+            // govLength goes into the H.264 block; the rate-control encoding interval is 1, every
+            // frame encoded, as the options advertise.
             videoEncoderConfigurationToken = addVideoEncoderConfiguration(
                 VideoEncoding.H264, 
                 h264, 
                 null, 
-                width, height, quality, bitrateLimit, govLength, frameRateLimit
+                width, height, quality, bitrateLimit, 1, frameRateLimit
                 );
 
             // The source configuration's bounds cover the whole source, from (0,0) to width by
@@ -152,7 +152,7 @@ namespace OnvifServer.VirtualOnvifCamera
                 (VideoEncoding)temp,
                 null,
                 mpeg4,
-                width, height, quality, bitrateLimit, govLength, frameRateLimit
+                width, height, quality, bitrateLimit, 1, frameRateLimit
                 );
 
             videoSourceConfigurationToken = addVideoSourceConfiguration(

@@ -17,10 +17,10 @@ namespace OnvifServer.VirtualOnvifCamera
 
         private static string absoluteZoomPositionUri = "http://www.onvif.org/ver10/tptz/ZoomSpaces/PositionGenericSpace";
         /// <summary>
-        /// This reuses the PanTilt translation space URI for zoom. Configurations copy this same
-        /// value into DefaultRelativeZoomTranslationSpace, so both stay consistent with each other.
+        /// Configurations copy this same value into DefaultRelativeZoomTranslationSpace, so both
+        /// stay consistent with each other.
         /// </summary>
-        private static string relativeZoomPositionUri = "http://www.onvif.org/ver10/tptz/PanTiltSpaces/TranslationGenericSpace";
+        private static string relativeZoomPositionUri = "http://www.onvif.org/ver10/tptz/ZoomSpaces/TranslationGenericSpace";
         private static string continuousZoomPositionUri = "http://www.onvif.org/ver10/tptz/ZoomSpaces/VelocityGenericSpace";
 
         private static string speedPanTiltUri =  "http://www.onvif.org/ver10/tptz/PanTiltSpaces/GenericSpeedSpace";
