@@ -19,6 +19,7 @@ namespace Solrovio.Data
     [XmlRoot("MEDIATYPE")]
     [XmlInclude(typeof(RTSP))]
     [XmlInclude(typeof(IMAGE))]
+    [XmlInclude(typeof(AVIGILON))]
     public abstract class MEDIATYPE
     {
         /// <summary>
@@ -94,13 +95,13 @@ namespace Solrovio.Data
     }
 
     /// <summary>
-    /// CDS_AVIGILON is not listed here, and ICameraGrabber only maps LIBAV, IMAGE_FILE and CUVID
-    /// element names.
+    /// Each source type is listed here and mapped to its element name in ICameraGrabber.
     /// </summary>
     [XmlInclude(typeof(CDS_IMAGE_FILE))]
     [XmlInclude(typeof(CDS_CUVID))]
     [XmlRoot("CDS")]
     [XmlInclude(typeof(CDS_LIBAV))]
+    [XmlInclude(typeof(CDS_AVIGILON))]
     public class CDS
     {
         public CDS() { }
@@ -127,6 +128,7 @@ namespace Solrovio.Data
     [XmlInclude(typeof(CONTROLLER_DUAL))]
     [XmlRoot("CONTROLLER")]
     [XmlInclude(typeof(CONTROLLER_RTSP))]
+    [XmlInclude(typeof(CONTROLLER_AVIGILON))]
     public class CONTROLLER
     {
         [XmlElement("camera")]
@@ -203,6 +205,7 @@ namespace Solrovio.Data
         [XmlElement(ElementName = "CDS_LIBAV", Type = typeof(CDS_LIBAV))]
         [XmlElement(ElementName = "CDS_IMAGE_FILE", Type = typeof(CDS_IMAGE_FILE))]
         [XmlElement(ElementName = "CDS_CUVID", Type = typeof(CDS_CUVID))]
+        [XmlElement(ElementName = "CDS_AVIGILON", Type = typeof(CDS_AVIGILON))]
 
         public CDS datasourcetype;
 
@@ -239,6 +242,7 @@ namespace Solrovio.Data
         [XmlElement(ElementName = "RTSP", Type = typeof(RTSP))]
         [XmlElement(ElementName = "DUAL", Type = typeof(DUAL))]
         [XmlElement(ElementName = "IMAGE", Type = typeof(IMAGE))]
+        [XmlElement(ElementName = "AVIGILON", Type = typeof(AVIGILON))]
         public MEDIATYPE mediatype;
 
         public CameraMedia()
@@ -315,9 +319,11 @@ namespace Solrovio.Data
         {
             get
             {
-                // With an empty list this adds at index 0, not 1, so reading SecondaryGrabber
-                // before PrimaryGrabber puts a LIBAV source in slot 0 and the following index 1
-                // access throws.
+                // An empty list gets the primary's slot 0 first, so this source lands in slot 1.
+                if (cameraGrabbers.Count == 0)
+                {
+                    cameraGrabbers.Add(new ICameraGrabber(new CDS_CUVID()));
+                }
                 if (cameraGrabbers.Count < 2)
                 {
                     cameraGrabbers.Add(new ICameraGrabber(new CDS_LIBAV()));
@@ -326,6 +332,10 @@ namespace Solrovio.Data
             }
             set
             {
+                if (cameraGrabbers.Count == 0)
+                {
+                    cameraGrabbers.Add(new ICameraGrabber(new CDS_CUVID()));
+                }
                 if (cameraGrabbers.Count < 2)
                 {
                     cameraGrabbers.Add(new ICameraGrabber(new CDS_LIBAV()));
@@ -455,8 +465,8 @@ namespace Solrovio.Data
 
         public override string computeUUID()
         {
-            // A null filename makes GetBytes throw inside Hash.
-            return Hash(ImageGrabber.filename);
+            // An unset filename hashes the empty string.
+            return Hash(ImageGrabber.filename ?? "");
         }
     }
 
@@ -642,6 +652,7 @@ namespace Solrovio.Data
         [XmlElement(ElementName = "CONTROLLER_IMAGE", Type = typeof(CONTROLLER_IMAGE))]
         [XmlElement(ElementName = "CONTROLLER_RTSP", Type = typeof(CONTROLLER_RTSP))]
         [XmlElement(ElementName = "CONTROLLER_DUAL", Type = typeof(CONTROLLER_DUAL))]
+        [XmlElement(ElementName = "CONTROLLER_AVIGILON", Type = typeof(CONTROLLER_AVIGILON))]
         public CONTROLLER controllertype;
 
         public VMSController()
@@ -653,7 +664,7 @@ namespace Solrovio.Data
         public VMSController(string type)
         {
             this.type = type;
-            // Only these three type strings create a controller body; any other leaves
+            // Only these four type strings create a controller body; any other leaves
             // controllertype null.
             if (type == "CONTROLLER_DUAL")
             {
@@ -668,6 +679,11 @@ namespace Solrovio.Data
             if (type == "CONTROLLER_RTSP")
             {
                 controllertype = new CONTROLLER_RTSP();
+                return;
+            }
+            if (type == "CONTROLLER_AVIGILON")
+            {
+                controllertype = new CONTROLLER_AVIGILON();
                 return;
             }
         }

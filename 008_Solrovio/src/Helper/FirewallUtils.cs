@@ -15,8 +15,8 @@ namespace Solrovio.Helper {
         private static Logger logger = LogManager.GetCurrentClassLogger();
 
         /// <summary>
-        /// Matches names by substring, and the last matching rule decides the result. An earlier
-        /// match with the port is overwritten by a later match without it.
+        /// Matches names by substring; any matching rule whose port list holds the port makes the
+        /// result true.
         /// </summary>
         public static bool ruleExists(string ruleName, string port) {
             INetFwPolicy2 firewallPolicy = (INetFwPolicy2) Activator.CreateInstance(
@@ -24,9 +24,8 @@ namespace Solrovio.Helper {
             bool exists = false;
             foreach (INetFwRule rule in (IEnumerable) firewallPolicy.Rules) {
                 if (rule.Name.IndexOf(ruleName) != -1) {
-                    // Contains is a substring test on the port list text, so "80" also matches
-                    // "8080".
-                    exists = rule.LocalPorts.Contains(port);
+                    // LocalPorts is a comma-separated list: the port must be one of its entries.
+                    exists = exists || Array.IndexOf(rule.LocalPorts.Split(','), port) != -1;
                 }
             }
 

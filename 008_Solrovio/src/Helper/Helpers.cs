@@ -60,11 +60,10 @@ namespace Solrovio.Helper
             {
                 return bottomRight.X - topLeft.X;
             }
-            // Setting Width moves bottomRight.X to the value itself, not topLeft.X plus the value,
-            // so getter and setter only agree when topLeft.X is 0.
+            // Setting Width moves bottomRight.X to topLeft.X plus the value.
             set
             {
-                bottomRight.X = value;
+                bottomRight.X = topLeft.X + value;
                 m_width = value;
             }
         }
@@ -73,12 +72,12 @@ namespace Solrovio.Helper
         {
             get
             {
-                // Uses topLeft.Y minus bottomRight.Y, the opposite sign from Width.
-                return topLeft.Y - bottomRight.Y;
+                // bottomRight.Y minus topLeft.Y, the same sign as Width.
+                return bottomRight.Y - topLeft.Y;
             }
             set
             {
-                topLeft.Y = value;
+                bottomRight.Y = topLeft.Y + value;
                 m_height = value;
             }
         }
@@ -142,6 +141,8 @@ namespace Solrovio.Helper
             if (rtsp.Length > 7)
             {
                 ip = rtsp.Substring(7);
+                // Credentials end at the last "@", as in getCleanRTSP.
+                ip = ip.Substring(ip.LastIndexOf("@") + 1);
                 int portIndex = ip.IndexOf(":");
                 int slashIndex = ip.IndexOf(@"/");
                 int cutIndex = 0;

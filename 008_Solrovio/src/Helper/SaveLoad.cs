@@ -32,26 +32,28 @@ namespace Solrovio.Helper {
         }
 
         /// <summary>
-        /// Deserializes into element. If deserialization throws, the mutex is not unlocked before
-        /// rethrowing; other exceptions, including from opening the file, skip both Close and
-        /// Unlock.
+        /// Deserializes into element. Any exception, including from opening the file, is rethrown
+        /// after the mutex is unlocked.
         /// </summary>
         public static void loadConfiguration<T>(string filename, out T element) {
             mutex.Lock();
-            logger.Info("Loading configuration from {0}", filename);
-            XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
-            FileStream file = new FileStream(filename, FileMode.Open);
             try {
-                element = (T) xmlSerializer.Deserialize(file);
-            } catch (InvalidOperationException e) {
-                logger.Error("Could not deserialize file. Exception: {0}", e.ToString());
-                file.Close();
-                // Rethrowing with "throw e" resets the stack trace.
-                throw e;
-            }
+                logger.Info("Loading configuration from {0}", filename);
+                XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
+                FileStream file = new FileStream(filename, FileMode.Open);
+                try {
+                    element = (T) xmlSerializer.Deserialize(file);
+                } catch (InvalidOperationException e) {
+                    logger.Error("Could not deserialize file. Exception: {0}", e.ToString());
+                    file.Close();
+                    // Rethrowing with "throw e" resets the stack trace.
+                    throw e;
+                }
 
-            file.Close();
-            mutex.Unlock();
+                file.Close();
+            } finally {
+                mutex.Unlock();
+            }
         }
 
         private static void makeDirectories(string filename) {
@@ -103,32 +105,37 @@ namespace Solrovio.Helper {
             makeDirectories(filename);
 
             mutex.Lock();
-            // The override branch has no try/catch, so an exception there leaves the mutex locked.
-            if (nodeName != "") {
-                XmlAttributes attribs = new XmlAttributes();
-                XmlRootAttribute root = new XmlRootAttribute(nodeName);
-                attribs.XmlRoot = root;
-                XmlAttributeOverrides xOver = new XmlAttributeOverrides();
-                xOver.Add(typeof(T), attribs);
-                XmlSerializer xmlserial = new XmlSerializer(typeof(T), xOver);
-                StreamWriter file = new StreamWriter(filename);
-                xmlserial.Serialize(file, element);
-                file.Close();
-            } else {
-                // Errors are logged, not thrown, so callers cannot detect a failed save.
-                try {
-                    XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
-                    StreamWriter file = new StreamWriter(filename);
-                    xmlSerializer.Serialize(file, element);
-                    file.Close();
-                } catch (UnauthorizedAccessException e) {
-                    logger.Error(e, "File ({0}) was created with higher permissions than this program can execute", filename);
-                } catch (Exception e) {
-                    logger.Error(e, "Exception while saving file ({0})", filename);
+            try {
+                // An exception in the override branch reaches the caller, after the file is closed
+                // and the mutex unlocked.
+                if (nodeName != "") {
+                    XmlAttributes attribs = new XmlAttributes();
+                    XmlRootAttribute root = new XmlRootAttribute(nodeName);
+                    attribs.XmlRoot = root;
+                    XmlAttributeOverrides xOver = new XmlAttributeOverrides();
+                    xOver.Add(typeof(T), attribs);
+                    XmlSerializer xmlserial = new XmlSerializer(typeof(T), xOver);
+                    using (StreamWriter file = new StreamWriter(filename)) {
+                        xmlserial.Serialize(file, element);
+                        file.Close();
+                    }
+                } else {
+                    // Errors are logged, not thrown, so callers cannot detect a failed save.
+                    try {
+                        XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
+                        using (StreamWriter file = new StreamWriter(filename)) {
+                            xmlSerializer.Serialize(file, element);
+                            file.Close();
+                        }
+                    } catch (UnauthorizedAccessException e) {
+                        logger.Error(e, "File ({0}) was created with higher permissions than this program can execute", filename);
+                    } catch (Exception e) {
+                        logger.Error(e, "Exception while saving file ({0})", filename);
+                    }
                 }
+            } finally {
+                mutex.Unlock();
             }
-
-            mutex.Unlock();
         }
 
         /// <summary>

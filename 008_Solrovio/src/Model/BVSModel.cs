@@ -202,24 +202,26 @@ namespace Solrovio.Model {
 
     //Simulated VMS
     public class DummyVMS {
+        private System.Collections.ObjectModel.ObservableCollection<DummyCamera> m_cameras = Solrovio.Data.DummyBBDD.getCameras();
+        private System.Collections.ObjectModel.ObservableCollection<DummyCamera> m_newCameras = Solrovio.Data.DummyBBDD.getNewCameras();
+
         /// <summary>
-        /// The setter assigns the property to itself, so any set recurses without end.
-        /// XmlSerializer may call it on load.
+        /// Starts with the dummy cameras; a set replaces them.
         /// </summary>
         public System.Collections.ObjectModel.ObservableCollection<DummyCamera> Cameras {
             get {
-                return Solrovio.Data.DummyBBDD.getCameras();
+                return m_cameras;
             }
             set {
-                Cameras = value;
+                m_cameras = value;
             }
         }
         public System.Collections.ObjectModel.ObservableCollection<DummyCamera> NewCameras {
             get {
-               return Solrovio.Data.DummyBBDD.getNewCameras();
+               return m_newCameras;
             }
             set {
-                NewCameras = value;
+                m_newCameras = value;
             }
         }
     }

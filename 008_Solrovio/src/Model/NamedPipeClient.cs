@@ -25,6 +25,7 @@ namespace Solrovio.Model
 
         private onRead                readCallback;
         private onClose               closeCallback;
+        private bool                  connected;
 
         public NamedPipeClient(string name, onRead read, onClose close) {
             // "." means the local machine.
@@ -64,6 +65,7 @@ namespace Solrovio.Model
             }
 
             if (pipeClient.IsConnected) {
+                connected = true;
                 logger.Debug("Started reading from pipe");
                 // Loops until ReadLine returns null, which happens when the server closes the
                 // pipe.
@@ -75,13 +77,15 @@ namespace Solrovio.Model
 
         /// <summary>
         /// closeCallback runs only if the pipe was connected, so it runs at most once per
-        /// connection.
+        /// connection. A pipe the server closed reports not connected, so the connection made in
+        /// threadedFunction is what counts.
         /// </summary>
         public void close() {
-            if (!pipeClient.IsConnected) {
+            if (!connected) {
                 logger.Debug("Cant close, client not connected");
                 return;
             }
+            connected = false;
             pipeClient.Close();
             closeCallback();
         }
