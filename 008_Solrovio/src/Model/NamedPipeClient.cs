@@ -98,8 +98,8 @@ namespace Solrovio.Model
 
             try {
                 XmlSerializer serializer = new XmlSerializer(typeof(T));
-                // XmlSerializer writes no trailing newline, and the StreamWriter is never flushed
-                // here, so data may stay buffered.
+                // XmlSerializer writes no trailing newline; it flushes the StreamWriter once the
+                // document is written.
                 serializer.Serialize(sw, o);
             } catch (InvalidOperationException e) {
                 Exception ex = e;
