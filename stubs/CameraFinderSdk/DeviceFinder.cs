@@ -1,5 +1,5 @@
 // Stand-in for the camera-finder device SDK (a COM device SDK outside this repository) that
-// 001_PridaDex reaches through Ixdalin.VideoSDK. It holds only what 001 calls and its own interop
+// PridaDex reaches through Ixdalin.VideoSDK. It holds only what PridaDex calls and its own interop
 // file (Ixdalin/VideoSDK/GCALib/Device.cs) does not: DeviceInfo, IDeviceFinder and DeviceFinder.
 // Detection is a plain WS-Discovery probe for ONVIF devices on the local network.
 using System;

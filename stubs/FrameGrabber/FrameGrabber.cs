@@ -1,4 +1,4 @@
-// Stand-in for the native RTSP frame grabber (outside this repository) that 001_PridaDex's
+// Stand-in for the native RTSP frame grabber (outside this repository) that PridaDex's
 // CameraImageFetcherWrapper wraps. It opens the stream's RTSP session (DESCRIBE, with Basic or
 // Digest credentials) to check that the stream answers; it decodes no video, so the frame it
 // returns is a blank placeholder of the stream's size when the SDP gives one (else 640x360).

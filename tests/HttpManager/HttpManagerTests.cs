@@ -8,7 +8,7 @@ namespace Tests.HttpManager
 {
     public class HttpManagerTests
     {
-        // Runs HttpManager.exe as 001's HttpManagerWrapper does, with the netsh stand-in (stubs/netsh)
+        // Runs HttpManager.exe as PridaDex's HttpManagerWrapper does, with the netsh stand-in (stubs/netsh)
         // first on PATH; returns the exit code and the netsh calls it recorded.
         static (int exitCode, string[] netshCalls) Run( string arguments, [CallerFilePath] string source = "" )
         {
