@@ -130,9 +130,9 @@ namespace HttpManager
                 ProcessStartInfo startInfoDeleteIn = makeNetshInfo("advfirewall firewall delete rule name=\"" + namein + "\"");
                 RunProcess(startInfoDeleteIn);
             }
-            string namein2 = "Stitcher Firewall TCP Outbound";
-            if (FirewallUtils.ruleExists(namein2, port)) {
-                ProcessStartInfo startInfoDeleteOut = makeNetshInfo("advfirewall firewall delete rule name=\"" + namein2 + "\"");
+            string nameout = "Stitcher Firewall TCP Outbound";
+            if (FirewallUtils.ruleExists(nameout, port)) {
+                ProcessStartInfo startInfoDeleteOut = makeNetshInfo("advfirewall firewall delete rule name=\"" + nameout + "\"");
                 RunProcess(startInfoDeleteOut);
             }
         }
