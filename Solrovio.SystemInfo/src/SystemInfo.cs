@@ -51,9 +51,9 @@ namespace Solrovio.SystemInfo
                             // field plus the whole last field. For example, "23.21.13.9135" gives "3"
                             // + "9135" = "39135", which becomes major 391 and minor 35. The last field
                             // needs at least four characters, or Substring throws.
-                            string twoCharVer = parts[parts.Length - 2][parts[parts.Length - 2].Length - 1] + parts[parts.Length - 1];
-                            NV_MAJOR_VERSION = int.Parse(twoCharVer.Substring(0, 3));
-                            NV_MINOR_VERSION = int.Parse(twoCharVer.Substring(3, 2));
+                            string nvidiaVersion = parts[parts.Length - 2][parts[parts.Length - 2].Length - 1] + parts[parts.Length - 1];
+                            NV_MAJOR_VERSION = int.Parse(nvidiaVersion.Substring(0, 3));
+                            NV_MINOR_VERSION = int.Parse(nvidiaVersion.Substring(3, 2));
                             logger.Info("Nvidia driver version : " + driverVersion);
                         }
                     }
