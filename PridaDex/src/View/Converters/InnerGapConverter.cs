@@ -17,51 +17,51 @@ namespace PridaDex.View.Converters
             // items or indexing throws.
             if (value == DependencyProperty.UnsetValue)
             {
-                return (double)0.0;
+                return 0.0;
             }
 
             if (value == null)
             {
-                return (double)0.0;
+                return 0.0;
             }
 
             if (value[0] == DependencyProperty.UnsetValue)
             {
-                return (double)0.0;
+                return 0.0;
             }
             if (value[1] == DependencyProperty.UnsetValue)
             {
-                return (double)0.0;
+                return 0.0;
             }
             if (value[2] == DependencyProperty.UnsetValue)
             {
-                return (double)0.0;
+                return 0.0;
             }
             if (value[3] == DependencyProperty.UnsetValue)
             {
-                return (double)0.0;
+                return 0.0;
             }
 
             if (value[0] == null)
             {
-                return (double)0.0;
+                return 0.0;
             }
-            else if ((double)value[0] == (double)0.0)
+            else if ((double)value[0] == 0.0)
             {
-                return (double)0.0;
+                return 0.0;
             }
             if (value[1] == null || string.IsNullOrEmpty(value[1].ToString()))
             {
-                return (double)0.0;
+                return 0.0;
             }
 
             if (value[2] == null)
             {
-                return (double)0.0;
+                return 0.0;
             }
 
             // The fourth value is the gap itself and must be a boxed double.
-            return (double)(double)value[3];
+            return (double)value[3];
         }
 
         public object[] ConvertBack(
