@@ -28,7 +28,7 @@ namespace PridaDex.View.HelpersViews
         /// </summary>
         public static void removeFadeToBlackEffect()
         {
-            if ((MainWindow)Application.Current.MainWindow != null)
+            if (Application.Current.MainWindow != null)
             {
                 ((MainWindow)Application.Current.MainWindow).MainContent.Opacity = 1;
                 ((MainWindow)Application.Current.MainWindow).MainContent.Effect = null;
@@ -95,9 +95,7 @@ namespace PridaDex.View.HelpersViews
             // The array order must match the method's parameters: point, viewport size, a null
             // bounds slot, then the near-plane distance, passed as a boxed double.
             object[] @params = { point, viewport.Viewport.Size, null, nearPlaneDistance };
-            var result = (RayHitTestParameters)method.Invoke(viewport.Camera, @params);
-
-            return result;
+            return (RayHitTestParameters)method.Invoke(viewport.Camera, @params);
         }
 
         #endregion
@@ -430,8 +428,7 @@ namespace PridaDex.View.HelpersViews
             // index throws.
             int index = m_nextImage % folderContents.Count;
 
-            string path = folderContents[index];
-            return path;
+            return folderContents[index];
         }
 
         private static int m_nextImage = -1;
