@@ -142,7 +142,6 @@ namespace PridaDex.View
         /// <param name="e">The object containing the event data</param>
         private void Load_Click(object sender, RoutedEventArgs e)
         {
-            int index = ScenesDataGrid.SelectedIndex;
             // With no selected cell the click does nothing and the dialog stays open.
             if (ScenesDataGrid.SelectedCells.Count > 0)
             {
