@@ -87,7 +87,7 @@ namespace PridaDex.View.HelpersViews
                 // Restarting the one-shot timer on each edit puts off the connection attempt until
                 // 1000 ms after the last change to the username.
                 m_timer.Stop();
-                m_timer.Interval = 1000;
+                m_timer.Interval = FAST_INTERVAL_TIME;
                 m_timer.Start();
             }
         }
@@ -120,7 +120,7 @@ namespace PridaDex.View.HelpersViews
                 // Same one-second restart as for Username, so typing a password does not start a
                 // connection on every keystroke.
                 m_timer.Stop();
-                m_timer.Interval = 1000;
+                m_timer.Interval = FAST_INTERVAL_TIME;
                 m_timer.Start(); 
             }
         }
