@@ -16,11 +16,11 @@ namespace PridaDex.View.Converters
                 // Visible only when both of the first two values are true; anything else, or a bad
                 // cast, gives Collapsed.
                 bool v0 = (bool)value[0];
-                bool v2 = (bool)value[1];
+                bool v1 = (bool)value[1];
 
                 if (v0)
                 {
-                    if (v2)
+                    if (v1)
                     {
                         return Visibility.Visible;
                     }
