@@ -49,19 +49,19 @@ namespace PridaDex.View.PreviewTab
         /// </summary>
         public void UpdateBindings()
         {
-            System.Windows.Data.Binding b1 = new System.Windows.Data.Binding();
-            b1.Path = new PropertyPath("IsThereCamerasSelected");
-            b1.Source = m_locator.CurrentLayoutTab;
+            System.Windows.Data.Binding bindingCamerasSelected = new System.Windows.Data.Binding();
+            bindingCamerasSelected.Path = new PropertyPath("IsThereCamerasSelected");
+            bindingCamerasSelected.Source = m_locator.CurrentLayoutTab;
 
-            System.Windows.Data.Binding b2 = new System.Windows.Data.Binding();
-            b2.Path = new PropertyPath("IsSphericalActive");
-            b2.Source = m_locator.AppConfigTab;
+            System.Windows.Data.Binding bindingSphericalActive = new System.Windows.Data.Binding();
+            bindingSphericalActive.Path = new PropertyPath("IsSphericalActive");
+            bindingSphericalActive.Source = m_locator.AppConfigTab;
 
             // The button is enabled from two sources at once: cameras selected in the current
             // layout and the spherical flag in app config.
             System.Windows.Data.MultiBinding multiBinding = new MultiBinding();
-            multiBinding.Bindings.Add(b1);
-            multiBinding.Bindings.Add(b2);
+            multiBinding.Bindings.Add(bindingCamerasSelected);
+            multiBinding.Bindings.Add(bindingSphericalActive);
             // OneWay because IsEnabled is only read from the view models, never written back.
             multiBinding.Mode = BindingMode.OneWay;
             multiBinding.Converter = new PridaDex.View.Converters.BoolWithCheckConditionConverter();
