@@ -103,7 +103,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
             // This starts true and stays true only while every save action succeeds. When it ends
             // up false, the final message adds the hint to look for errors in the progress
             // protocol.
-            var hasAnyException = true;
+            var allSucceeded = true;
             var requireZip64 = false;
 
             var uiProgress = _uiService.CreateDisplayProgressUi();
@@ -135,7 +135,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
 
                     CheckIfCanceledAndUpdateProgress(uiProgress, Resources.INFO_SaveAddInfo, Resources.INFO_SaveAddInfo);
 
-                    hasAnyException = DoSaveActions(pathTempDirectory, archive, uiProgress);
+                    allSucceeded = DoSaveActions(pathTempDirectory, archive, uiProgress);
 
                     CheckIfCanceledAndUpdateProgress(uiProgress, Resources.INFO_CreatingZIPArchive, Resources.INFO_CreatingZIPArchive);
                     // Writes the progress list gathered so far into the temp folder. Failures are
@@ -152,16 +152,16 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                     }
                     else
                     {
-                        var ex = archive.Save(uiProgress, pathAndNameZipFile,
+                        var saveErrors = archive.Save(uiProgress, pathAndNameZipFile,
                             string.Format("This zip archive was created by Ixdalin VMS Config Collector application on machine '{0}'",
                                 Dns.GetHostName()));
                         // A non-empty string from Save is an error text rather than an exception.
                         // It is logged and marks the run as having errors, but the archive still
                         // counts as created.
-                        if (!string.IsNullOrEmpty(ex))
+                        if (!string.IsNullOrEmpty(saveErrors))
                         {
-                            hasAnyException = false;
-                            _uiBugConfiguration.AddInfo(ex);
+                            allSucceeded = false;
+                            _uiBugConfiguration.AddInfo(saveErrors);
                         }
 
                         requireZip64 = archive.SafeRequiresZip64();
@@ -222,7 +222,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                                   Path.GetDirectoryName(pathAndNameZipFile)) + Environment.NewLine +
                               string.Format(Resources.INFO_FileName, Path.GetFileName(pathAndNameZipFile));
 
-                if (!hasAnyException)
+                if (!allSucceeded)
                     infoMsg += Environment.NewLine + Environment.NewLine + string.Format(Resources.INFO_LookForErrors);
 
                 // The huge-archive note is added when the archive needed Zip64 extensions.
@@ -452,7 +452,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
 
         private bool SaveSystemInformation(DSConfig.ActionsRow row, string targetDirectory, IDisplayProgressUi uiProgress)
         {
-            var canceled = true;
+            var isExited = true;
             _myProcess?.Dispose();
             _myProcess = new Process();
             _elapsedTime = 0;
@@ -517,13 +517,13 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                 var hasProcessExited = _myProcess.HasExited;
                 var strExitedTime = !hasProcessExited ? DateTime.Now.ToString("HH-mm-ss") : _myProcess.ExitTime.ToString("HH-mm-ss");
                 var strExitCode = !hasProcessExited ? 0.ToString() : _myProcess.ExitCode.ToString();
-                canceled = hasProcessExited;
+                isExited = hasProcessExited;
 
                 _uiBugConfiguration.AddInfo(Resources.INFO_ProcessInfo, _myProcess.StartInfo.FileName, strExitedTime, strExitCode,
                     _elapsedTime);
             }
 
-            return canceled;
+            return isExited;
         }
 
         private void MyProcessExited(object sender, EventArgs e)
@@ -616,8 +616,8 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                 }
                 catch (UnauthorizedAccessException ex)
                 {
-                    var sb = Resources.MSG_QUESTION_AdministrativeRights + ex.Message;
-                    _uiBugConfiguration.AddInfo(Resources.MSG_ERR_CREATE_ZIP, sb);
+                    var message = Resources.MSG_QUESTION_AdministrativeRights + ex.Message;
+                    _uiBugConfiguration.AddInfo(Resources.MSG_ERR_CREATE_ZIP, message);
 
                     var res = _uiService.ShowQuestion(Resources.MSG_ERR_AccessDenied, Resources.MSG_QUESTION_AdministrativeRights,
                         UserAcknowledgmentOptions.YesNo);
