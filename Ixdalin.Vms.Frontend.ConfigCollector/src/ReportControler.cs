@@ -75,7 +75,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                 if (string.IsNullOrEmpty(filePathName) || uiProgress == null)
                     return;
 
-                _uiBugConfiguration.AddInfo(string.Format(Resources.INFO_WritingProgressList));
+                _uiBugConfiguration.AddInfo(Resources.INFO_WritingProgressList);
                 string allInfos = _uiBugConfiguration.GetAllInfo();
                 if (!string.IsNullOrEmpty(allInfos))
                     File.WriteAllText(filePathName, allInfos);
@@ -181,9 +181,9 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                 // together with any error or size notes.
                 if (retval)
                 {
-                    _uiBugConfiguration.AddInfo((Resources.INFO_ZIPArchiveCreated + Environment.NewLine +
+                    _uiBugConfiguration.AddInfo(Resources.INFO_ZIPArchiveCreated + Environment.NewLine +
                                                     string.Format(Resources.INFO_FilePath, Path.GetDirectoryName(pathAndNameZipFile)) + Environment.NewLine +
-                                                    string.Format(Resources.INFO_FileName, Path.GetFileName(pathAndNameZipFile))));
+                                                    string.Format(Resources.INFO_FileName, Path.GetFileName(pathAndNameZipFile)));
                     _canExit = true;
                     retval = true;
                 }
@@ -223,7 +223,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                               string.Format(Resources.INFO_FileName, Path.GetFileName(pathAndNameZipFile));
 
                 if (!allSucceeded)
-                    infoMsg += Environment.NewLine + Environment.NewLine + string.Format(Resources.INFO_LookForErrors);
+                    infoMsg += Environment.NewLine + Environment.NewLine + Resources.INFO_LookForErrors;
 
                 // The huge-archive note is added when the archive needed Zip64 extensions.
                 if (requireZip64)
@@ -435,19 +435,17 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
         {
             var info = string.Format(Resources.INFO_ExportingRegistry, sRegistryKey);
             CheckIfCanceledAndUpdateProgress(uiProgress, info, info);
-            string targetPath = targetDirectory;
             // Backslashes and spaces become underscores so the key path forms one flat file name.
             // Example: "HKLM\Software\A B" gives "HKLM_Software_A_B.txt".
             string targetFile = sRegistryKey + ".txt";
             targetFile = targetFile.Replace('\\', '_');
             targetFile = targetFile.Replace(' ', '_');
-            targetFile = Path.Combine(targetPath, targetFile);
+            targetFile = Path.Combine(targetDirectory, targetFile);
 
             var helper = new Helper(_uiService, _uiBugConfiguration, uiProgress);
-            helper.CreateDirectory(targetPath);
+            helper.CreateDirectory(targetDirectory);
 
-            var retval = Helper.SerializeRegistryKey(targetFile, sRegistryKey);
-            return retval;
+            return Helper.SerializeRegistryKey(targetFile, sRegistryKey);
         }
 
         private bool SaveSystemInformation(DSConfig.ActionsRow row, string targetDirectory, IDisplayProgressUi uiProgress)
