@@ -631,9 +631,8 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
         }
 
         /// <summary>
-        /// Errors here are only logged and give false. Cancel still propagates, because
-        /// CancelException is thrown before the try can absorb it only if it were not caught; it is
-        /// caught here like any other exception.
+        /// Errors here are only logged and give false. A cancel does not propagate: its
+        /// CancelException is caught here like any other exception.
         /// </summary>
         private bool ExportSysEventLog(string targetDirectory, string eventCategory, string eventType,
             IDisplayProgressUi uiProgress)
