@@ -140,13 +140,13 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
 
                 try
                 {
-                    // Despite the variable name, the age is measured from the last access time.
+                    // The age is measured from the last access time.
                     // Example: with a limit of 7, a file last accessed 8 whole days ago is
                     // skipped, and one accessed 7 days ago is added.
                     if (lMaxAgeInDays > 0)
                     {
-                        DateTime dateModified = File.GetLastAccessTime(files[counter].FullName);
-                        long span = DateTime.Now.Subtract(dateModified).Days;
+                        DateTime lastAccessTime = File.GetLastAccessTime(files[counter].FullName);
+                        long span = DateTime.Now.Subtract(lastAccessTime).Days;
                         if (span > lMaxAgeInDays)
                         {
                             continue;
@@ -286,8 +286,8 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                 // are kept, and the directory holding them stays.
                 if (lMaxAgeInDays > 0)
                 {
-                    DateTime dateModified = File.GetLastAccessTime(filesToDelete[counter].FullName);
-                    long span = DateTime.Now.Subtract(dateModified).Days;
+                    DateTime lastAccessTime = File.GetLastAccessTime(filesToDelete[counter].FullName);
+                    long span = DateTime.Now.Subtract(lastAccessTime).Days;
                     if (span > lMaxAgeInDays)
                     {
                         continue;
