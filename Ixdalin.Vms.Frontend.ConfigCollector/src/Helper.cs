@@ -54,13 +54,13 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
             {
                 if (servicesUi != null)
                 {
-                    servicesUi.ShowError(string.Format(global::Ixdalin.Vms.Frontend.ConfigCollector.Resources.MSG_ERR_DeletingDirectory, directoryPath, e.Message));
+                    servicesUi.ShowError(string.Format(Resources.MSG_ERR_DeletingDirectory, directoryPath, e.Message));
                 }
                 else
                 {
                     MessageBox.Show(
-                        string.Format(global::Ixdalin.Vms.Frontend.ConfigCollector.Resources.MSG_ERR_DeletingDirectory, directoryPath, e.Message),
-                        global::Ixdalin.Vms.Frontend.ConfigCollector.Resources.MSG_ERR_TITLE,
+                        string.Format(Resources.MSG_ERR_DeletingDirectory, directoryPath, e.Message),
+                        Resources.MSG_ERR_TITLE,
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Hand);
                 }
@@ -85,13 +85,13 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
             {
                 if (servicesUi != null)
                 {
-                    servicesUi.ShowError(string.Format(global::Ixdalin.Vms.Frontend.ConfigCollector.Resources.MSG_ERR_CreatingDirectory, targetDirectory, e.Message));
+                    servicesUi.ShowError(string.Format(Resources.MSG_ERR_CreatingDirectory, targetDirectory, e.Message));
                 }
                 else
                 {
                     MessageBox.Show(
-                        string.Format(global::Ixdalin.Vms.Frontend.ConfigCollector.Resources.MSG_ERR_CreatingDirectory, targetDirectory, e.Message),
-                        global::Ixdalin.Vms.Frontend.ConfigCollector.Resources.MSG_ERR_TITLE,
+                        string.Format(Resources.MSG_ERR_CreatingDirectory, targetDirectory, e.Message),
+                        Resources.MSG_ERR_TITLE,
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Hand);
                 }
@@ -123,7 +123,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                 return 0;
             }
 
-            string stepString = String.Format(Ixdalin.Vms.Frontend.ConfigCollector.Resources.INFO_CopyDirectory, source.Name);
+            string stepString = String.Format(Resources.INFO_CopyDirectory, source.Name);
             UpdateProgress(displayProgressUi, string.Empty, stepString);
 
             reportConfiguration.AddInfo(Resources.INFO_CopyDirectory, sourceDirectory);
@@ -245,7 +245,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                 // existing target file ends up in the report as a failure.
                 if (source.Exists && source.Length > 0)
                 {
-                    string stepString = String.Format(Ixdalin.Vms.Frontend.ConfigCollector.Resources.INFO_CopyFile, source.Name);
+                    string stepString = String.Format(Resources.INFO_CopyFile, source.Name);
                     UpdateProgress(displayProgressUi, string.Empty, stepString);
                     File.Copy(filePathName, Path.Combine(targetDirectory, source.Name));
                 }
@@ -319,7 +319,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
             }
             catch (Exception e)
             {
-                UpdateProgress(displayProgressUi, string.Empty, String.Format(Ixdalin.Vms.Frontend.ConfigCollector.Resources.MSG_ERR_FileInfo_Failed, e.Message));
+                UpdateProgress(displayProgressUi, string.Empty, String.Format(Resources.MSG_ERR_FileInfo_Failed, e.Message));
                 return false;
             }
 
@@ -340,13 +340,12 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                 sw.WriteLine("{0} files of directory '{1}'", fileCount, sFilePathName);
                 sw.WriteLine("");
 
-                string temp = string.Format(fileTableFormatString, "Created at", "Last write", "Last access", "Size", "File version", "Product version", "Attributes", "Name");
-                sw.WriteLine(temp);
+                sw.WriteLine(string.Format(fileTableFormatString, "Created at", "Last write", "Last access", "Size", "File version", "Product version", "Attributes", "Name"));
                 sw.WriteLine(DelimiterHeaderBottom);
             }
             catch (Exception e)
             {
-                UpdateProgress(displayProgressUi, string.Empty, String.Format(Ixdalin.Vms.Frontend.ConfigCollector.Resources.MSG_ERR_FileInfo_Failed, e.Message));
+                UpdateProgress(displayProgressUi, string.Empty, String.Format(Resources.MSG_ERR_FileInfo_Failed, e.Message));
                 return false;
             }
 
@@ -376,14 +375,13 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                                 ((fileInfo.Attributes & FileAttributes.Temporary) > 0 ? "T" : ".") +
                                 ((fileInfo.Attributes & FileAttributes.SparseFile) > 0 ? "s" : ".");
 
-                string temp = string.Format(
+                sw.WriteLine(string.Format(
                     fileTableFormatString,
-                    fileInfo.CreationTime, fileInfo.LastWriteTime, fileInfo.LastAccessTime, fileInfo.Length, sFileVersion, sProdVersion, sAttrib, fileInfo.Name);
-                sw.WriteLine(temp);
+                    fileInfo.CreationTime, fileInfo.LastWriteTime, fileInfo.LastAccessTime, fileInfo.Length, sFileVersion, sProdVersion, sAttrib, fileInfo.Name));
             }
             catch (Exception e)
             {
-                UpdateProgress(displayProgressUi, string.Empty, String.Format(Ixdalin.Vms.Frontend.ConfigCollector.Resources.MSG_ERR_FileInfo_Failed, e.Message));
+                UpdateProgress(displayProgressUi, string.Empty, String.Format(Resources.MSG_ERR_FileInfo_Failed, e.Message));
                 return false;
             }
 
@@ -403,7 +401,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                 return false;
             }
 
-            UpdateProgress(displayProgressUi, string.Empty, string.Format(Ixdalin.Vms.Frontend.ConfigCollector.Resources.INFO_FileInfo, sourcePath));
+            UpdateProgress(displayProgressUi, string.Empty, string.Format(Resources.INFO_FileInfo, sourcePath));
             reportConfiguration.AddInfo(Resources.INFO_FileInfo, sourcePath);
 
             CreateDirectoryEx(targetPath);
