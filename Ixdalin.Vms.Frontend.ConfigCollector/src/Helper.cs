@@ -1077,8 +1077,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
         internal static void CheckDiskSpace(string filePath)
         {
             const int minimalDiskSpace = 100;
-            // Computed in long because the constants are multiplied into a long; 100 * 1024 * 1024
-            // is 104857600 bytes.
+            // 100 * 1024 * 1024 is 104857600 bytes.
             const long minimalSize = minimalDiskSpace * 1024 * 1024; // 100 MByte
 
             string root = Path.GetPathRoot(filePath);
