@@ -92,7 +92,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
             this.helpProviderMain.SetShowHelp(this.helpButton, ((bool)(resources.GetObject("helpButton.ShowHelp"))));
             this.toolTip.SetToolTip(this.helpButton, resources.GetString("helpButton.ToolTip"));
             this.helpButton.UseVisualStyleBackColor = true;
-            this.helpButton.Click += new System.EventHandler(this.Button1Click);
+            this.helpButton.Click += new System.EventHandler(this.HelpButtonClick);
             // 
             // dataGridTextBoxColumn1
             // 

@@ -598,7 +598,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
             }
         }
 
-        private void Button1Click(object sender, EventArgs e)
+        private void HelpButtonClick(object sender, EventArgs e)
         {
             Help.ShowHelp(this, helpProviderMain.HelpNamespace);
         }
