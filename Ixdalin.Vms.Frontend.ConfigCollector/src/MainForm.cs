@@ -569,8 +569,8 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
         /// </summary>
         void BtnGenerateZipKeyPress(object sender, KeyPressEventArgs e)
         {
-            // Character 27 is Esc. It only arrives while the generate button has focus.
-            if (e.KeyChar == 27)
+            // Esc only arrives while the generate button has focus.
+            if (e.KeyChar == (char)Keys.Escape)
             {
                 Application.Exit();
             }
