@@ -200,19 +200,19 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                 initComplete = true;
 
                 // Restore last user name.
-                if (Ixdalin.Vms.Frontend.ConfigCollector.Properties.Settings.Default.LastUser != null)
+                if (Settings.Default.LastUser != null)
                 {
-                    if (!string.IsNullOrEmpty(Ixdalin.Vms.Frontend.ConfigCollector.Properties.Settings.Default.LastUser))
+                    if (!string.IsNullOrEmpty(Settings.Default.LastUser))
                     {
-                        tpDescriptionPage.ReporterUserName = Ixdalin.Vms.Frontend.ConfigCollector.Properties.Settings.Default.LastUser;
+                        tpDescriptionPage.ReporterUserName = Settings.Default.LastUser;
                     }
                 }
                 // Restore last client name.
-                if (Ixdalin.Vms.Frontend.ConfigCollector.Properties.Settings.Default.LastClient != null)
+                if (Settings.Default.LastClient != null)
                 {
-                    if (!string.IsNullOrEmpty(Ixdalin.Vms.Frontend.ConfigCollector.Properties.Settings.Default.LastClient))
+                    if (!string.IsNullOrEmpty(Settings.Default.LastClient))
                     {
-                        tpDescriptionPage.ClientName = Ixdalin.Vms.Frontend.ConfigCollector.Properties.Settings.Default.LastClient;
+                        tpDescriptionPage.ClientName = Settings.Default.LastClient;
                     }
                 }
 
@@ -551,16 +551,16 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                 // Save last user name.
                 if (this.tpDescriptionPage.ReporterUserName != null)
                 {
-                    Ixdalin.Vms.Frontend.ConfigCollector.Properties.Settings.Default.LastUser = this.tpDescriptionPage.ReporterUserName;
+                    Settings.Default.LastUser = this.tpDescriptionPage.ReporterUserName;
                 }
 
                 // Save last client name.
                 if (this.tpDescriptionPage.ClientName != null)
                 {
-                    Ixdalin.Vms.Frontend.ConfigCollector.Properties.Settings.Default.LastClient = this.tpDescriptionPage.ClientName;
+                    Settings.Default.LastClient = this.tpDescriptionPage.ClientName;
                 }
 
-                Ixdalin.Vms.Frontend.ConfigCollector.Properties.Settings.Default.Save();
+                Settings.Default.Save();
             }
         }
 
