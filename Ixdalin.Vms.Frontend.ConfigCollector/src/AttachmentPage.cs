@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
-using Ionic.Zip;
 
 namespace Ixdalin.Vms.Frontend.ConfigCollector;
 
