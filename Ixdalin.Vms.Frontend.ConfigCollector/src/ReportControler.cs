@@ -75,7 +75,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                 if (string.IsNullOrEmpty(filePathName) || uiProgress == null)
                     return;
 
-                _uiBugConfiguration.AddInfo(string.Format(Resources.INFO_WritingProgressList));
+                _uiBugConfiguration.AddInfo(Resources.INFO_WritingProgressList);
                 string allInfos = _uiBugConfiguration.GetAllInfo();
                 if (!string.IsNullOrEmpty(allInfos))
                     File.WriteAllText(filePathName, allInfos);
@@ -103,7 +103,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
             // This starts true and stays true only while every save action succeeds. When it ends
             // up false, the final message adds the hint to look for errors in the progress
             // protocol.
-            var hasAnyException = true;
+            var allSucceeded = true;
             var requireZip64 = false;
 
             var uiProgress = _uiService.CreateDisplayProgressUi();
@@ -135,7 +135,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
 
                     CheckIfCanceledAndUpdateProgress(uiProgress, Resources.INFO_SaveAddInfo, Resources.INFO_SaveAddInfo);
 
-                    hasAnyException = DoSaveActions(pathTempDirectory, archive, uiProgress);
+                    allSucceeded = DoSaveActions(pathTempDirectory, archive, uiProgress);
 
                     CheckIfCanceledAndUpdateProgress(uiProgress, Resources.INFO_CreatingZIPArchive, Resources.INFO_CreatingZIPArchive);
                     // Writes the progress list gathered so far into the temp folder. Failures are
@@ -152,16 +152,16 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                     }
                     else
                     {
-                        var ex = archive.Save(uiProgress, pathAndNameZipFile,
+                        var saveErrors = archive.Save(uiProgress, pathAndNameZipFile,
                             string.Format("This zip archive was created by Ixdalin VMS Config Collector application on machine '{0}'",
                                 Dns.GetHostName()));
                         // A non-empty string from Save is an error text rather than an exception.
                         // It is logged and marks the run as having errors, but the archive still
                         // counts as created.
-                        if (!string.IsNullOrEmpty(ex))
+                        if (!string.IsNullOrEmpty(saveErrors))
                         {
-                            hasAnyException = false;
-                            _uiBugConfiguration.AddInfo(ex);
+                            allSucceeded = false;
+                            _uiBugConfiguration.AddInfo(saveErrors);
                         }
 
                         requireZip64 = archive.SafeRequiresZip64();
@@ -181,9 +181,9 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                 // together with any error or size notes.
                 if (retval)
                 {
-                    _uiBugConfiguration.AddInfo((Resources.INFO_ZIPArchiveCreated + Environment.NewLine +
+                    _uiBugConfiguration.AddInfo(Resources.INFO_ZIPArchiveCreated + Environment.NewLine +
                                                     string.Format(Resources.INFO_FilePath, Path.GetDirectoryName(pathAndNameZipFile)) + Environment.NewLine +
-                                                    string.Format(Resources.INFO_FileName, Path.GetFileName(pathAndNameZipFile))));
+                                                    string.Format(Resources.INFO_FileName, Path.GetFileName(pathAndNameZipFile)));
                     _canExit = true;
                     retval = true;
                 }
@@ -222,8 +222,8 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                                   Path.GetDirectoryName(pathAndNameZipFile)) + Environment.NewLine +
                               string.Format(Resources.INFO_FileName, Path.GetFileName(pathAndNameZipFile));
 
-                if (!hasAnyException)
-                    infoMsg += Environment.NewLine + Environment.NewLine + string.Format(Resources.INFO_LookForErrors);
+                if (!allSucceeded)
+                    infoMsg += Environment.NewLine + Environment.NewLine + Resources.INFO_LookForErrors;
 
                 // The huge-archive note is added when the archive needed Zip64 extensions.
                 if (requireZip64)
@@ -435,24 +435,22 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
         {
             var info = string.Format(Resources.INFO_ExportingRegistry, sRegistryKey);
             CheckIfCanceledAndUpdateProgress(uiProgress, info, info);
-            string targetPath = targetDirectory;
             // Backslashes and spaces become underscores so the key path forms one flat file name.
             // Example: "HKLM\Software\A B" gives "HKLM_Software_A_B.txt".
             string targetFile = sRegistryKey + ".txt";
             targetFile = targetFile.Replace('\\', '_');
             targetFile = targetFile.Replace(' ', '_');
-            targetFile = Path.Combine(targetPath, targetFile);
+            targetFile = Path.Combine(targetDirectory, targetFile);
 
             var helper = new Helper(_uiService, _uiBugConfiguration, uiProgress);
-            helper.CreateDirectory(targetPath);
+            helper.CreateDirectory(targetDirectory);
 
-            var retval = Helper.SerializeRegistryKey(targetFile, sRegistryKey);
-            return retval;
+            return Helper.SerializeRegistryKey(targetFile, sRegistryKey);
         }
 
         private bool SaveSystemInformation(DSConfig.ActionsRow row, string targetDirectory, IDisplayProgressUi uiProgress)
         {
-            var canceled = true;
+            var isExited = true;
             _myProcess?.Dispose();
             _myProcess = new Process();
             _elapsedTime = 0;
@@ -517,13 +515,13 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                 var hasProcessExited = _myProcess.HasExited;
                 var strExitedTime = !hasProcessExited ? DateTime.Now.ToString("HH-mm-ss") : _myProcess.ExitTime.ToString("HH-mm-ss");
                 var strExitCode = !hasProcessExited ? 0.ToString() : _myProcess.ExitCode.ToString();
-                canceled = hasProcessExited;
+                isExited = hasProcessExited;
 
                 _uiBugConfiguration.AddInfo(Resources.INFO_ProcessInfo, _myProcess.StartInfo.FileName, strExitedTime, strExitCode,
                     _elapsedTime);
             }
 
-            return canceled;
+            return isExited;
         }
 
         private void MyProcessExited(object sender, EventArgs e)
@@ -616,8 +614,8 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                 }
                 catch (UnauthorizedAccessException ex)
                 {
-                    var sb = Resources.MSG_QUESTION_AdministrativeRights + ex.Message;
-                    _uiBugConfiguration.AddInfo(Resources.MSG_ERR_CREATE_ZIP, sb);
+                    var message = Resources.MSG_QUESTION_AdministrativeRights + ex.Message;
+                    _uiBugConfiguration.AddInfo(Resources.MSG_ERR_CREATE_ZIP, message);
 
                     var res = _uiService.ShowQuestion(Resources.MSG_ERR_AccessDenied, Resources.MSG_QUESTION_AdministrativeRights,
                         UserAcknowledgmentOptions.YesNo);
@@ -633,9 +631,8 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
         }
 
         /// <summary>
-        /// Errors here are only logged and give false. Cancel still propagates, because
-        /// CancelException is thrown before the try can absorb it only if it were not caught; it is
-        /// caught here like any other exception.
+        /// Errors here are only logged and give false. A cancel does not propagate: its
+        /// CancelException is caught here like any other exception.
         /// </summary>
         private bool ExportSysEventLog(string targetDirectory, string eventCategory, string eventType,
             IDisplayProgressUi uiProgress)
