@@ -329,7 +329,7 @@ namespace PridaDex.View.CameraSetupTab
             // an ongoing drag.
             if (RightMousePressed) return;
             if (LeftMousePressed) return;
-            Point canvasMousePosition = e.GetPosition(m_mainViewport); ;
+            Point canvasMousePosition = e.GetPosition(m_mainViewport);
             // The zoom anchor is normalised like mouse points, for example (300, 150) on 600x300
             // gives (0.5, 0.5).
             canvasMousePosition.X /= m_mainViewport.ActualWidth;

@@ -25,7 +25,7 @@ namespace PridaDex.View.CameraSetupTab
             m_horizontalScroll.Minimum = m_bounds.Left;
             m_horizontalScroll.Maximum = m_bounds.Right;
             m_verticalScroll.Minimum = -m_bounds.Bottom;
-            m_verticalScroll.Maximum = -m_bounds.Top; ;
+            m_verticalScroll.Maximum = -m_bounds.Top;
         }
 
         public void OnCameraChanged(Point3D cameraPosition, double cameraWidth, double aspectRatio)

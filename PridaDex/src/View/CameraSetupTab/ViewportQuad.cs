@@ -108,14 +108,14 @@ namespace PridaDex.View.CameraSetupTab
         public RotateTransform3D RotateTransform
         {
             get { return m_rotateTransform; }
-            private set {; }
+            private set { }
         }
 
         private List<Point3D> m_corners;
         public List<Point3D> Corners
         {
             get { return m_corners; }
-            private set {; }
+            private set { }
         }
 
         /// <summary>

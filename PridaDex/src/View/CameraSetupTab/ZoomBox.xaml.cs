@@ -171,7 +171,6 @@ namespace PridaDex.View.CameraSetupTab
         public void OnProjectorRemoved(ProjectorNode node)
         {
             m_groupProjectors.Children.Remove(node.geometryModel3D);
-            return;
         }
         /// <summary>
         /// Triggered on startup or after camera reset button clicked.
