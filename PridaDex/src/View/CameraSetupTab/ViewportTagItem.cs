@@ -153,7 +153,7 @@ namespace PridaDex.View.CameraSetupTab
                 {
                     // While selected, an over-long text is held at 260 px and scrolls inside the
                     // box. NaN lets the box size to its content.
-                    m_textBox.Width = (m_textBoxSize > MAX_WIDTH_TEXT) ? 260 : Double.NaN;
+                    m_textBox.Width = (m_textBoxSize > MAX_WIDTH_TEXT) ? MAX_WIDTH_TEXT : Double.NaN;
                 }
 
                 //Resize the whole tag

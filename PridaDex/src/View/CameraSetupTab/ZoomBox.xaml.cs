@@ -324,9 +324,9 @@ namespace PridaDex.View.CameraSetupTab
         private void calculateNewZoomScrollValue(double cameraWidth)
         {
             //Arrange from 50 to 3200
-            cameraWidth -= 50;
+            cameraWidth -= CameraDriver.MIN_WIDTH;
 
-            ZoomHorizontalScroll.Value = (1.0 - cameraWidth / 3150) * 100.0;
+            ZoomHorizontalScroll.Value = (1.0 - cameraWidth / (CameraDriver.MAX_WIDTH - CameraDriver.MIN_WIDTH)) * 100.0;
         }
         /// <summary>
         /// Add listener to Zoom percentage changed event.
