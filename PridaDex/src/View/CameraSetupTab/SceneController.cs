@@ -816,26 +816,26 @@ namespace PridaDex.View.CameraSetupTab
         {
             logger.Debug("SceneController.ReorderZ starts");
 
-            List<String> m_projectors = m_scene.OrderProjectors;
-            List<int> m_tags = m_scene.OrderTags;
+            List<String> orderProjectors = m_scene.OrderProjectors;
+            List<int> orderTags = m_scene.OrderTags;
             Dictionary<string, ProjectorNode> projectors = m_scene.Projectors;
             Dictionary<int, ViewportTagItem> tags = m_scene.Tags;
 
             int z;
             //First we move the current selected one
-            for (z = 0; z < m_projectors.Count; z++)
+            for (z = 0; z < orderProjectors.Count; z++)
             { 
-                projectors[m_projectors[z]].ChangeZ(z);
+                projectors[orderProjectors[z]].ChangeZ(z);
             }
 
             // Tags start just above the highest projector Z and are spaced two apart, so every tag
             // sits in front of every projector. For example, with three projectors and two tags,
             // the tags get Z values 3 and 5.
-            int auxZ = m_projectors.Count;
+            int auxZ = orderProjectors.Count;
             // We move the tags
-            for (int axis_z = 0; axis_z < m_tags.Count; axis_z++)
+            for (int itag = 0; itag < orderTags.Count; itag++)
             {
-                tags[m_tags[axis_z]].ChangeZ(auxZ + axis_z*2);
+                tags[orderTags[itag]].ChangeZ(auxZ + itag*2);
             }
 
             logger.Debug("SceneController.ReorderZ ends");
@@ -845,41 +845,41 @@ namespace PridaDex.View.CameraSetupTab
         {
             logger.Debug("SceneController.ReorderZ starts with id:" + topID);
 
-            List<String> m_projectors = m_scene.OrderProjectors;
-            List<int> m_tags = m_scene.OrderTags;
+            List<String> orderProjectors = m_scene.OrderProjectors;
+            List<int> orderTags = m_scene.OrderTags;
             Dictionary<string, ProjectorNode> projectors = m_scene.Projectors;
             Dictionary<int, ViewportTagItem> tags = m_scene.Tags;
 
             //First we search the id
-            int selectedID = -1;
-            for (int projectorIt = 0; projectorIt < m_projectors.Count && selectedID == -1; projectorIt++)
+            int selectedIndex = -1;
+            for (int projectorIt = 0; projectorIt < orderProjectors.Count && selectedIndex == -1; projectorIt++)
             {
-                if (m_projectors[projectorIt] == topID)
+                if (orderProjectors[projectorIt] == topID)
                 {
-                    selectedID = projectorIt;
+                    selectedIndex = projectorIt;
                 }
             }
 
             //We move them all one position
-            for (int i = selectedID; i < m_projectors.Count - 1; i++)
+            for (int i = selectedIndex; i < orderProjectors.Count - 1; i++)
             {
-                m_projectors[i] = m_projectors[i + 1];
+                orderProjectors[i] = orderProjectors[i + 1];
             }
 
             //Now we put the selected projector in the front
-            m_projectors[m_projectors.Count - 1] = topID;
+            orderProjectors[orderProjectors.Count - 1] = topID;
             int z;
             //First we move the current selected one
-            for (z = 0; z < m_projectors.Count; z++)
+            for (z = 0; z < orderProjectors.Count; z++)
             {
-                projectors[m_projectors[z]].ChangeZ(z);
+                projectors[orderProjectors[z]].ChangeZ(z);
             }
 
-            int auxZ = m_projectors.Count;
+            int auxZ = orderProjectors.Count;
             // We move the tags
-            for (int itag = 0; itag < m_tags.Count; itag++)
+            for (int itag = 0; itag < orderTags.Count; itag++)
             {
-                tags[m_tags[itag]].ChangeZ(auxZ + itag*2);
+                tags[orderTags[itag]].ChangeZ(auxZ + itag*2);
             }
 
             logger.Debug("SceneController.ReorderZ ends with id");
@@ -888,35 +888,35 @@ namespace PridaDex.View.CameraSetupTab
         public void ReorderZForTags(int topID)
         {
             logger.Debug("SceneController.ReorderZForTags starts with id:" + topID);
-            List<String> m_projectors = m_scene.OrderProjectors;
-            List<int> m_tags = m_scene.OrderTags;
+            List<String> orderProjectors = m_scene.OrderProjectors;
+            List<int> orderTags = m_scene.OrderTags;
             Dictionary<int, ViewportTagItem> tags = m_scene.Tags;
             //First we search the id
-            int selectedTagID = -1;
-            for (int tagIt = 0; tagIt < m_tags.Count && selectedTagID == -1; tagIt++)
+            int selectedTagIndex = -1;
+            for (int tagIt = 0; tagIt < orderTags.Count && selectedTagIndex == -1; tagIt++)
             {
-                if (m_tags[tagIt] == topID)
+                if (orderTags[tagIt] == topID)
                 {
-                    selectedTagID = tagIt;
+                    selectedTagIndex = tagIt;
                 }
             }
 
             //We move them all one position
-            for (int TagIt = selectedTagID; TagIt < m_tags.Count - 1; TagIt++)
+            for (int TagIt = selectedTagIndex; TagIt < orderTags.Count - 1; TagIt++)
             {
-                m_tags[TagIt] = m_tags[TagIt + 1];
+                orderTags[TagIt] = orderTags[TagIt + 1];
             }
 
             //Now we put the selected projector in the front
-            m_tags[m_tags.Count - 1] = topID;
+            orderTags[orderTags.Count - 1] = topID;
 
             // Tag Z values keep the same base as in ReorderZ, so a tag chosen here lands on the
             // same layers that ReorderZ would give it.
-            int auxZ = m_projectors.Count;
+            int auxZ = orderProjectors.Count;
             // We move the tags
-            for (int itag = selectedTagID; itag < m_tags.Count; itag++)
+            for (int itag = selectedTagIndex; itag < orderTags.Count; itag++)
             {
-                tags[m_tags[itag]].ChangeZ(auxZ + itag * 2);
+                tags[orderTags[itag]].ChangeZ(auxZ + itag * 2);
             }
             logger.Debug("SceneController.ReorderZForTags ends with id:" + topID);
         }
@@ -987,13 +987,13 @@ namespace PridaDex.View.CameraSetupTab
             logger.Debug("SceneController.OnProjectorStopChange ends with ID:" + node.name);
         }
 
-        public void OnScreenAspectChange(double m_viewportAspect)
+        public void OnScreenAspectChange(double viewportAspect)
         {
             logger.Debug("SceneController.OnScreenAspectChange starts");
 
-            m_projectorDriver.OnScreenAspectChange(m_viewportAspect);
-            m_tagDriver.OnScreenAspectChange(m_viewportAspect);
-            m_boundariesController.OnScreenAspectChange(m_viewportAspect);
+            m_projectorDriver.OnScreenAspectChange(viewportAspect);
+            m_tagDriver.OnScreenAspectChange(viewportAspect);
+            m_boundariesController.OnScreenAspectChange(viewportAspect);
             UpdateBoundaries();
             logger.Debug("SceneController.OnScreenAspectChange ends");
         }
@@ -1003,8 +1003,8 @@ namespace PridaDex.View.CameraSetupTab
             logger.Debug("SceneController.UpdateBoundaries starts");
 
             // Add all projector points
-            List<Point> dif = m_scene.Projectors.SelectMany(x => x.Value.Corners2D).ToList();
-            m_boundariesController.Fit(dif);
+            List<Point> points = m_scene.Projectors.SelectMany(x => x.Value.Corners2D).ToList();
+            m_boundariesController.Fit(points);
 
             logger.Debug("SceneController.OnScreenAspectChange ends");
         }
