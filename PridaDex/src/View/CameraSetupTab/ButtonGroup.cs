@@ -34,7 +34,7 @@ namespace PridaDex.View.CameraSetupTab
         /// Constructor for the 'ButtonGroup'
         /// </summary>
         /// <param name="viewport">The 'DesignerViewport' to draw the 'ButtonGroup' in</param>
-        public ButtonGroup(DesignerViewport viewport, ProjectorDriver m_projectorDriver)
+        public ButtonGroup(DesignerViewport viewport, ProjectorDriver projectorDriver)
         {
             this.m_buttons = new System.Collections.Generic.List<ViewportProjectorButton>();
             // Create the five buttons of one 'ButtonGroup'
@@ -70,7 +70,7 @@ namespace PridaDex.View.CameraSetupTab
                     blueButtonStyle,
                     ProjectorDriver.Tool.MOVE,
                     m_wButtonLength,
-                    m_projectorDriver));
+                    projectorDriver));
 
             buttonPosition = new Point3D(-m_wButtonLength * 4, 0, 0);
             m_buttons.Add(
@@ -83,7 +83,7 @@ namespace PridaDex.View.CameraSetupTab
                     blueButtonStyle,
                     ProjectorDriver.Tool.SCALE,
                     m_wButtonLength,
-                    m_projectorDriver));
+                    projectorDriver));
 
             buttonPosition = new Point3D(-m_wButtonLength * 3, 0, 0);
             m_buttons.Add(
@@ -96,7 +96,7 @@ namespace PridaDex.View.CameraSetupTab
                     blueButtonStyle,
                     ProjectorDriver.Tool.ROTATE,
                     m_wButtonLength,
-                    m_projectorDriver));
+                    projectorDriver));
 
             buttonPosition = new Point3D(-m_wButtonLength * 2, 0, 0);
             m_buttons.Add(
@@ -109,7 +109,7 @@ namespace PridaDex.View.CameraSetupTab
                     blueButtonStyle,
                     ProjectorDriver.Tool.PERSPECTIVE,
                     m_wButtonLength,
-                    m_projectorDriver));
+                    projectorDriver));
 
             // The remove button has no double-click handler and carries Tool.NONE, so it is the
             // only button that does not select a tool.
@@ -124,7 +124,7 @@ namespace PridaDex.View.CameraSetupTab
                     redButtonStyle,
                     ProjectorDriver.Tool.NONE,
                     m_wButtonLength,
-                    m_projectorDriver));            
+                    projectorDriver));            
 
         }
 
