@@ -179,13 +179,13 @@ namespace PridaDex.View.CameraSetupTab
         /// fields and they stay null until then.
         /// </summary>
         public void init(DesignerViewport viewport, CameraDriver mainCameraDriver,
-                            ProjectorDriver projectorDriver, SceneController selectionControl,
+                            ProjectorDriver projectorDriver, SceneController sceneController,
                             ZoomBox zoomBox, TagDriver tagDriver)
         {
             m_mainViewport = viewport;
             m_mainCameraDriver = mainCameraDriver;
             m_projectorDriver = projectorDriver;
-            m_sceneController = selectionControl;
+            m_sceneController = sceneController;
             m_zoomBox = zoomBox;
             m_tagDriver = tagDriver;
         }
