@@ -86,19 +86,19 @@ namespace PridaDex.View.CameraSetupTab
             BindingOperations.SetBinding(this.TagsCounterLabel, ContentProperty, binding);
 
             // Binding to the action that blocks the mouse when there is any action related to save
-            Binding bindingViewport = new Binding();
-            bindingViewport.Path = new System.Windows.PropertyPath("ShowTagsMenu");
-            bindingViewport.Source = m_locator.Main;
+            Binding bindingShowTagsMenu = new Binding();
+            bindingShowTagsMenu.Path = new System.Windows.PropertyPath("ShowTagsMenu");
+            bindingShowTagsMenu.Source = m_locator.Main;
 
-            Binding bindingMenual = new Binding();
-            bindingMenual.Path = new System.Windows.PropertyPath("IsThereTagOut");
-            bindingMenual.Source = m_locator.CurrentLayoutTab;
+            Binding bindingIsThereTagOut = new Binding();
+            bindingIsThereTagOut.Path = new System.Windows.PropertyPath("IsThereTagOut");
+            bindingIsThereTagOut.Source = m_locator.CurrentLayoutTab;
 
             // The tag prompt's visibility depends on both ShowTagsMenu and IsThereTagOut, and the
             // converter combines the two values.
             MultiBinding result = new MultiBinding();
-            result.Bindings.Add(bindingViewport);
-            result.Bindings.Add(bindingMenual);
+            result.Bindings.Add(bindingShowTagsMenu);
+            result.Bindings.Add(bindingIsThereTagOut);
             result.Mode = BindingMode.OneWay;
             result.Converter = new Converters.MultipleBoolToVisibilityConverter();
             Popup1.SetBinding(System.Windows.UIElement.VisibilityProperty, result);
