@@ -118,14 +118,14 @@ namespace PridaDex.View.CameraSetupTab
 
         public List<ProjectorNode> GetProjectorsInOrder()
         {
-            List<ProjectorNode> Projectors = new List<ProjectorNode>();
+            List<ProjectorNode> projectors = new List<ProjectorNode>();
             foreach (String key in m_orderProjectors)
             {
                 // Throws KeyNotFoundException if the order list holds a key missing from
                 // m_projectors.
-                Projectors.Add(m_projectors[key]);
+                projectors.Add(m_projectors[key]);
             }
-            return Projectors;
+            return projectors;
         }
 
         public ButtonGroup ButtonGroup
