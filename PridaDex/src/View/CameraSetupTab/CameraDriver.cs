@@ -393,15 +393,14 @@ namespace PridaDex.View.CameraSetupTab
             double newCameraWidth = 0.0;
             // The rendered frame keeps the screen aspect: a fitted box wider than that is limited
             // by its height, otherwise by its width.
-            double sxh = cameraWidth / cameraHeight;
-            double sw = m_screenAspect;
-            if (sxh <= sw)
+            double fitAspect = cameraWidth / cameraHeight;
+            if (fitAspect <= m_screenAspect)
             {
                 newCameraWidth = cameraWidth;
             }
             else
             {
-                newCameraWidth = cameraHeight * sw;
+                newCameraWidth = cameraHeight * m_screenAspect;
             }
 
             //Prepare the changes
