@@ -523,7 +523,6 @@ namespace PridaDex.View.CameraSetupTab
         public static Point3D ScreenToWorld(OrthographicCamera camera, Point3D screen, double screenAspect)
         {
             // Find Screen Original Position [-0.5..0.5]
-            Point3D worldPoint = new Point3D();
             // Screen coordinates 0..1 become -0.5..0.5 around the camera centre. Y is negated, as
             // in WorldToScreen, because screen Y grows downward.
             screen -= new Vector3D(0.5, 0.5, 0);
@@ -536,10 +535,7 @@ namespace PridaDex.View.CameraSetupTab
             screen.Y = -screen.Y;
 
             // Offset X and Y with camera position
-            worldPoint = camera.Position + (Vector3D)screen;
-
-            // Done
-            return worldPoint;
+            return camera.Position + (Vector3D)screen;
         }
 
         /// <summary>

@@ -204,7 +204,6 @@ namespace PridaDex.View.CameraSetupTab
 
         public Point3D screenToWorld(Point3D ScreenXYZ)
         {
-            Point3D worldXYZ = new Point3D();
             // Maps 0..1 image coordinates to normalized device coordinates in -1..1. Y is flipped
             // so the image top becomes +1.
             ScreenXYZ.X = 2.0 * ScreenXYZ.X - 1;
@@ -215,8 +214,7 @@ namespace PridaDex.View.CameraSetupTab
             // Transform on a Point3D divides by w.
             Matrix3D matrix = Matrix3D.Multiply(ViewMatrix, ProjectionMatrix);
             matrix.Invert();
-            worldXYZ = matrix.Transform(ScreenXYZ);
-            return worldXYZ;
+            return matrix.Transform(ScreenXYZ);
         }
 
         public Point3D worldToScreen(Point3D WorldXYZ)

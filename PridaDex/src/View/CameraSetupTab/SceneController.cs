@@ -230,8 +230,7 @@ namespace PridaDex.View.CameraSetupTab
             // plane.
             Point3D tagPlanePosition = node.screenToWorld(new Point3D(normX, normY, 0));
             tagPlanePosition = ProjectPointToPlane(node.node.Position, tagPlanePosition);
-            Vector3D vecPosition = new Vector3D(tagPlanePosition.X, tagPlanePosition.Y, tagPlanePosition.Z);
-            return vecPosition;
+            return new Vector3D(tagPlanePosition.X, tagPlanePosition.Y, tagPlanePosition.Z);
 
         }
 
@@ -312,8 +311,7 @@ namespace PridaDex.View.CameraSetupTab
             logger.Debug("ShowProjector starts with id: " + node.name);
             if (!node.IsVisible)
             {
-                double op = 1.0f;
-                node.SetOpacity(op);
+                node.SetOpacity(1.0);
                 node.IsVisible = true;
             }
             logger.Debug("ShowProjector ends with id: " + node.name);
@@ -337,8 +335,7 @@ namespace PridaDex.View.CameraSetupTab
             }
             if (node.IsVisible)
             {
-                double op = 0.0f;
-                node.SetOpacity(op);
+                node.SetOpacity(0.0);
                 node.IsVisible = false;
             }
             logger.Debug("HideProjector ends with id: " + node.name);
