@@ -235,7 +235,6 @@ namespace PridaDex.View.CameraSetupTab
 
                 m_geometry = new GeometryModel3D(m_mesh, material);
                 m_geometry.BackMaterial = material;
-                TranslateTransform3D position = new TranslateTransform3D(0, 0, 0);
 
                 //Icon
                 addIcon(m_bckgIconBrush); //Icon on background+Bckg mesh3d
