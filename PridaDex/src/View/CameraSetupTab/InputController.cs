@@ -179,13 +179,13 @@ namespace PridaDex.View.CameraSetupTab
         /// fields and they stay null until then.
         /// </summary>
         public void init(DesignerViewport viewport, CameraDriver mainCameraDriver,
-                            ProjectorDriver projectorDriver, SceneController selectionControl,
+                            ProjectorDriver projectorDriver, SceneController sceneController,
                             ZoomBox zoomBox, TagDriver tagDriver)
         {
             m_mainViewport = viewport;
             m_mainCameraDriver = mainCameraDriver;
             m_projectorDriver = projectorDriver;
-            m_sceneController = selectionControl;
+            m_sceneController = sceneController;
             m_zoomBox = zoomBox;
             m_tagDriver = tagDriver;
         }
@@ -329,7 +329,7 @@ namespace PridaDex.View.CameraSetupTab
             // an ongoing drag.
             if (RightMousePressed) return;
             if (LeftMousePressed) return;
-            Point canvasMousePosition = e.GetPosition(m_mainViewport); ;
+            Point canvasMousePosition = e.GetPosition(m_mainViewport);
             // The zoom anchor is normalised like mouse points, for example (300, 150) on 600x300
             // gives (0.5, 0.5).
             canvasMousePosition.X /= m_mainViewport.ActualWidth;

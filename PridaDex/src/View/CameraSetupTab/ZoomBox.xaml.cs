@@ -171,7 +171,6 @@ namespace PridaDex.View.CameraSetupTab
         public void OnProjectorRemoved(ProjectorNode node)
         {
             m_groupProjectors.Children.Remove(node.geometryModel3D);
-            return;
         }
         /// <summary>
         /// Triggered on startup or after camera reset button clicked.
@@ -325,9 +324,9 @@ namespace PridaDex.View.CameraSetupTab
         private void calculateNewZoomScrollValue(double cameraWidth)
         {
             //Arrange from 50 to 3200
-            cameraWidth -= 50;
+            cameraWidth -= CameraDriver.MIN_WIDTH;
 
-            ZoomHorizontalScroll.Value = (1.0 - cameraWidth / 3150) * 100.0;
+            ZoomHorizontalScroll.Value = (1.0 - cameraWidth / (CameraDriver.MAX_WIDTH - CameraDriver.MIN_WIDTH)) * 100.0;
         }
         /// <summary>
         /// Add listener to Zoom percentage changed event.
