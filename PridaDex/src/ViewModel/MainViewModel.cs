@@ -537,13 +537,13 @@ namespace PridaDex.ViewModel
         public void UpdateStitcherParams(string scenePath)
         {
             // Update scene Path
-            StitcherParams params2009 = new StitcherParams();
+            StitcherParams stitcherParams = new StitcherParams();
             // The stitcher is given the scene folder, not the scene.xml file path.
-            params2009.sceneFile = Path.GetDirectoryName(scenePath);
+            stitcherParams.sceneFile = Path.GetDirectoryName(scenePath);
             if (new ViewModelLocator().AppConfigTab.IsSphericalActive)
             {
                 // editor stays at its default unless spherical mode is on.
-                params2009.editor = 1;
+                stitcherParams.editor = 1;
             }
 
             // Save is done, we switch flag
@@ -558,7 +558,7 @@ namespace PridaDex.ViewModel
 
                 // Firewall and URL ACL are updated before the settings that launch the
                 // configurator are written.
-                SaveLoad.saveConfiguration(params2009, SceneInfo.GetStitcherConfigFile(), "");
+                SaveLoad.saveConfiguration(stitcherParams, SceneInfo.GetStitcherConfigFile(), "");
             }
         }
 
