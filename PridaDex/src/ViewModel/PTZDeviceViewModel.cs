@@ -110,7 +110,7 @@ namespace PridaDex.ViewModel
             }
             return ret;
         }
-        private float GetZoomSpeed(string pan){
+        private float GetZoomSpeed(string zoom){
             bool isSpherical = IsSpherical();
             float ret = (isSpherical) ? m_pivotDefaultZoomSpeed : m_pivotSlowZoomSpeed;
             string type = new[] { "Slow", "Medium", "Fast" }[m_selectedZoomSpeed];
@@ -178,10 +178,10 @@ namespace PridaDex.ViewModel
         /// </summary>
         public void InitializeSpeeds(PTZDeviceFactory ptzDevice){
             m_ptzDevice = ptzDevice;
-            float[] floatArray = GetAllPTValues();
+            float[] panTiltArray = GetAllPTValues();
             // OrderBy is stable, so when two presets are equally close the lower index wins. The
             // device must not be null here.
-            int idx_pt = Array.IndexOf(floatArray, floatArray.OrderBy(x => Math.Abs(m_ptzDevice.ptzdevice.positionSpeed - x)).First());
+            int idx_pt = Array.IndexOf(panTiltArray, panTiltArray.OrderBy(x => Math.Abs(m_ptzDevice.ptzdevice.positionSpeed - x)).First());
             float[] zoomArray = GetZoomValues();
             int idx_zoom = Array.IndexOf(zoomArray, zoomArray.OrderBy(x => Math.Abs(m_ptzDevice.ptzdevice.zoomSpeed - x)).First());
             // Each assignment goes through the setter, so it updates the device and marks the file
