@@ -605,7 +605,6 @@ namespace PridaDex.ViewModel
                         // reaches into the current layout tab.
                         InitLayoutTabCallback(); // Before load config, we need to call the function we pass as an argument, so that the new layout is created and ob can find. We need this because the timeline of the application
 
-                        // Round 1
                         // Load planar configuration
                         m_locator.ViewModelSystemTab.LoadSystemData(m_serializedDM);
                         LoadConfiguration(fileName);
@@ -622,7 +621,6 @@ namespace PridaDex.ViewModel
             // UpdateLoadSettings turns it back on only on success.
             Properties.Settings.Default["LoadLast"] = false;
 
-            // Round 1
             m_serializedDM.LoadDefaultCredentials();
             if (m_serializedDM.LoadScene())
             {
@@ -664,7 +662,6 @@ namespace PridaDex.ViewModel
                 // layout is built by a callback.
                 CheckSceneType(true);
 
-                // Round 1
                 // Load planar configuration
                 m_locator.ViewModelSystemTab.LoadSystemData(m_serializedDM);
                 LoadConfiguration(fileName);
