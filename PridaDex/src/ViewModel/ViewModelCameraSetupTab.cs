@@ -74,18 +74,16 @@ namespace PridaDex.ViewModel
         {
             get
             {
-                List<IxdalinCamera> camerasAdded;
                 if (m_viewport != null)
                 {
                     var keys = m_viewport.ProjectorsAdded.Keys;
-                    camerasAdded = (from itemID in keys
-                                    from camera in CamerasToStitch
-                                    where itemID == camera.UUID
-                                    select camera.IxdalinCamera).ToList();
-                    return camerasAdded;
+                    return (from itemID in keys
+                            from camera in CamerasToStitch
+                            where itemID == camera.UUID
+                            select camera.IxdalinCamera).ToList();
                 }
 
-                return new List<IxdalinCamera>(); ;
+                return new List<IxdalinCamera>();
             }
             set
             {
@@ -99,8 +97,7 @@ namespace PridaDex.ViewModel
                 if (m_viewport != null && m_viewport.ViewportInitialized)
                 {
                     // Hidden projectors stay in ProjectorsAdded, so only visible ones are counted.
-                    int count = m_viewport.ProjectorsAdded.Count(item => item.Value.IsVisible);
-                    return count;
+                    return m_viewport.ProjectorsAdded.Count(item => item.Value.IsVisible);
                 }
                 return 0;
             }
@@ -115,8 +112,7 @@ namespace PridaDex.ViewModel
             {
                 if (m_viewport != null && m_viewport.ViewportInitialized)
                 {
-                    var count = m_viewport.TagsAdded.Count;
-                    return count;
+                    return m_viewport.TagsAdded.Count;
                 }
                 return 0;
             }
@@ -222,7 +218,6 @@ namespace PridaDex.ViewModel
         /// </summary>
         public override void LoadProjectors(ProjectorManager projectorManager)
         {
-            var scenebb = projectorManager.ProjectorsBoundingBox;
             foreach (var p in projectorManager.projectors)
             {
                 Bitmap image = null;

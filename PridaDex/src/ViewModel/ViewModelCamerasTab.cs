@@ -337,15 +337,13 @@ namespace PridaDex.ViewModel
         /// </summary>
         public bool AreCrendentialsEmpty()
         {
-            var writtenCredential = true;
-
             foreach (var cam in m_camerasToStitch)
             {
                 if (cam.Username != "" || cam.Password != "")
                     return false;
             }
 
-            return writtenCredential;
+            return true;
         }
 
         /// <summary>

@@ -296,8 +296,7 @@ namespace Solrovio.Model
             {
                 if (StreamInfos != null)
                 {
-                    List<String> names = StreamInfos.Select(x => x.StreamURI).ToList<String>();
-                    return names;
+                    return StreamInfos.Select(x => x.StreamURI).ToList<String>();
                 }
                 else
                 {
