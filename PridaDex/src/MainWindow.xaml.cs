@@ -229,7 +229,7 @@ namespace PridaDex {
                 // The last configuration is loaded only when no unsupported characteristic is
                 // reported. If the load returns false, the callback did not run, so the layout tab
                 // is initialised directly to make sure it happens once.
-                if (!(m_locator.CompatibilityTab.UnsupportedCharacteristics != 0)) {
+                if (m_locator.CompatibilityTab.UnsupportedCharacteristics == 0) {
                     if (!m_locator.Main.LoadLastConfigWithCallback(CameraSetupTab.InitLayoutTab)) {
                         CameraSetupTab.InitLayoutTab();
                     }
@@ -253,7 +253,7 @@ namespace PridaDex {
                 // changes, no forced close was requested and the system has no unsupported
                 // characteristic. In every other case cleanup runs, and any exception is logged so
                 // that it never blocks the close.
-                if (FileManager.Instance.IsDirty && !FileManager.Instance.ForceClose && !(m_locator.CompatibilityTab.UnsupportedCharacteristics != 0))
+                if (FileManager.Instance.IsDirty && !FileManager.Instance.ForceClose && m_locator.CompatibilityTab.UnsupportedCharacteristics == 0)
                 {
                     m_locator.Main.WindowManager.CloseAllWindows();
                     m_locator.Main.WindowManager.ShowConfirmExit = true;
@@ -295,7 +295,7 @@ namespace PridaDex {
                 uint error;
                 // glGetError returns one queued error per call, so it is read in a loop until
                 // GL_NO_ERROR to drain every pending flag.
-                while ((error = openGL.GetError()) != (uint)OpenGL.GL_NO_ERROR)
+                while ((error = openGL.GetError()) != OpenGL.GL_NO_ERROR)
                 {
                     logger.Error("OpenGL error: " + openGL.GetErrorDescription(error));
                 }
@@ -340,7 +340,7 @@ namespace PridaDex {
         {
             // Change size, blur and opacity. Animation with little delay.
             Dispatcher.Invoke(
-                (Action)(() => {
+                () => {
                     BlurEffect fadeBlur = new BlurEffect();
                     fadeBlur.Radius = 0.0;
                     fadeBlur.RenderingBias = RenderingBias.Performance;
@@ -390,7 +390,7 @@ namespace PridaDex {
 
 
                     _animation.Begin();
-                })
+                }
             );
         }
 
@@ -398,7 +398,7 @@ namespace PridaDex {
         {
 
             Dispatcher.Invoke(
-                (Action)(() => {
+                () => {
 
                     // This sleep runs on the UI thread inside Dispatcher.Invoke, so it stalls the
                     // whole window for 150 ms. It also gives the outgoing animation a head start
@@ -446,7 +446,7 @@ namespace PridaDex {
 
                     _animation.Completed += new EventHandler(showUserControl_Completed);
                     _animation.Begin();
-                })
+                }
             );
         }
         
