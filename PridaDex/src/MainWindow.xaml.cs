@@ -121,76 +121,76 @@ namespace PridaDex {
                 // Timeline Menu managing colors
 
                 // CONFIGURATION
-                Border m_background2 = ConfigButton.Template.FindName("skewedBorderForeground", this.ConfigButton) as Border;
+                Border configBorder = ConfigButton.Template.FindName("skewedBorderForeground", this.ConfigButton) as Border;
 
                 // Binding
-                Binding binding2 = new Binding();
-                binding2.Path = new PropertyPath("TypeSelectedTab");
+                Binding configBinding = new Binding();
+                configBinding.Path = new PropertyPath("TypeSelectedTab");
                 // Each menu button's skewed border is bound to TypeSelectedTab, and the converter
                 // parameter is the tab that the button stands for, so the border colour follows
                 // the selected tab. FindName returns null if the template has no part with that
                 // name, and SetBinding would then throw.
-                binding2.Source = new ViewModelLocator().Main;
-                binding2.Converter = new SelectedTabToBrushConverter();
-                binding2.ConverterParameter = MainViewModel.TabType.CONFIG;
-                BindingOperations.SetBinding(m_background2, System.Windows.Controls.Border.BackgroundProperty, binding2);
+                configBinding.Source = new ViewModelLocator().Main;
+                configBinding.Converter = new SelectedTabToBrushConverter();
+                configBinding.ConverterParameter = MainViewModel.TabType.CONFIG;
+                BindingOperations.SetBinding(configBorder, System.Windows.Controls.Border.BackgroundProperty, configBinding);
 
                 // CAMERAS
-                Border m_background = CamerasButton.Template.FindName("skewedBorderForeground", this.CamerasButton) as Border;
+                Border camerasBorder = CamerasButton.Template.FindName("skewedBorderForeground", this.CamerasButton) as Border;
 
                 // Binding
-                Binding binding = new Binding();
-                binding.Path = new PropertyPath("TypeSelectedTab");
-                binding.Source = new ViewModelLocator().Main;
-                binding.Converter = new SelectedTabToBrushConverter();
-                binding.ConverterParameter = MainViewModel.TabType.CAMERA;
-                BindingOperations.SetBinding(m_background, System.Windows.Controls.Border.BackgroundProperty, binding);
+                Binding camerasBinding = new Binding();
+                camerasBinding.Path = new PropertyPath("TypeSelectedTab");
+                camerasBinding.Source = new ViewModelLocator().Main;
+                camerasBinding.Converter = new SelectedTabToBrushConverter();
+                camerasBinding.ConverterParameter = MainViewModel.TabType.CAMERA;
+                BindingOperations.SetBinding(camerasBorder, System.Windows.Controls.Border.BackgroundProperty, camerasBinding);
 
                 // SYSTEM
-                Border m_background3 = SystemButton.Template.FindName("skewedBorderForeground", this.SystemButton) as Border;
+                Border systemBorder = SystemButton.Template.FindName("skewedBorderForeground", this.SystemButton) as Border;
 
                 // Binding
-                Binding binding3 = new Binding();
-                binding3.Path = new PropertyPath("TypeSelectedTab");
-                binding3.Source = new ViewModelLocator().Main;
-                binding3.Converter = new SelectedTabToBrushConverter();
-                binding3.ConverterParameter = MainViewModel.TabType.SYSTEM;
-                BindingOperations.SetBinding(m_background3, System.Windows.Controls.Border.BackgroundProperty, binding3);
+                Binding systemBinding = new Binding();
+                systemBinding.Path = new PropertyPath("TypeSelectedTab");
+                systemBinding.Source = new ViewModelLocator().Main;
+                systemBinding.Converter = new SelectedTabToBrushConverter();
+                systemBinding.ConverterParameter = MainViewModel.TabType.SYSTEM;
+                BindingOperations.SetBinding(systemBorder, System.Windows.Controls.Border.BackgroundProperty, systemBinding);
 
                 // LAYOUT
-                Border m_background4 = LayoutButton.Template.FindName("skewedBorderForeground", this.LayoutButton) as Border;
+                Border layoutBorder = LayoutButton.Template.FindName("skewedBorderForeground", this.LayoutButton) as Border;
 
                 // Binding
-                Binding binding4 = new Binding();
-                binding4.Path = new PropertyPath("TypeSelectedTab");
-                binding4.Source = new ViewModelLocator().Main;
-                binding4.Converter = new SelectedTabToBrushConverter();
+                Binding layoutBinding = new Binding();
+                layoutBinding.Path = new PropertyPath("TypeSelectedTab");
+                layoutBinding.Source = new ViewModelLocator().Main;
+                layoutBinding.Converter = new SelectedTabToBrushConverter();
                 // The Layout button is highlighted by CAMERA_SETUP, not by a separate layout tab
                 // type.
-                binding4.ConverterParameter = MainViewModel.TabType.CAMERA_SETUP;
-                BindingOperations.SetBinding(m_background4, System.Windows.Controls.Border.BackgroundProperty, binding4);
+                layoutBinding.ConverterParameter = MainViewModel.TabType.CAMERA_SETUP;
+                BindingOperations.SetBinding(layoutBorder, System.Windows.Controls.Border.BackgroundProperty, layoutBinding);
 
                 // TAGS
-                Border m_background5 = TagsButton.Template.FindName("skewedBorderForeground", this.TagsButton) as Border;
+                Border tagsBorder = TagsButton.Template.FindName("skewedBorderForeground", this.TagsButton) as Border;
 
                 // Binding
-                Binding binding5 = new Binding();
-                binding5.Path = new PropertyPath("TypeSelectedTab");
-                binding5.Source = new ViewModelLocator().Main;
-                binding5.Converter = new SelectedTabToBrushConverter();
-                binding5.ConverterParameter = MainViewModel.TabType.TAGS;
-                BindingOperations.SetBinding(m_background5, System.Windows.Controls.Border.BackgroundProperty, binding5);
+                Binding tagsBinding = new Binding();
+                tagsBinding.Path = new PropertyPath("TypeSelectedTab");
+                tagsBinding.Source = new ViewModelLocator().Main;
+                tagsBinding.Converter = new SelectedTabToBrushConverter();
+                tagsBinding.ConverterParameter = MainViewModel.TabType.TAGS;
+                BindingOperations.SetBinding(tagsBorder, System.Windows.Controls.Border.BackgroundProperty, tagsBinding);
 
                 // PREVIEW
-                Border m_background6 = PreviewButton.Template.FindName("skewedBorderForeground", this.PreviewButton) as Border;
+                Border previewBorder = PreviewButton.Template.FindName("skewedBorderForeground", this.PreviewButton) as Border;
 
                 // Binding
-                Binding binding6 = new Binding();
-                binding6.Path = new PropertyPath("TypeSelectedTab");
-                binding6.Source = new ViewModelLocator().Main;
-                binding6.Converter = new SelectedTabToBrushConverter();
-                binding6.ConverterParameter = MainViewModel.TabType.PREVIEW;
-                BindingOperations.SetBinding(m_background6, System.Windows.Controls.Border.BackgroundProperty, binding6);
+                Binding previewBinding = new Binding();
+                previewBinding.Path = new PropertyPath("TypeSelectedTab");
+                previewBinding.Source = new ViewModelLocator().Main;
+                previewBinding.Converter = new SelectedTabToBrushConverter();
+                previewBinding.ConverterParameter = MainViewModel.TabType.PREVIEW;
+                BindingOperations.SetBinding(previewBorder, System.Windows.Controls.Border.BackgroundProperty, previewBinding);
                 // End Timeline Menu managing colors
 
                 // Add UI elements to a list. This will help changing between tabs due to the fact that Cameo uses a *fake* 
@@ -212,9 +212,9 @@ namespace PridaDex {
                 
                 // The window manager is given the size of the screen that holds this window, which
                 // may not be the primary screen.
-                var m_screen = View.HelpersViews.Utils.GetScreen(this);
-                m_locator.Main.WindowManager.ScreenWidth = m_screen.Bounds.Width;
-                m_locator.Main.WindowManager.ScreenHeight = m_screen.Bounds.Height;
+                var screen = View.HelpersViews.Utils.GetScreen(this);
+                m_locator.Main.WindowManager.ScreenWidth = screen.Bounds.Width;
+                m_locator.Main.WindowManager.ScreenHeight = screen.Bounds.Height;
 
                 KeyDown += new KeyEventHandler(InputController.Instance.KeyDown);
 
