@@ -616,53 +616,53 @@ namespace PridaDex {
                 }
             }
 
-            var _fadeInDuration = new Duration(TimeSpan.FromSeconds(0.65));
-            var showSideMenu = new Storyboard();
+            var duration = new Duration(TimeSpan.FromSeconds(0.65));
+            var panelStoryboard = new Storyboard();
 
             // New Animation
             var finalPosition = new Thickness(-AppConfigTab.ActualWidth, 0, 0, 0);
 
             // This closes the panel. The panel slides back to minus its width, while the content
             // and the large shadow return to margin 0 and full opacity over 0.65 s.
-            var panelAnimation = new ThicknessAnimation(finalPosition, _fadeInDuration);
+            var panelAnimation = new ThicknessAnimation(finalPosition, duration);
             Storyboard.SetTargetProperty(panelAnimation, new PropertyPath("Margin"));
             Storyboard.SetTarget(panelAnimation, AppConfigTab);
 
-            showSideMenu.Children.Add(panelAnimation);
+            panelStoryboard.Children.Add(panelAnimation);
 
-            DoubleAnimation colorSlider3 = new DoubleAnimation(1.0, _fadeInDuration);
-            Storyboard.SetTargetProperty(colorSlider3, new PropertyPath("Opacity"));
-            Storyboard.SetTarget(colorSlider3, fadeContent);
-            showSideMenu.Children.Add(colorSlider3);
+            DoubleAnimation contentFade = new DoubleAnimation(1.0, duration);
+            Storyboard.SetTargetProperty(contentFade, new PropertyPath("Opacity"));
+            Storyboard.SetTarget(contentFade, fadeContent);
+            panelStoryboard.Children.Add(contentFade);
 
             // Transition Animation
-            var finalPosition2 = new Thickness(0, 0, 0, 0);
+            var contentPosition = new Thickness(0, 0, 0, 0);
 
-            var panelAnimation2 = new ThicknessAnimation(finalPosition2, _fadeInDuration);
-            Storyboard.SetTargetProperty(panelAnimation2, new PropertyPath("Margin"));
-            Storyboard.SetTarget(panelAnimation2, fadeContent);
-            showSideMenu.Children.Add(panelAnimation2);
+            var contentAnimation = new ThicknessAnimation(contentPosition, duration);
+            Storyboard.SetTargetProperty(contentAnimation, new PropertyPath("Margin"));
+            Storyboard.SetTarget(contentAnimation, fadeContent);
+            panelStoryboard.Children.Add(contentAnimation);
 
-            showSideMenu.Begin();
+            panelStoryboard.Begin();
 
-            Duration _fadeInDuration2 = new Duration(TimeSpan.FromSeconds(0.65));
-            Storyboard showSideMenu2 = new Storyboard();
+            Duration shadowDuration = new Duration(TimeSpan.FromSeconds(0.65));
+            Storyboard shadowStoryboard = new Storyboard();
 
             // New Animation
-            DoubleAnimation colorSlider = new DoubleAnimation(1.0, _fadeInDuration2);
-            Storyboard.SetTargetProperty(colorSlider, new PropertyPath("Opacity"));
-            Storyboard.SetTarget(colorSlider, ShadowLarge);
-            showSideMenu2.Children.Add(colorSlider);
+            DoubleAnimation shadowFade = new DoubleAnimation(1.0, shadowDuration);
+            Storyboard.SetTargetProperty(shadowFade, new PropertyPath("Opacity"));
+            Storyboard.SetTarget(shadowFade, ShadowLarge);
+            shadowStoryboard.Children.Add(shadowFade);
 
             // Transition Animation
-            var finalPosition3 = new Thickness(0, 0, 0, 0);
+            var shadowPosition = new Thickness(0, 0, 0, 0);
 
-            var panelAnimation3 = new ThicknessAnimation(finalPosition3, _fadeInDuration2);
-            Storyboard.SetTargetProperty(panelAnimation3, new PropertyPath("Margin"));
-            Storyboard.SetTarget(panelAnimation3, ShadowLarge);
-            showSideMenu2.Children.Add(panelAnimation3);
+            var shadowAnimation = new ThicknessAnimation(shadowPosition, shadowDuration);
+            Storyboard.SetTargetProperty(shadowAnimation, new PropertyPath("Margin"));
+            Storyboard.SetTarget(shadowAnimation, ShadowLarge);
+            shadowStoryboard.Children.Add(shadowAnimation);
 
-            showSideMenu2.Begin();
+            shadowStoryboard.Begin();
         }
 
         public void showSideMenu()
@@ -684,50 +684,50 @@ namespace PridaDex {
                 }
             }
 
-            var _fadeInDuration = new Duration(TimeSpan.FromSeconds(0.65));
-            var hideSideMenu = new Storyboard();
+            var duration = new Duration(TimeSpan.FromSeconds(0.65));
+            var panelStoryboard = new Storyboard();
 
             // New Animation
             var finalPosition = new Thickness(0, 0, 0, 0);
 
-            var panelAnimation = new ThicknessAnimation(finalPosition, _fadeInDuration);
+            var panelAnimation = new ThicknessAnimation(finalPosition, duration);
             Storyboard.SetTargetProperty(panelAnimation, new PropertyPath("Margin"));
             Storyboard.SetTarget(panelAnimation, AppConfigTab);
 
-            hideSideMenu.Children.Add(panelAnimation);
+            panelStoryboard.Children.Add(panelAnimation);
 
-            DoubleAnimation colorSlider3 = new DoubleAnimation(0.4, _fadeInDuration);
-            Storyboard.SetTargetProperty(colorSlider3, new PropertyPath("Opacity"));
-            Storyboard.SetTarget(colorSlider3, fadeContent);
-            hideSideMenu.Children.Add(colorSlider3);
+            DoubleAnimation contentFade = new DoubleAnimation(0.4, duration);
+            Storyboard.SetTargetProperty(contentFade, new PropertyPath("Opacity"));
+            Storyboard.SetTarget(contentFade, fadeContent);
+            panelStoryboard.Children.Add(contentFade);
 
             // Transition Animation
-            var finalPosition2 = new Thickness(0, 0, -AppConfigTab.ActualWidth, 0);
+            var contentPosition = new Thickness(0, 0, -AppConfigTab.ActualWidth, 0);
 
-            var panelAnimation2 = new ThicknessAnimation(finalPosition2, _fadeInDuration);
-            Storyboard.SetTargetProperty(panelAnimation2, new PropertyPath("Margin"));
-            Storyboard.SetTarget(panelAnimation2, fadeContent);
-            hideSideMenu.Children.Add(panelAnimation2);
+            var contentAnimation = new ThicknessAnimation(contentPosition, duration);
+            Storyboard.SetTargetProperty(contentAnimation, new PropertyPath("Margin"));
+            Storyboard.SetTarget(contentAnimation, fadeContent);
+            panelStoryboard.Children.Add(contentAnimation);
 
-            hideSideMenu.Begin();
+            panelStoryboard.Begin();
 
-            Storyboard hideSideMenu2 = new Storyboard();
+            Storyboard shadowStoryboard = new Storyboard();
 
             // New Animation
-            DoubleAnimation colorSlider = new DoubleAnimation(0.4, _fadeInDuration);
-            Storyboard.SetTargetProperty(colorSlider, new PropertyPath("Opacity"));
-            Storyboard.SetTarget(colorSlider, ShadowLarge);
-            hideSideMenu2.Children.Add(colorSlider);
+            DoubleAnimation shadowFade = new DoubleAnimation(0.4, duration);
+            Storyboard.SetTargetProperty(shadowFade, new PropertyPath("Opacity"));
+            Storyboard.SetTarget(shadowFade, ShadowLarge);
+            shadowStoryboard.Children.Add(shadowFade);
 
             // Transition Animation
-            var finalPosition3 = new Thickness(0, 0, -AppConfigTab.ActualWidth, 0);
+            var shadowPosition = new Thickness(0, 0, -AppConfigTab.ActualWidth, 0);
 
-            var panelAnimation3 = new ThicknessAnimation(finalPosition3, _fadeInDuration);
-            Storyboard.SetTargetProperty(panelAnimation3, new PropertyPath("Margin"));
-            Storyboard.SetTarget(panelAnimation3, ShadowLarge);
-            hideSideMenu2.Children.Add(panelAnimation3);
+            var shadowAnimation = new ThicknessAnimation(shadowPosition, duration);
+            Storyboard.SetTargetProperty(shadowAnimation, new PropertyPath("Margin"));
+            Storyboard.SetTarget(shadowAnimation, ShadowLarge);
+            shadowStoryboard.Children.Add(shadowAnimation);
 
-            hideSideMenu2.Begin();
+            shadowStoryboard.Begin();
         }
 
         private void Grid_MouseUp(object sender, MouseButtonEventArgs e)
