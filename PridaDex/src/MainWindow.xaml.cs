@@ -241,7 +241,7 @@ namespace PridaDex {
                 FileManager.Instance.IsDirty = false;
 
                 logger.Info("Loaded MainWindow ends");
-                // This flag is set last. openGLControl_OpenGLInitialized_1 checks it, so OpenGL
+                // This flag is set last. openGLControl_OpenGLInitialized checks it, so OpenGL
                 // error logging runs only while the window has not finished its first load.
                 m_locator.Main.HasAlreadyBeenInit = true;
             };
@@ -287,7 +287,7 @@ namespace PridaDex {
             logger.Error("Runtime terminating: {0}", args.IsTerminating);
         }
 
-        private void openGLControl_OpenGLInitialized_1(object sender, SharpGL.SceneGraph.OpenGLEventArgs args)
+        private void openGLControl_OpenGLInitialized(object sender, SharpGL.SceneGraph.OpenGLEventArgs args)
         {
             if (!m_locator.Main.HasAlreadyBeenInit)
             {            
