@@ -121,76 +121,76 @@ namespace PridaDex {
                 // Timeline Menu managing colors
 
                 // CONFIGURATION
-                Border m_background2 = ConfigButton.Template.FindName("skewedBorderForeground", this.ConfigButton) as Border;
+                Border configBorder = ConfigButton.Template.FindName("skewedBorderForeground", this.ConfigButton) as Border;
 
                 // Binding
-                Binding binding2 = new Binding();
-                binding2.Path = new PropertyPath("TypeSelectedTab");
+                Binding configBinding = new Binding();
+                configBinding.Path = new PropertyPath("TypeSelectedTab");
                 // Each menu button's skewed border is bound to TypeSelectedTab, and the converter
                 // parameter is the tab that the button stands for, so the border colour follows
                 // the selected tab. FindName returns null if the template has no part with that
                 // name, and SetBinding would then throw.
-                binding2.Source = new ViewModelLocator().Main;
-                binding2.Converter = new SelectedTabToBrushConverter();
-                binding2.ConverterParameter = MainViewModel.TabType.CONFIG;
-                BindingOperations.SetBinding(m_background2, System.Windows.Controls.Border.BackgroundProperty, binding2);
+                configBinding.Source = new ViewModelLocator().Main;
+                configBinding.Converter = new SelectedTabToBrushConverter();
+                configBinding.ConverterParameter = MainViewModel.TabType.CONFIG;
+                BindingOperations.SetBinding(configBorder, System.Windows.Controls.Border.BackgroundProperty, configBinding);
 
                 // CAMERAS
-                Border m_background = CamerasButton.Template.FindName("skewedBorderForeground", this.CamerasButton) as Border;
+                Border camerasBorder = CamerasButton.Template.FindName("skewedBorderForeground", this.CamerasButton) as Border;
 
                 // Binding
-                Binding binding = new Binding();
-                binding.Path = new PropertyPath("TypeSelectedTab");
-                binding.Source = new ViewModelLocator().Main;
-                binding.Converter = new SelectedTabToBrushConverter();
-                binding.ConverterParameter = MainViewModel.TabType.CAMERA;
-                BindingOperations.SetBinding(m_background, System.Windows.Controls.Border.BackgroundProperty, binding);
+                Binding camerasBinding = new Binding();
+                camerasBinding.Path = new PropertyPath("TypeSelectedTab");
+                camerasBinding.Source = new ViewModelLocator().Main;
+                camerasBinding.Converter = new SelectedTabToBrushConverter();
+                camerasBinding.ConverterParameter = MainViewModel.TabType.CAMERA;
+                BindingOperations.SetBinding(camerasBorder, System.Windows.Controls.Border.BackgroundProperty, camerasBinding);
 
                 // SYSTEM
-                Border m_background3 = SystemButton.Template.FindName("skewedBorderForeground", this.SystemButton) as Border;
+                Border systemBorder = SystemButton.Template.FindName("skewedBorderForeground", this.SystemButton) as Border;
 
                 // Binding
-                Binding binding3 = new Binding();
-                binding3.Path = new PropertyPath("TypeSelectedTab");
-                binding3.Source = new ViewModelLocator().Main;
-                binding3.Converter = new SelectedTabToBrushConverter();
-                binding3.ConverterParameter = MainViewModel.TabType.SYSTEM;
-                BindingOperations.SetBinding(m_background3, System.Windows.Controls.Border.BackgroundProperty, binding3);
+                Binding systemBinding = new Binding();
+                systemBinding.Path = new PropertyPath("TypeSelectedTab");
+                systemBinding.Source = new ViewModelLocator().Main;
+                systemBinding.Converter = new SelectedTabToBrushConverter();
+                systemBinding.ConverterParameter = MainViewModel.TabType.SYSTEM;
+                BindingOperations.SetBinding(systemBorder, System.Windows.Controls.Border.BackgroundProperty, systemBinding);
 
                 // LAYOUT
-                Border m_background4 = LayoutButton.Template.FindName("skewedBorderForeground", this.LayoutButton) as Border;
+                Border layoutBorder = LayoutButton.Template.FindName("skewedBorderForeground", this.LayoutButton) as Border;
 
                 // Binding
-                Binding binding4 = new Binding();
-                binding4.Path = new PropertyPath("TypeSelectedTab");
-                binding4.Source = new ViewModelLocator().Main;
-                binding4.Converter = new SelectedTabToBrushConverter();
+                Binding layoutBinding = new Binding();
+                layoutBinding.Path = new PropertyPath("TypeSelectedTab");
+                layoutBinding.Source = new ViewModelLocator().Main;
+                layoutBinding.Converter = new SelectedTabToBrushConverter();
                 // The Layout button is highlighted by CAMERA_SETUP, not by a separate layout tab
                 // type.
-                binding4.ConverterParameter = MainViewModel.TabType.CAMERA_SETUP;
-                BindingOperations.SetBinding(m_background4, System.Windows.Controls.Border.BackgroundProperty, binding4);
+                layoutBinding.ConverterParameter = MainViewModel.TabType.CAMERA_SETUP;
+                BindingOperations.SetBinding(layoutBorder, System.Windows.Controls.Border.BackgroundProperty, layoutBinding);
 
                 // TAGS
-                Border m_background5 = TagsButton.Template.FindName("skewedBorderForeground", this.TagsButton) as Border;
+                Border tagsBorder = TagsButton.Template.FindName("skewedBorderForeground", this.TagsButton) as Border;
 
                 // Binding
-                Binding binding5 = new Binding();
-                binding5.Path = new PropertyPath("TypeSelectedTab");
-                binding5.Source = new ViewModelLocator().Main;
-                binding5.Converter = new SelectedTabToBrushConverter();
-                binding5.ConverterParameter = MainViewModel.TabType.TAGS;
-                BindingOperations.SetBinding(m_background5, System.Windows.Controls.Border.BackgroundProperty, binding5);
+                Binding tagsBinding = new Binding();
+                tagsBinding.Path = new PropertyPath("TypeSelectedTab");
+                tagsBinding.Source = new ViewModelLocator().Main;
+                tagsBinding.Converter = new SelectedTabToBrushConverter();
+                tagsBinding.ConverterParameter = MainViewModel.TabType.TAGS;
+                BindingOperations.SetBinding(tagsBorder, System.Windows.Controls.Border.BackgroundProperty, tagsBinding);
 
                 // PREVIEW
-                Border m_background6 = PreviewButton.Template.FindName("skewedBorderForeground", this.PreviewButton) as Border;
+                Border previewBorder = PreviewButton.Template.FindName("skewedBorderForeground", this.PreviewButton) as Border;
 
                 // Binding
-                Binding binding6 = new Binding();
-                binding6.Path = new PropertyPath("TypeSelectedTab");
-                binding6.Source = new ViewModelLocator().Main;
-                binding6.Converter = new SelectedTabToBrushConverter();
-                binding6.ConverterParameter = MainViewModel.TabType.PREVIEW;
-                BindingOperations.SetBinding(m_background6, System.Windows.Controls.Border.BackgroundProperty, binding6);
+                Binding previewBinding = new Binding();
+                previewBinding.Path = new PropertyPath("TypeSelectedTab");
+                previewBinding.Source = new ViewModelLocator().Main;
+                previewBinding.Converter = new SelectedTabToBrushConverter();
+                previewBinding.ConverterParameter = MainViewModel.TabType.PREVIEW;
+                BindingOperations.SetBinding(previewBorder, System.Windows.Controls.Border.BackgroundProperty, previewBinding);
                 // End Timeline Menu managing colors
 
                 // Add UI elements to a list. This will help changing between tabs due to the fact that Cameo uses a *fake* 
@@ -212,9 +212,9 @@ namespace PridaDex {
                 
                 // The window manager is given the size of the screen that holds this window, which
                 // may not be the primary screen.
-                var m_screen = View.HelpersViews.Utils.GetScreen(this);
-                m_locator.Main.WindowManager.ScreenWidth = m_screen.Bounds.Width;
-                m_locator.Main.WindowManager.ScreenHeight = m_screen.Bounds.Height;
+                var screen = View.HelpersViews.Utils.GetScreen(this);
+                m_locator.Main.WindowManager.ScreenWidth = screen.Bounds.Width;
+                m_locator.Main.WindowManager.ScreenHeight = screen.Bounds.Height;
 
                 KeyDown += new KeyEventHandler(InputController.Instance.KeyDown);
 
@@ -229,7 +229,7 @@ namespace PridaDex {
                 // The last configuration is loaded only when no unsupported characteristic is
                 // reported. If the load returns false, the callback did not run, so the layout tab
                 // is initialised directly to make sure it happens once.
-                if (!(m_locator.CompatibilityTab.UnsupportedCharacteristics != 0)) {
+                if (m_locator.CompatibilityTab.UnsupportedCharacteristics == 0) {
                     if (!m_locator.Main.LoadLastConfigWithCallback(CameraSetupTab.InitLayoutTab)) {
                         CameraSetupTab.InitLayoutTab();
                     }
@@ -241,7 +241,7 @@ namespace PridaDex {
                 FileManager.Instance.IsDirty = false;
 
                 logger.Info("Loaded MainWindow ends");
-                // This flag is set last. openGLControl_OpenGLInitialized_1 checks it, so OpenGL
+                // This flag is set last. openGLControl_OpenGLInitialized checks it, so OpenGL
                 // error logging runs only while the window has not finished its first load.
                 m_locator.Main.HasAlreadyBeenInit = true;
             };
@@ -253,7 +253,7 @@ namespace PridaDex {
                 // changes, no forced close was requested and the system has no unsupported
                 // characteristic. In every other case cleanup runs, and any exception is logged so
                 // that it never blocks the close.
-                if (FileManager.Instance.IsDirty && !FileManager.Instance.ForceClose && !(m_locator.CompatibilityTab.UnsupportedCharacteristics != 0))
+                if (FileManager.Instance.IsDirty && !FileManager.Instance.ForceClose && m_locator.CompatibilityTab.UnsupportedCharacteristics == 0)
                 {
                     m_locator.Main.WindowManager.CloseAllWindows();
                     m_locator.Main.WindowManager.ShowConfirmExit = true;
@@ -287,7 +287,7 @@ namespace PridaDex {
             logger.Error("Runtime terminating: {0}", args.IsTerminating);
         }
 
-        private void openGLControl_OpenGLInitialized_1(object sender, SharpGL.SceneGraph.OpenGLEventArgs args)
+        private void openGLControl_OpenGLInitialized(object sender, SharpGL.SceneGraph.OpenGLEventArgs args)
         {
             if (!m_locator.Main.HasAlreadyBeenInit)
             {            
@@ -295,7 +295,7 @@ namespace PridaDex {
                 uint error;
                 // glGetError returns one queued error per call, so it is read in a loop until
                 // GL_NO_ERROR to drain every pending flag.
-                while ((error = openGL.GetError()) != (uint)OpenGL.GL_NO_ERROR)
+                while ((error = openGL.GetError()) != OpenGL.GL_NO_ERROR)
                 {
                     logger.Error("OpenGL error: " + openGL.GetErrorDescription(error));
                 }
@@ -340,7 +340,7 @@ namespace PridaDex {
         {
             // Change size, blur and opacity. Animation with little delay.
             Dispatcher.Invoke(
-                (Action)(() => {
+                () => {
                     BlurEffect fadeBlur = new BlurEffect();
                     fadeBlur.Radius = 0.0;
                     fadeBlur.RenderingBias = RenderingBias.Performance;
@@ -390,7 +390,7 @@ namespace PridaDex {
 
 
                     _animation.Begin();
-                })
+                }
             );
         }
 
@@ -398,7 +398,7 @@ namespace PridaDex {
         {
 
             Dispatcher.Invoke(
-                (Action)(() => {
+                () => {
 
                     // This sleep runs on the UI thread inside Dispatcher.Invoke, so it stalls the
                     // whole window for 150 ms. It also gives the outgoing animation a head start
@@ -446,7 +446,7 @@ namespace PridaDex {
 
                     _animation.Completed += new EventHandler(showUserControl_Completed);
                     _animation.Begin();
-                })
+                }
             );
         }
         
@@ -616,53 +616,53 @@ namespace PridaDex {
                 }
             }
 
-            var _fadeInDuration = new Duration(TimeSpan.FromSeconds(0.65));
-            var showSideMenu = new Storyboard();
+            var duration = new Duration(TimeSpan.FromSeconds(0.65));
+            var panelStoryboard = new Storyboard();
 
             // New Animation
             var finalPosition = new Thickness(-AppConfigTab.ActualWidth, 0, 0, 0);
 
             // This closes the panel. The panel slides back to minus its width, while the content
             // and the large shadow return to margin 0 and full opacity over 0.65 s.
-            var panelAnimation = new ThicknessAnimation(finalPosition, _fadeInDuration);
+            var panelAnimation = new ThicknessAnimation(finalPosition, duration);
             Storyboard.SetTargetProperty(panelAnimation, new PropertyPath("Margin"));
             Storyboard.SetTarget(panelAnimation, AppConfigTab);
 
-            showSideMenu.Children.Add(panelAnimation);
+            panelStoryboard.Children.Add(panelAnimation);
 
-            DoubleAnimation colorSlider3 = new DoubleAnimation(1.0, _fadeInDuration);
-            Storyboard.SetTargetProperty(colorSlider3, new PropertyPath("Opacity"));
-            Storyboard.SetTarget(colorSlider3, fadeContent);
-            showSideMenu.Children.Add(colorSlider3);
+            DoubleAnimation contentFade = new DoubleAnimation(1.0, duration);
+            Storyboard.SetTargetProperty(contentFade, new PropertyPath("Opacity"));
+            Storyboard.SetTarget(contentFade, fadeContent);
+            panelStoryboard.Children.Add(contentFade);
 
             // Transition Animation
-            var finalPosition2 = new Thickness(0, 0, 0, 0);
+            var contentPosition = new Thickness(0, 0, 0, 0);
 
-            var panelAnimation2 = new ThicknessAnimation(finalPosition2, _fadeInDuration);
-            Storyboard.SetTargetProperty(panelAnimation2, new PropertyPath("Margin"));
-            Storyboard.SetTarget(panelAnimation2, fadeContent);
-            showSideMenu.Children.Add(panelAnimation2);
+            var contentAnimation = new ThicknessAnimation(contentPosition, duration);
+            Storyboard.SetTargetProperty(contentAnimation, new PropertyPath("Margin"));
+            Storyboard.SetTarget(contentAnimation, fadeContent);
+            panelStoryboard.Children.Add(contentAnimation);
 
-            showSideMenu.Begin();
+            panelStoryboard.Begin();
 
-            Duration _fadeInDuration2 = new Duration(TimeSpan.FromSeconds(0.65));
-            Storyboard showSideMenu2 = new Storyboard();
+            Duration shadowDuration = new Duration(TimeSpan.FromSeconds(0.65));
+            Storyboard shadowStoryboard = new Storyboard();
 
             // New Animation
-            DoubleAnimation colorSlider = new DoubleAnimation(1.0, _fadeInDuration2);
-            Storyboard.SetTargetProperty(colorSlider, new PropertyPath("Opacity"));
-            Storyboard.SetTarget(colorSlider, ShadowLarge);
-            showSideMenu2.Children.Add(colorSlider);
+            DoubleAnimation shadowFade = new DoubleAnimation(1.0, shadowDuration);
+            Storyboard.SetTargetProperty(shadowFade, new PropertyPath("Opacity"));
+            Storyboard.SetTarget(shadowFade, ShadowLarge);
+            shadowStoryboard.Children.Add(shadowFade);
 
             // Transition Animation
-            var finalPosition3 = new Thickness(0, 0, 0, 0);
+            var shadowPosition = new Thickness(0, 0, 0, 0);
 
-            var panelAnimation3 = new ThicknessAnimation(finalPosition3, _fadeInDuration2);
-            Storyboard.SetTargetProperty(panelAnimation3, new PropertyPath("Margin"));
-            Storyboard.SetTarget(panelAnimation3, ShadowLarge);
-            showSideMenu2.Children.Add(panelAnimation3);
+            var shadowAnimation = new ThicknessAnimation(shadowPosition, shadowDuration);
+            Storyboard.SetTargetProperty(shadowAnimation, new PropertyPath("Margin"));
+            Storyboard.SetTarget(shadowAnimation, ShadowLarge);
+            shadowStoryboard.Children.Add(shadowAnimation);
 
-            showSideMenu2.Begin();
+            shadowStoryboard.Begin();
         }
 
         public void showSideMenu()
@@ -684,50 +684,50 @@ namespace PridaDex {
                 }
             }
 
-            var _fadeInDuration = new Duration(TimeSpan.FromSeconds(0.65));
-            var hideSideMenu = new Storyboard();
+            var duration = new Duration(TimeSpan.FromSeconds(0.65));
+            var panelStoryboard = new Storyboard();
 
             // New Animation
             var finalPosition = new Thickness(0, 0, 0, 0);
 
-            var panelAnimation = new ThicknessAnimation(finalPosition, _fadeInDuration);
+            var panelAnimation = new ThicknessAnimation(finalPosition, duration);
             Storyboard.SetTargetProperty(panelAnimation, new PropertyPath("Margin"));
             Storyboard.SetTarget(panelAnimation, AppConfigTab);
 
-            hideSideMenu.Children.Add(panelAnimation);
+            panelStoryboard.Children.Add(panelAnimation);
 
-            DoubleAnimation colorSlider3 = new DoubleAnimation(0.4, _fadeInDuration);
-            Storyboard.SetTargetProperty(colorSlider3, new PropertyPath("Opacity"));
-            Storyboard.SetTarget(colorSlider3, fadeContent);
-            hideSideMenu.Children.Add(colorSlider3);
+            DoubleAnimation contentFade = new DoubleAnimation(0.4, duration);
+            Storyboard.SetTargetProperty(contentFade, new PropertyPath("Opacity"));
+            Storyboard.SetTarget(contentFade, fadeContent);
+            panelStoryboard.Children.Add(contentFade);
 
             // Transition Animation
-            var finalPosition2 = new Thickness(0, 0, -AppConfigTab.ActualWidth, 0);
+            var contentPosition = new Thickness(0, 0, -AppConfigTab.ActualWidth, 0);
 
-            var panelAnimation2 = new ThicknessAnimation(finalPosition2, _fadeInDuration);
-            Storyboard.SetTargetProperty(panelAnimation2, new PropertyPath("Margin"));
-            Storyboard.SetTarget(panelAnimation2, fadeContent);
-            hideSideMenu.Children.Add(panelAnimation2);
+            var contentAnimation = new ThicknessAnimation(contentPosition, duration);
+            Storyboard.SetTargetProperty(contentAnimation, new PropertyPath("Margin"));
+            Storyboard.SetTarget(contentAnimation, fadeContent);
+            panelStoryboard.Children.Add(contentAnimation);
 
-            hideSideMenu.Begin();
+            panelStoryboard.Begin();
 
-            Storyboard hideSideMenu2 = new Storyboard();
+            Storyboard shadowStoryboard = new Storyboard();
 
             // New Animation
-            DoubleAnimation colorSlider = new DoubleAnimation(0.4, _fadeInDuration);
-            Storyboard.SetTargetProperty(colorSlider, new PropertyPath("Opacity"));
-            Storyboard.SetTarget(colorSlider, ShadowLarge);
-            hideSideMenu2.Children.Add(colorSlider);
+            DoubleAnimation shadowFade = new DoubleAnimation(0.4, duration);
+            Storyboard.SetTargetProperty(shadowFade, new PropertyPath("Opacity"));
+            Storyboard.SetTarget(shadowFade, ShadowLarge);
+            shadowStoryboard.Children.Add(shadowFade);
 
             // Transition Animation
-            var finalPosition3 = new Thickness(0, 0, -AppConfigTab.ActualWidth, 0);
+            var shadowPosition = new Thickness(0, 0, -AppConfigTab.ActualWidth, 0);
 
-            var panelAnimation3 = new ThicknessAnimation(finalPosition3, _fadeInDuration);
-            Storyboard.SetTargetProperty(panelAnimation3, new PropertyPath("Margin"));
-            Storyboard.SetTarget(panelAnimation3, ShadowLarge);
-            hideSideMenu2.Children.Add(panelAnimation3);
+            var shadowAnimation = new ThicknessAnimation(shadowPosition, duration);
+            Storyboard.SetTargetProperty(shadowAnimation, new PropertyPath("Margin"));
+            Storyboard.SetTarget(shadowAnimation, ShadowLarge);
+            shadowStoryboard.Children.Add(shadowAnimation);
 
-            hideSideMenu2.Begin();
+            shadowStoryboard.Begin();
         }
 
         private void Grid_MouseUp(object sender, MouseButtonEventArgs e)

@@ -537,13 +537,13 @@ namespace PridaDex.ViewModel
         public void UpdateStitcherParams(string scenePath)
         {
             // Update scene Path
-            StitcherParams params2009 = new StitcherParams();
+            StitcherParams stitcherParams = new StitcherParams();
             // The stitcher is given the scene folder, not the scene.xml file path.
-            params2009.sceneFile = Path.GetDirectoryName(scenePath);
+            stitcherParams.sceneFile = Path.GetDirectoryName(scenePath);
             if (new ViewModelLocator().AppConfigTab.IsSphericalActive)
             {
                 // editor stays at its default unless spherical mode is on.
-                params2009.editor = 1;
+                stitcherParams.editor = 1;
             }
 
             // Save is done, we switch flag
@@ -558,7 +558,7 @@ namespace PridaDex.ViewModel
 
                 // Firewall and URL ACL are updated before the settings that launch the
                 // configurator are written.
-                SaveLoad.saveConfiguration(params2009, SceneInfo.GetStitcherConfigFile(), "");
+                SaveLoad.saveConfiguration(stitcherParams, SceneInfo.GetStitcherConfigFile(), "");
             }
         }
 
@@ -605,7 +605,6 @@ namespace PridaDex.ViewModel
                         // reaches into the current layout tab.
                         InitLayoutTabCallback(); // Before load config, we need to call the function we pass as an argument, so that the new layout is created and ob can find. We need this because the timeline of the application
 
-                        // Round 1
                         // Load planar configuration
                         m_locator.ViewModelSystemTab.LoadSystemData(m_serializedDM);
                         LoadConfiguration(fileName);
@@ -622,7 +621,6 @@ namespace PridaDex.ViewModel
             // UpdateLoadSettings turns it back on only on success.
             Properties.Settings.Default["LoadLast"] = false;
 
-            // Round 1
             m_serializedDM.LoadDefaultCredentials();
             if (m_serializedDM.LoadScene())
             {
@@ -664,7 +662,6 @@ namespace PridaDex.ViewModel
                 // layout is built by a callback.
                 CheckSceneType(true);
 
-                // Round 1
                 // Load planar configuration
                 m_locator.ViewModelSystemTab.LoadSystemData(m_serializedDM);
                 LoadConfiguration(fileName);
