@@ -12,7 +12,7 @@ using Xunit;
 namespace Tests.Solrovio
 {
     /// <summary>
-    /// The shared library's model and helpers (issue 21).
+    /// The shared library's model and helpers.
     /// </summary>
     public class SolrovioTests
     {
