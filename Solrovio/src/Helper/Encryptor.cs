@@ -39,9 +39,7 @@ namespace Solrovio.Helper {
                             // disposal writes the final padded block.
                             byte[] buffer = mOut.ToArray();
 
-                            string encryptedDocument = Convert.ToBase64String(buffer);
-
-                            return encryptedDocument;
+                            return Convert.ToBase64String(buffer);
                         }
                     }
                 }
@@ -99,8 +97,7 @@ namespace Solrovio.Helper {
             using (MD5 md5 = MD5.Create()) {
                 byte[] input = Encoding.UTF8.GetBytes(documentStr);
                 string b64UnecryptedChecksum = Convert.ToBase64String(md5.ComputeHash(input));
-                string encryptedChecksum = Encrypt(b64UnecryptedChecksum, ivBytes);
-                return encryptedChecksum;
+                return Encrypt(b64UnecryptedChecksum, ivBytes);
             }
         }
     }
