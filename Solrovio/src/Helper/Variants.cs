@@ -8,22 +8,18 @@ namespace Solrovio.Helper {
 
         public static IEnumerable<string> getCameraTypes()
         {
-            var cameraTypes = new List<string>()
+            return new List<string>()
             {
                 "DUAL CAMERA",
                 "IMAGE"
             };
-
-            return cameraTypes;
         }
 
         public static IEnumerable<string> getVMSControllers() {
-            var VMSControllers = new List<string>() {
+            return new List<string>() {
                 "CONTROLLER_IMAGE",
                 "CONTROLLER_DUAL"
             };
-
-            return VMSControllers;
         }
 
     }
