@@ -495,11 +495,11 @@ namespace Solrovio.Data
         {
             // The first controller of a given type wins; later duplicates stay in the list but are
             // absent from the lookup.
-            foreach (VMSController builder in controllerList)
+            foreach (VMSController controller in controllerList)
             {
-                if (!m_controllers.ContainsKey(builder.type))
+                if (!m_controllers.ContainsKey(controller.type))
                 {
-                    m_controllers.Add(builder.type, builder);
+                    m_controllers.Add(controller.type, controller);
                 }
             }
         }
