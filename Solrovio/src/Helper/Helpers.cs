@@ -135,8 +135,7 @@ namespace Solrovio.Helper
 
         static public string getIPFromARTSP(string rtsp)
         {
-            const string str = @"127.0.0.1";
-            string ip = str;
+            string ip = @"127.0.0.1";
 
             if (rtsp.Length > 7)
             {
