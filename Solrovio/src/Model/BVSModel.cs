@@ -121,7 +121,7 @@ namespace Solrovio.Model {
         public Checksum checksum = new Checksum();
     }
 
-    //Chekcsum for BVSModel
+    //Checksum for BVSModel
     public class Checksum {
         /// <summary>
         /// Both are stored as strings; the IV is kept beside the value so the checksum can be
