@@ -140,16 +140,12 @@ namespace OnvifServer.VirtualOnvifCamera
             string videoEncoderConfigurationToken;
             string videoSourceConfigurationToken;
 
-            // The encoding is cast from the integer 1 rather than named. The switch in
-            // addVideoEncoderConfiguration only builds MPEG4 options when this value equals
-            // VideoEncoding.MPEG4.
-            int temp = 1;
             Mpeg4Configuration mpeg4 = new Mpeg4Configuration();
             mpeg4.GovLength = govLength;
             mpeg4.Mpeg4Profile = profile;
 
             videoEncoderConfigurationToken = addVideoEncoderConfiguration(
-                (VideoEncoding)temp,
+                VideoEncoding.MPEG4,
                 null,
                 mpeg4,
                 width, height, quality, bitrateLimit, 1, frameRateLimit
@@ -378,7 +374,7 @@ namespace OnvifServer.VirtualOnvifCamera
                             }.ToArray(),
                             
                         },
-                        QualityRange = new IntRange() { Min = (int)30, Max = (int)30 }
+                        QualityRange = new IntRange() { Min = 30, Max = 30 }
                     });
                     break;
                 case VideoEncoding.MPEG4:
@@ -415,7 +411,7 @@ namespace OnvifServer.VirtualOnvifCamera
                             }.ToArray(),
 
                         },
-                        QualityRange = new IntRange() { Min = (int)30, Max = (int)30 }
+                        QualityRange = new IntRange() { Min = 30, Max = 30 }
                     });
                     break;
             }
