@@ -1354,9 +1354,9 @@ namespace OnvifServer
 					throw new ActionFault("ActionFailed");
 				}
 				PresetToken = m_presetToken;
-				bool x = addUserPreset(new ManagedClasses.PTZPreset() { name = PresetName, token = PresetToken });
+				bool added = addUserPreset(new ManagedClasses.PTZPreset() { name = PresetName, token = PresetToken });
 
-				if (x == false)
+				if (added == false)
 				{
 					logger.Warn("Adding preset over max");
 				}
