@@ -697,11 +697,10 @@ namespace OnvifServer.VirtualOnvifCamera {
 		private void initSecurity(string username, string password) {
 			// Users are keyed by user name, so adding a duplicate name makes Dictionary.Add throw.
 			users = new Dictionary<string, User>();
-			string adminName = username;
 			// The device starts with one administrator account, the one it was given.
-			users.Add(adminName, new User {
+			users.Add(username, new User {
 				UserLevel = UserLevel.Administrator,
-				Username = adminName,
+				Username = username,
 				Password = password
 			});
 			policyFile = new BinaryData();
