@@ -151,8 +151,8 @@ namespace OnvifServer.VirtualOnvifCamera {
 		public List<string> auxiliaryData;
 
 		public VirtualOnvifDevice(string onvifPort, string cameraName, int userSelectedNetworkInterface, string streamingIp, string username, string password) {
-			// Each setter stores a field and does nothing else; the actual setup is done by the
-			// init steps that follow.
+			// Each setter stores a field (setOnvifPort also builds the address strings); the actual
+			// setup is done by the init steps that follow.
 			setOnvifPort(onvifPort);
 			setCameraName(cameraName);
 			setUserSelectedNetworkInterface(userSelectedNetworkInterface);
