@@ -14,8 +14,8 @@ using Xunit;
 namespace Tests.OnvifServer
 {
     /// <summary>
-    /// The jobs of issue 6 that run here: Server, PipeMessageParser and PipeMessageSender joined as
-    /// Program joins them, over a real pipe whose other end the test serves as the stitcher does.
+    /// Server, PipeMessageParser and PipeMessageSender joined as Program joins them, over a real
+    /// pipe whose other end the test serves as the stitcher does.
     /// </summary>
     public class OnvifJobTests : IDisposable
     {
@@ -92,13 +92,13 @@ namespace Tests.OnvifServer
         private const string Profile = "cs_videoProfileTK_000";
 
         [Fact]
-        public void Job1_StartBeforeSetOnvifParams_Refuses()
+        public void StartBeforeSetOnvifParams_Refuses()
         {
             Assert.False(new Server().open());
         }
 
         [Fact]
-        public void Job4_PtzRequestsReachTheStitcher()
+        public void PtzRequestsReachTheStitcher()
         {
             Ptz.RelativeMove(Profile, new PTZVector { PanTilt = new Vector2D { x = 0.1f, y = 0.2f } }, null);
             Ptz.GotoPreset(Profile, "u1", null);
@@ -114,7 +114,7 @@ namespace Tests.OnvifServer
         }
 
         [Fact]
-        public void Job4_SetPreset_ReturnsTheTokenTheStitcherSends()
+        public void SetPreset_ReturnsTheTokenTheStitcherSends()
         {
             string token = null;
             Task setPreset = Task.Run(() => Ptz.SetPreset(Profile, "door", ref token));

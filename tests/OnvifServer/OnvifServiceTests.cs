@@ -17,7 +17,7 @@ namespace Tests.OnvifServer
 {
     /// <summary>
     /// What the ONVIF services answer, and the WCF pieces around them: fault shaping, operation
-    /// selection and the host's fault handling (issue 20).
+    /// selection and the host's fault handling.
     /// </summary>
     public class OnvifServiceTests
     {

@@ -11,7 +11,7 @@ namespace Tests.OnvifServer
 {
     /// <summary>
     /// Pipe commands parsed by PipeMessageParser and their effect on Server and its
-    /// NetworkVideoTransmitter (issue 5).
+    /// NetworkVideoTransmitter.
     /// </summary>
     public class PipeCommandTests
     {
