@@ -132,13 +132,13 @@ namespace OnvifServer
 
 		public void DoFirstConnection()
 		{
-			string manufacturer, model, serialNumber, hardwareId;
+			string firmwareVersion, model, serialNumber, hardwareId;
 			Device deviceService = GetChannel<Device>(createBinding(),
 				m_camera.Device.m_http_ip_port_onvif + "/" + VirtualOnvifStringGenerator.deviceService,
 				"admin", "admin");
 			try
 			{
-				deviceService.GetDeviceInformation(out model, out manufacturer, out serialNumber, out hardwareId);
+				deviceService.GetDeviceInformation(out model, out firmwareVersion, out serialNumber, out hardwareId);
 			}
 			catch (Exception ex)
 			{
