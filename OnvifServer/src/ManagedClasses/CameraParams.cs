@@ -12,7 +12,7 @@ namespace OnvifServer.ManagedClasses
         public CODING codingType;
 
         /// <summary>
-        /// Codes without a coding type get H264.
+        /// Parameters made without a coding type get H264.
         /// </summary>
         public CameraParams()
         {
