@@ -151,8 +151,8 @@ namespace OnvifServer.VirtualOnvifCamera {
 		public List<string> auxiliaryData;
 
 		public VirtualOnvifDevice(string onvifPort, string cameraName, int userSelectedNetworkInterface, string streamingIp, string username, string password) {
-			// Each setter stores a field and does nothing else; the actual setup is done by the
-			// init steps that follow.
+			// Each setter stores a field (setOnvifPort also builds the address strings); the actual
+			// setup is done by the init steps that follow.
 			setOnvifPort(onvifPort);
 			setCameraName(cameraName);
 			setUserSelectedNetworkInterface(userSelectedNetworkInterface);
@@ -697,11 +697,10 @@ namespace OnvifServer.VirtualOnvifCamera {
 		private void initSecurity(string username, string password) {
 			// Users are keyed by user name, so adding a duplicate name makes Dictionary.Add throw.
 			users = new Dictionary<string, User>();
-			string adminName = username;
 			// The device starts with one administrator account, the one it was given.
-			users.Add(adminName, new User {
+			users.Add(username, new User {
 				UserLevel = UserLevel.Administrator,
-				Username = adminName,
+				Username = username,
 				Password = password
 			});
 			policyFile = new BinaryData();
