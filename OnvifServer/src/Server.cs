@@ -253,7 +253,7 @@ namespace OnvifServer
             return;
         }
 
-        private void _serviceHost_Faulted(object sender, EventArgs e)
+        private void onvifHost_Faulted(object sender, EventArgs e)
         {
             logger.Fatal("Onvif service host entered a faulted state");
             CloseOnvifHost();
@@ -273,7 +273,7 @@ namespace OnvifServer
                     // WCF only accepts a service instance here when the service runs in
                     // single-instance mode.
                     onvifHost = new ServiceHost(serviceObject, new Uri(serviceObject.m_camera.Device.m_http_ip_port_onvif));
-                    onvifHost.Faulted += new EventHandler(_serviceHost_Faulted);
+                    onvifHost.Faulted += new EventHandler(onvifHost_Faulted);
                     // Order matters: ConfigureSecurity only covers endpoints already in the
                     // description, including the UDP discovery endpoint added just before it.
                     ConfigureScopes();

@@ -62,7 +62,7 @@ namespace Tests.OnvifServer
             FaultingHost host = new FaultingHost();
             typeof(Server).GetField("onvifHost", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(server, host);
             typeof(Server).GetField("bOpen", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(server, true);
-            host.Faulted += (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), server, "_serviceHost_Faulted");
+            host.Faulted += (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), server, "onvifHost_Faulted");
             bool closed = false;
             host.Closed += (s, e) => closed = true;
 
