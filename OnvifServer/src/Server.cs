@@ -346,17 +346,17 @@ namespace OnvifServer
                // only the device endpoint.
                ptzEp.EndpointBehaviors.Add(new EndpointDiscoveryBehavior{Enabled = false});
 
-            ServiceEndpoint mediaOP = onvifHost.AddServiceEndpoint(
+            ServiceEndpoint mediaEp = onvifHost.AddServiceEndpoint(
                typeof(IVirtualOnvifMedia), 
                serviceBinding,
                VirtualOnvifStringGenerator.mediaService);
-               mediaOP.EndpointBehaviors.Add(new EndpointDiscoveryBehavior{Enabled = false});
+               mediaEp.EndpointBehaviors.Add(new EndpointDiscoveryBehavior{Enabled = false});
 
-            ServiceEndpoint eventOP = onvifHost.AddServiceEndpoint(
+            ServiceEndpoint eventEp = onvifHost.AddServiceEndpoint(
                typeof(ICSEventPortType), 
                serviceBinding,
                VirtualOnvifStringGenerator.eventService);
-               eventOP.EndpointBehaviors.Add(new EndpointDiscoveryBehavior { Enabled = false });
+               eventEp.EndpointBehaviors.Add(new EndpointDiscoveryBehavior { Enabled = false });
 
             // Only the device endpoint carries the ONVIF scopes and contract type names.
             ep.EndpointBehaviors.Add(onvifDescoveryBehaviour);
