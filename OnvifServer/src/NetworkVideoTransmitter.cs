@@ -184,7 +184,7 @@ namespace OnvifServer
 			return new CustomBinding(security, encoding, transport);
 		}
 
-		// Method to create a WCF channel factory with the appropriate credentials on the ChannelFactory Endpoint
+		// Method to create a WCF channel with the appropriate credentials on the ChannelFactory Endpoint
 		private static TChannel GetChannel<TChannel>(Binding binding,
 													 string serviceAddressText,
 													 string serverUsername,
@@ -194,11 +194,11 @@ namespace OnvifServer
 			EndpointAddress serviceAddress = new EndpointAddress(serviceAddressText);
 			ChannelFactory<TChannel> channelFactory = new ChannelFactory<TChannel>(binding, serviceAddress);
 
-			// Create a view of the CommandCredentials specific to this
-			// ChannelFactory, where the CommandCredentials must be of the derived type.
-			// The CommandCredentials will be used when WCF calls methods on this
+			// Create a view of the ClientCredentials specific to this
+			// ChannelFactory, where the ClientCredentials must be of the derived type.
+			// The ClientCredentials will be used when WCF calls methods on this
 			// ChannelFactory.
-			UsernameClientCredentials commandCredentials = new UsernameClientCredentials(new UsernameInfo(serverUsername, serverPassword));
+			UsernameClientCredentials clientCredentials = new UsernameClientCredentials(new UsernameInfo(serverUsername, serverPassword));
 
 			// Ensure this ChannelFactory instance does not load credentials from
 			// common places like app.config
@@ -206,9 +206,9 @@ namespace OnvifServer
 
 			// Add the new custom credentials to the list of credentials this
 			// ChannelFactory will load when WCF calls methods
-			channelFactory.Endpoint.Behaviors.Add(commandCredentials);
+			channelFactory.Endpoint.Behaviors.Add(clientCredentials);
 
-			// Return this ChannelFactory
+			// Return a channel from this ChannelFactory
 			return channelFactory.CreateChannel();
 		}
 
