@@ -44,13 +44,13 @@ namespace Microsoft.ServiceModel.Samples.CustomToken
 
         public static string Digest(byte[] nonce, string created, string password)
         {
-            byte[] created_ = Encoding.UTF8.GetBytes(created ?? "");
-            byte[] password_ = Encoding.UTF8.GetBytes(password ?? "");
-            byte[] nonce_ = nonce ?? new byte[0];
-            byte[] all = new byte[nonce_.Length + created_.Length + password_.Length];
-            nonce_.CopyTo(all, 0);
-            created_.CopyTo(all, nonce_.Length);
-            password_.CopyTo(all, nonce_.Length + created_.Length);
+            byte[] createdBytes = Encoding.UTF8.GetBytes(created ?? "");
+            byte[] passwordBytes = Encoding.UTF8.GetBytes(password ?? "");
+            byte[] nonceBytes = nonce ?? new byte[0];
+            byte[] all = new byte[nonceBytes.Length + createdBytes.Length + passwordBytes.Length];
+            nonceBytes.CopyTo(all, 0);
+            createdBytes.CopyTo(all, nonceBytes.Length);
+            passwordBytes.CopyTo(all, nonceBytes.Length + createdBytes.Length);
             using (SHA1 sha = SHA1.Create())
             {
                 return Convert.ToBase64String(sha.ComputeHash(all));
