@@ -122,8 +122,7 @@ namespace OnvifServer
             bufferStream.Position = 0;
             XmlReader reader = XmlReader.Create(bufferStream);
             //Read a message from an XmlReader
-            Message cleanMessage = Message.CreateMessage(reader, int.MaxValue, message.Version);
-            return cleanMessage;
+            return Message.CreateMessage(reader, int.MaxValue, message.Version);
         }
 
         public void BeforeSendReply(ref Message reply, object correlationState)

@@ -377,7 +377,7 @@ namespace OnvifServer
 		SystemDateTime ServiceReference.Device.GetSystemDateAndTime()
 		{
 			System.DateTime realTime = System.DateTime.UtcNow;
-			SystemDateTime dateTime = new SystemDateTime()
+			return new SystemDateTime()
 			{
 				UTCDateTime = new ServiceReference.DateTime()
 				{
@@ -395,7 +395,6 @@ namespace OnvifServer
 					}
 				}
 			};
-			return dateTime;
 		}
 
 		void ServiceReference.Device.SetSystemFactoryDefault(FactoryDefaultType FactoryDefault)
