@@ -614,42 +614,42 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
             strStringWithSymbol = "";
             foreach (string s in aStr)
             {
-                string temp = s;
+                string part = s;
                 switch (s.ToUpper())
                 {
                     case "APPLICATIONDATA":
                         {
-                            temp = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+                            part = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
                         }
                         break;
                     case "COMMONAPPLICATIONDATA":
                         {
-                            temp = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
+                            part = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
                         }
                         break;
                     case "COMMONPROGRAMFILES":
                         {
-                            temp = Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles);
+                            part = Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles);
                         }
                         break;
                     case "LOCALAPPLICATIONDATA":
                         {
-                            temp = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+                            part = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
                         }
                         break;
                     case "MYDOCUMENTS":
                         {
-                            temp = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                            part = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                         }
                         break;
                     case "PROGRAMFILES":
                         {
-                            temp = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
+                            part = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
                         }
                         break;
                     case "SYSTEM":
                         {
-                            temp = Environment.GetFolderPath(Environment.SpecialFolder.System);
+                            part = Environment.GetFolderPath(Environment.SpecialFolder.System);
                         }
                         break;
                     default:
@@ -657,7 +657,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                         }
                         break;
                 }
-                strStringWithSymbol += temp;
+                strStringWithSymbol += part;
             }
 
             return strStringWithSymbol;
