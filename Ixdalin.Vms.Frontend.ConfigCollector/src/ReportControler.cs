@@ -99,7 +99,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
                 }
             }
 
-            var retval = false;
+            var archiveCreated = false;
             // This starts true and stays true only while every save action succeeds. When it ends
             // up false, the final message adds the hint to look for errors in the progress
             // protocol.
@@ -144,9 +144,9 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
 
                     // The progress protocol must be written before the directory is added,
                     // otherwise it would not be inside the archive.
-                    retval = archive.AddDirectory(uiProgress, pathTempDirectory, @"GartevoConfigCollection");
+                    archiveCreated = archive.AddDirectory(uiProgress, pathTempDirectory, @"GartevoConfigCollection");
 
-                    if (!retval)
+                    if (!archiveCreated)
                     {
                         errorMessage = string.Format(Resources.MSG_ERR_CREATE_ZIP, pathAndNameZipFile);
                     }
@@ -179,13 +179,13 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
 
                 // The success text is logged here and shown again below in the message box,
                 // together with any error or size notes.
-                if (retval)
+                if (archiveCreated)
                 {
                     _uiBugConfiguration.AddInfo(Resources.INFO_ZIPArchiveCreated + Environment.NewLine +
                                                     string.Format(Resources.INFO_FilePath, Path.GetDirectoryName(pathAndNameZipFile)) + Environment.NewLine +
                                                     string.Format(Resources.INFO_FileName, Path.GetFileName(pathAndNameZipFile)));
                     _canExit = true;
-                    retval = true;
+                    archiveCreated = true;
                 }
                 else
                 {
@@ -215,7 +215,7 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
 
             _uiBugConfiguration.AddInfo(Resources.MSG_INFO_EndCreatingZip);
 
-            if (retval)
+            if (archiveCreated)
             {
                 var infoMsg = Resources.INFO_ZIPArchiveCreated + Environment.NewLine +
                               string.Format(Resources.INFO_FilePath,
