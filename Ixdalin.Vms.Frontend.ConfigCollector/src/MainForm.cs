@@ -592,9 +592,9 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
             }
             else
             {
-                EndOfGenerateBugreportHandler showMessageDelegate =
+                EndOfGenerateBugreportHandler endOfGenerateDelegate =
                     new EndOfGenerateBugreportHandler(OnEndOfGenerateBugreport);
-                this.Invoke(showMessageDelegate, new object[] { async });
+                this.Invoke(endOfGenerateDelegate, new object[] { async });
             }
         }
 
