@@ -27,8 +27,8 @@ namespace Ixdalin.Vms.Frontend.ConfigCollector
         bool bExitAllowed = true;
         bool initComplete = false;
         /// <summary>
-        /// Use this to get applciation specific (i.e. GARTEVO)
-        /// error ids and error messages
+        /// Reads the configuration, generates the report and decides
+        /// whether the application may exit
         /// </summary>
         readonly ReportControler reportControler;
 
