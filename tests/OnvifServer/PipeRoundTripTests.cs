@@ -17,7 +17,7 @@ namespace Tests.OnvifServer
     /// Server, PipeMessageParser and PipeMessageSender joined as Program joins them, over a real
     /// pipe whose other end the test serves as the stitcher does.
     /// </summary>
-    public class OnvifJobTests : IDisposable
+    public class PipeRoundTripTests : IDisposable
     {
         private NamedPipeServerStream stitcher;
         private StreamWriter toServer;
@@ -25,7 +25,7 @@ namespace Tests.OnvifServer
         private Server server = new Server();
         private NamedPipeClient pipe;
 
-        public OnvifJobTests()
+        public PipeRoundTripTests()
         {
             string name = "OnvifTest_" + Guid.NewGuid().ToString("N");
             stitcher = new NamedPipeServerStream(name, PipeDirection.InOut, 1, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
