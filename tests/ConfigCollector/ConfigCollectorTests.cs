@@ -286,7 +286,7 @@ namespace Tests.ConfigCollector
     }
 
     /// <summary>
-    /// The rules the jobs rest on; no display needed.
+    /// The rules the report rests on; no display needed.
     /// </summary>
     public class ConfigCollectorRuleTests : ConfigCollectorScratch
     {
