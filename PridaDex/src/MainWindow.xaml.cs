@@ -733,10 +733,10 @@ namespace PridaDex {
         private void Grid_MouseUp(object sender, MouseButtonEventArgs e)
         {
             // Clicking outside the panel closes it, but only while no dialog window is open.
-            // changeTab(-1) is the value used here to close the panel.
+            // changeTab(CONFIG) while the panel is open is what closes it.
             if (new ViewModelLocator().Main.ShowConfig && !new ViewModelLocator().Main.WindowManager.IsWindowOpened)
             {
-                new ViewModelLocator().Main.changeTab(-1);
+                new ViewModelLocator().Main.changeTab((int)MainViewModel.TabType.CONFIG);
             }
         }
 
