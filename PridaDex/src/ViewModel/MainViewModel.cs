@@ -780,8 +780,8 @@ namespace PridaDex.ViewModel
                         changeTab(SelectedTab);
                     else
                     {
-                        // In tags mode SelectedTab is 2 (camera setup), so this moves on to TAGS'
-                        // neighbour in order, wrapping to 0 past the end.
+                        // In tags mode SelectedTab is 2 (camera setup), so the position after it
+                        // is TAGS' own (3), wrapping to 0 past the end.
                         int nextTabIndex = SelectedTab + 1;
                         changeTab((nextTabIndex < m_tabOrder.Length) ? nextTabIndex : 0);
                     }
