@@ -28,8 +28,8 @@ namespace Solrovio.Model
         public delegate void StateChangedCallback();
         private event StateChangedCallback m_listener;
 
-        public delegate void StateChange(IxdalinCamera camera);
-        public event StateChange ListenerToNewImage;
+        public delegate void ImageChange(IxdalinCamera camera);
+        public event ImageChange ListenerToNewImage;
 
         public delegate void UuidChange(string oldUuid, string newUuid);
         public event UuidChange ListenerToNewUUID;
