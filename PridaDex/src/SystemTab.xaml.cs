@@ -112,8 +112,8 @@ namespace PridaDex
         /// </summary>
         public void InitCompatibility()
         {
-            System.Windows.Media.Geometry geoFromApp_V = Application.Current.FindResource("GeometryIconCheckMark") as System.Windows.Media.Geometry;
-            System.Windows.Media.Geometry geoFromApp_X = Application.Current.FindResource("GeometryIconInvalid") as System.Windows.Media.Geometry;
+            System.Windows.Media.Geometry checkMarkGeometry = Application.Current.FindResource("GeometryIconCheckMark") as System.Windows.Media.Geometry;
+            System.Windows.Media.Geometry invalidGeometry = Application.Current.FindResource("GeometryIconInvalid") as System.Windows.Media.Geometry;
 
             System.Windows.Media.SolidColorBrush greenBrush = System.Windows.Media.Brushes.Green;
             System.Windows.Media.SolidColorBrush redBrush = System.Windows.Media.Brushes.Red;
@@ -128,13 +128,13 @@ namespace PridaDex
                 if (info.IsCompatible == true)
                 {
                     item.Content = info.TextCompatible;
-                    item.PathData = geoFromApp_V;
+                    item.PathData = checkMarkGeometry;
                     item.PathColor = greenBrush;
                 }
                 else
                 {
                     item.Content = info.TextIncompatible;
-                    item.PathData = geoFromApp_X;
+                    item.PathData = invalidGeometry;
                     item.PathColor = redBrush;
                 }
                 item.PathVisibility = System.Windows.Visibility.Visible;
