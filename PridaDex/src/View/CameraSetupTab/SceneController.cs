@@ -819,7 +819,7 @@ namespace PridaDex.View.CameraSetupTab
             Dictionary<int, ViewportTagItem> tags = m_scene.Tags;
 
             int z;
-            //First we move the current selected one
+            //First we move the projectors, in order
             for (z = 0; z < orderProjectors.Count; z++)
             { 
                 projectors[orderProjectors[z]].ChangeZ(z);
@@ -866,7 +866,7 @@ namespace PridaDex.View.CameraSetupTab
             //Now we put the selected projector in the front
             orderProjectors[orderProjectors.Count - 1] = topID;
             int z;
-            //First we move the current selected one
+            //First we move the projectors, in order
             for (z = 0; z < orderProjectors.Count; z++)
             {
                 projectors[orderProjectors[z]].ChangeZ(z);
@@ -904,7 +904,7 @@ namespace PridaDex.View.CameraSetupTab
                 orderTags[TagIt] = orderTags[TagIt + 1];
             }
 
-            //Now we put the selected projector in the front
+            //Now we put the selected tag in the front
             orderTags[orderTags.Count - 1] = topID;
 
             // Tag Z values keep the same base as in ReorderZ, so a tag chosen here lands on the
