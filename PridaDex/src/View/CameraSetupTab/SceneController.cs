@@ -828,11 +828,11 @@ namespace PridaDex.View.CameraSetupTab
             // Tags start just above the highest projector Z and are spaced two apart, so every tag
             // sits in front of every projector. For example, with three projectors and two tags,
             // the tags get Z values 3 and 5.
-            int auxZ = orderProjectors.Count;
+            int firstTagZ = orderProjectors.Count;
             // We move the tags
             for (int itag = 0; itag < orderTags.Count; itag++)
             {
-                tags[orderTags[itag]].ChangeZ(auxZ + itag*2);
+                tags[orderTags[itag]].ChangeZ(firstTagZ + itag*2);
             }
 
             logger.Debug("SceneController.ReorderZ ends");
@@ -872,11 +872,11 @@ namespace PridaDex.View.CameraSetupTab
                 projectors[orderProjectors[z]].ChangeZ(z);
             }
 
-            int auxZ = orderProjectors.Count;
+            int firstTagZ = orderProjectors.Count;
             // We move the tags
             for (int itag = 0; itag < orderTags.Count; itag++)
             {
-                tags[orderTags[itag]].ChangeZ(auxZ + itag*2);
+                tags[orderTags[itag]].ChangeZ(firstTagZ + itag*2);
             }
 
             logger.Debug("SceneController.ReorderZ ends with id");
@@ -909,11 +909,11 @@ namespace PridaDex.View.CameraSetupTab
 
             // Tag Z values keep the same base as in ReorderZ, so a tag chosen here lands on the
             // same layers that ReorderZ would give it.
-            int auxZ = orderProjectors.Count;
+            int firstTagZ = orderProjectors.Count;
             // We move the tags
             for (int itag = selectedTagIndex; itag < orderTags.Count; itag++)
             {
-                tags[orderTags[itag]].ChangeZ(auxZ + itag * 2);
+                tags[orderTags[itag]].ChangeZ(firstTagZ + itag * 2);
             }
             logger.Debug("SceneController.ReorderZForTags ends with id:" + topID);
         }
