@@ -547,9 +547,8 @@ namespace PridaDex.View.CameraSetupTab
         /// <returns></returns>
         public static Point3D WorldToScreen(OrthographicCamera camera, Point3D world, double screenAspect)
         {
-            Point3D screenPoint = new Point3D();
             // Calculate world-space relative position
-            screenPoint = world - (Vector3D)camera.Position;
+            Point3D screenPoint = world - (Vector3D)camera.Position;
 
             // Calculate normalized screen point.
             screenPoint.X /= camera.Width;
