@@ -346,19 +346,19 @@ namespace PridaDex.View.CameraSetupTab
         public void MoveCamera(Point3D position)
         {
             logger.Debug("CameraDriver.MoveCamera starts");
-            // Find point outside the camera field of view
-            Point cameraRect = new Point(position.X, position.Y);
+            // Find point of camera
+            Point cameraPoint = new Point(position.X, position.Y);
 
             // Find the delta to move the camera
-            Point clampedPoint = m_boundaries.Clamp(cameraRect);
+            Point clampedPoint = m_boundaries.Clamp(cameraPoint);
 
             // Find how much we need to move
-            Vector delta = clampedPoint - cameraRect;
+            Vector delta = clampedPoint - cameraPoint;
 
             // Change position
-            cameraRect += delta;
-            position.X = cameraRect.X;
-            position.Y = cameraRect.Y;
+            cameraPoint += delta;
+            position.X = cameraPoint.X;
+            position.Y = cameraPoint.Y;
             // Z is kept from the current camera, so only X and Y can be set through this method.
             position.Z = m_camera.Position.Z;
             m_camera.Position = position;
