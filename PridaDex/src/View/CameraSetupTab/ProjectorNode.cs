@@ -478,9 +478,9 @@ namespace PridaDex.View.CameraSetupTab
             ImageBrush brush = (ImageBrush)material.Brush;
             brush.Opacity = opacity;
 
-            DiffuseMaterial material2 = (DiffuseMaterial)geometryModel3D.BackMaterial;
-            ImageBrush brush2 = (ImageBrush)material2.Brush;
-            brush2.Opacity = opacity;
+            DiffuseMaterial backMaterial = (DiffuseMaterial)geometryModel3D.BackMaterial;
+            ImageBrush backBrush = (ImageBrush)backMaterial.Brush;
+            backBrush.Opacity = opacity;
 
             logger.Debug("ProjectorNode.SetOpacity ends");
         }
