@@ -272,13 +272,11 @@ namespace PridaDex.View.CameraSetupTab
 
             // Basis vectors go in the columns, and the bottom row carries the translation of the
             // camera position into view space.
-            Matrix3D ViewMatrix = new Matrix3D(
+            return new Matrix3D(
                 U.X, V.X, N.X, 0,
                 U.Y, V.Y, N.Y, 0,
                 U.Z, V.Z, N.Z, 0,
                 QX, QY, QZ, 1);
-
-            return ViewMatrix;
         }
 
         private static double DegreesToRadians(double angle)
