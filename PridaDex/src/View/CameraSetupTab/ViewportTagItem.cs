@@ -454,7 +454,8 @@ namespace PridaDex.View.CameraSetupTab
             MeshGeometry3D mesh = new MeshGeometry3D();
             double periodo = BUTTON_SIZE_PERCENT; //This value helps to ensure the bottom part can be placed correctly
             double bhead = m_iconWidth * BUTTON_SIZE_PERCENT;
-            // The top edge is 80% of the base width, and the fifth vertex forms the tip below it.
+            // The top corners sit at 20% and 80% of the base width, and the fifth vertex forms the
+            // tip below it.
             // The whole triangle spans 90% of the icon height.
             double bbottom = bhead * 0.8;
             double hhead = m_iconHeight * periodo * 0.35;
