@@ -452,19 +452,19 @@ namespace PridaDex.View.CameraSetupTab
             //TRIANGLE!
             DiffuseMaterial materialTriangle = new DiffuseMaterial(m_bckgBrush);
             MeshGeometry3D mesh = new MeshGeometry3D();
-            double periodo = BUTTON_SIZE_PERCENT; //This value helps to ensure the bottom part can be placed correctly
+            double heightFraction = BUTTON_SIZE_PERCENT; //This value helps to ensure the bottom part can be placed correctly
             double bhead = m_iconWidth * BUTTON_SIZE_PERCENT;
             // The top corners sit at 20% and 80% of the base width, and the fifth vertex forms the
             // tip below it.
             // The whole triangle spans 90% of the icon height.
             double bbottom = bhead * 0.8;
-            double hhead = m_iconHeight * periodo * 0.35;
+            double hhead = m_iconHeight * heightFraction * 0.35;
             mesh.Positions.Add(new Point3D(bhead-bbottom, hhead, 0)); //Top Left 
             mesh.Positions.Add(new Point3D(0, 0, 0)); //Bottom Left
             mesh.Positions.Add(new Point3D(bhead, 0, 0)); //Bottom Right
             mesh.Positions.Add(new Point3D(bbottom, hhead, 0)); //Top Right
 
-            mesh.Positions.Add(new Point3D(bhead * 0.5, -((m_iconHeight*periodo)- hhead), 0)); //Bottom tip
+            mesh.Positions.Add(new Point3D(bhead * 0.5, -((m_iconHeight*heightFraction)- hhead), 0)); //Bottom tip
 
             mesh.TextureCoordinates.Add(new System.Windows.Point(0, 0));
             mesh.TextureCoordinates.Add(new System.Windows.Point(0, 1));
@@ -487,7 +487,7 @@ namespace PridaDex.View.CameraSetupTab
 
             double translatePadding = bhead * 0.45;
             // This raises the triangle so that its tip height lines up with the bottom of the pin.
-            double myheight = m_height * periodo - hhead;
+            double myheight = m_height * heightFraction - hhead;
             TranslateTransform3D newPos = new TranslateTransform3D(-translatePadding, myheight, 0);
             modelTriangle.Transform = new Transform3DGroup();
             ((Transform3DGroup)modelTriangle.Transform).Children.Add(newPos);
@@ -577,9 +577,9 @@ namespace PridaDex.View.CameraSetupTab
             // initial pixels per unit because the scale transform already handles zoom. For
             // example, with PixelsPerUnit 2, a text width of 200 px gives 100 plus button length
             // plus padding, so the text width wins over the minimum of 50.
-            double width1 = WIDTH_BACKGROUND / m_initialPixelPerUnit;
-            double width2 = m_textBoxSize / m_initialPixelPerUnit + m_buttonLength + m_rightPadding;
-            m_width = Math.Max(width1, width2);
+            double minWidth = WIDTH_BACKGROUND / m_initialPixelPerUnit;
+            double textWidth = m_textBoxSize / m_initialPixelPerUnit + m_buttonLength + m_rightPadding;
+            m_width = Math.Max(minWidth, textWidth);
             try
             {
                 MeshGeometry3D mesh = PridaDex.View.HelpersViews.Utils.createMesh(MESH_ROWS, MESH_COLS, m_width, m_height, out m_corners, 0);
