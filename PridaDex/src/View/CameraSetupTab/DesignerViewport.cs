@@ -174,7 +174,7 @@ namespace PridaDex.View.CameraSetupTab
                 Position = new Point3D(0, 0, 1000),
                 LookDirection = new Vector3D(0, 0, -1),
                 UpDirection = new Vector3D(0, 1, 0),
-                Width = 200.00,
+                Width = CameraDriver.INITIAL_CAMERA_WIDTH,
                 FarPlaneDistance = 100000
             };
             // Hand the camera to Viewport3D so it becomes the one used for rendering.
