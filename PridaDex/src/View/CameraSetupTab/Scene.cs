@@ -226,7 +226,7 @@ namespace PridaDex.View.CameraSetupTab
                 }
             }
 
-            ProjectorNode tempProjector = null;
+            ProjectorNode renamedProjector = null;
             foreach (var pair in m_projectors)
             {
                 ProjectorNode projectorNode = pair.Value;
@@ -234,16 +234,16 @@ namespace PridaDex.View.CameraSetupTab
                 if (projectorNode.name == oldUuid)
                 {
                     projectorNode.name = newUuid;
-                    tempProjector = projectorNode;
+                    renamedProjector = projectorNode;
                 }
             }
             // The dictionary is not changed inside the foreach, since that would break the
             // enumeration; the rekey happens afterwards.
-            if (tempProjector != null)
+            if (renamedProjector != null)
             {
                 m_projectors.Remove(oldUuid);
                 // Throws if newUuid is already a key, after the old entry has been removed.
-                m_projectors.Add(newUuid, tempProjector);
+                m_projectors.Add(newUuid, renamedProjector);
             }
             else
             {
