@@ -19,7 +19,7 @@ namespace PridaDex.View.CameraSetupTab
         /// </summary>
         private List<string> m_orderProjectors = new List<string>(); // draw order and uniquely identifies a projectorNode
         /// <summary>
-        /// Tag IDs in insertion order, kept in step with m_tags.
+        /// Tag IDs in draw order, kept in step with m_tags.
         /// </summary>
         private List<int> m_orderTags = new List<int>();
         
