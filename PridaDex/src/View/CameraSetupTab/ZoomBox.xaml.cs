@@ -118,7 +118,7 @@ namespace PridaDex.View.CameraSetupTab
             m_logger.Info("ZoomBox init ends");
         }
         /// <summary>
-        /// Callback method that is triggered automatically when selected Node changes
+        /// Callback method that is triggered automatically when the boundaries change
         /// </summary>
         /// <param name="rect">rectangle boundaries in 3dscene</param>
         public void OnBoundariesChanged(Rect rect)
