@@ -84,16 +84,16 @@ namespace PridaDex.View.CameraSetupTab
             m_translateTransform = new TranslateTransform3D((Vector3D)m_initialPosition);
 
             // Add four points to the new mesh geometry 3D 
-            Point3D point3 = new Point3D(0, buttonLength, 0);
-            Point3D point4 = new Point3D(0, 0, 0);
-            Point3D point2 = new Point3D(buttonLength, 0, 0);
-            Point3D point1 = new Point3D(buttonLength, buttonLength, 0);
+            Point3D topLeft = new Point3D(0, buttonLength, 0);
+            Point3D bottomLeft = new Point3D(0, 0, 0);
+            Point3D bottomRight = new Point3D(buttonLength, 0, 0);
+            Point3D topRight = new Point3D(buttonLength, buttonLength, 0);
 
             Point3DCollection positions = new Point3DCollection();
-            positions.Add(point3);
-            positions.Add(point4);
-            positions.Add(point2);
-            positions.Add(point1);
+            positions.Add(topLeft);
+            positions.Add(bottomLeft);
+            positions.Add(bottomRight);
+            positions.Add(topRight);
 
             mesh.Positions = positions;
 
