@@ -19,7 +19,7 @@ namespace PridaDex {
         public List<StreamInfo> StreamInfos { get; set; }
 
         /// <summary>
-        /// Create and initialize a binding that uses a UsernameSecurityToken to authenticate and supports one-way only communication.
+        /// Create and initialize a binding that uses a UsernameSecurityToken to authenticate.
         /// </summary>
         /// <remarks>Caller is responsible for closing the binding object.</remarks>
         Binding createBinding() {
