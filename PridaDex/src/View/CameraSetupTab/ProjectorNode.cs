@@ -272,13 +272,11 @@ namespace PridaDex.View.CameraSetupTab
 
             // Basis vectors go in the columns, and the bottom row carries the translation of the
             // camera position into view space.
-            Matrix3D ViewMatrix = new Matrix3D(
+            return new Matrix3D(
                 U.X, V.X, N.X, 0,
                 U.Y, V.Y, N.Y, 0,
                 U.Z, V.Z, N.Z, 0,
                 QX, QY, QZ, 1);
-
-            return ViewMatrix;
         }
 
         private static double DegreesToRadians(double angle)
@@ -478,9 +476,9 @@ namespace PridaDex.View.CameraSetupTab
             ImageBrush brush = (ImageBrush)material.Brush;
             brush.Opacity = opacity;
 
-            DiffuseMaterial material2 = (DiffuseMaterial)geometryModel3D.BackMaterial;
-            ImageBrush brush2 = (ImageBrush)material2.Brush;
-            brush2.Opacity = opacity;
+            DiffuseMaterial backMaterial = (DiffuseMaterial)geometryModel3D.BackMaterial;
+            ImageBrush backBrush = (ImageBrush)backMaterial.Brush;
+            backBrush.Opacity = opacity;
 
             logger.Debug("ProjectorNode.SetOpacity ends");
         }

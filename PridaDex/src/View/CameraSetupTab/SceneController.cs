@@ -819,7 +819,7 @@ namespace PridaDex.View.CameraSetupTab
             Dictionary<int, ViewportTagItem> tags = m_scene.Tags;
 
             int z;
-            //First we move the current selected one
+            //First we move the projectors, in order
             for (z = 0; z < orderProjectors.Count; z++)
             { 
                 projectors[orderProjectors[z]].ChangeZ(z);
@@ -828,11 +828,11 @@ namespace PridaDex.View.CameraSetupTab
             // Tags start just above the highest projector Z and are spaced two apart, so every tag
             // sits in front of every projector. For example, with three projectors and two tags,
             // the tags get Z values 3 and 5.
-            int auxZ = orderProjectors.Count;
+            int firstTagZ = orderProjectors.Count;
             // We move the tags
             for (int itag = 0; itag < orderTags.Count; itag++)
             {
-                tags[orderTags[itag]].ChangeZ(auxZ + itag*2);
+                tags[orderTags[itag]].ChangeZ(firstTagZ + itag*2);
             }
 
             logger.Debug("SceneController.ReorderZ ends");
@@ -866,17 +866,17 @@ namespace PridaDex.View.CameraSetupTab
             //Now we put the selected projector in the front
             orderProjectors[orderProjectors.Count - 1] = topID;
             int z;
-            //First we move the current selected one
+            //First we move the projectors, in order
             for (z = 0; z < orderProjectors.Count; z++)
             {
                 projectors[orderProjectors[z]].ChangeZ(z);
             }
 
-            int auxZ = orderProjectors.Count;
+            int firstTagZ = orderProjectors.Count;
             // We move the tags
             for (int itag = 0; itag < orderTags.Count; itag++)
             {
-                tags[orderTags[itag]].ChangeZ(auxZ + itag*2);
+                tags[orderTags[itag]].ChangeZ(firstTagZ + itag*2);
             }
 
             logger.Debug("SceneController.ReorderZ ends with id");
@@ -904,16 +904,16 @@ namespace PridaDex.View.CameraSetupTab
                 orderTags[TagIt] = orderTags[TagIt + 1];
             }
 
-            //Now we put the selected projector in the front
+            //Now we put the selected tag in the front
             orderTags[orderTags.Count - 1] = topID;
 
             // Tag Z values keep the same base as in ReorderZ, so a tag chosen here lands on the
             // same layers that ReorderZ would give it.
-            int auxZ = orderProjectors.Count;
+            int firstTagZ = orderProjectors.Count;
             // We move the tags
             for (int itag = selectedTagIndex; itag < orderTags.Count; itag++)
             {
-                tags[orderTags[itag]].ChangeZ(auxZ + itag * 2);
+                tags[orderTags[itag]].ChangeZ(firstTagZ + itag * 2);
             }
             logger.Debug("SceneController.ReorderZForTags ends with id:" + topID);
         }
